@@ -1,0 +1,13 @@
+namespace IxmeNix.Kernel
+{
+    /// <summary>
+    /// Numbers are matched against Profile.Category, and IsHotfix tests 58. Renumbering breaks that
+    /// match.
+    /// </summary>
+    public enum QueryType
+    {
+        APP_With_NonStandardProduct = 0,
+        APP = 50,
+        Hotfix = 58,
+    }
+}

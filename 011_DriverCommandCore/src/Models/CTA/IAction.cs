@@ -1,0 +1,7 @@
+namespace DriverCommand.Core.Models.CTA
+{
+    public interface IAction
+    {
+        void Call();
+    }
+}

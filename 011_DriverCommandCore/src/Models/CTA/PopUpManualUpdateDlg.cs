@@ -1,0 +1,15 @@
+using DriverCommand.Core.Kernel.Enumeration;
+using Microsoft.Toolkit.Mvvm.Messaging;
+
+namespace DriverCommand.Core.Models.CTA
+{
+    public class PopUpManualUpdateDlg : MessengerActionBase
+    {
+
+        public PopUpManualUpdateDlg(IMessenger messenger)
+        {
+            Messenger = messenger;
+            MessageActionType = MessageActionType.PopUpDriverUpdaterDialog;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace DriverCommand.Core.Models.CTA
+{
+    public class UpdateAction : IAction
+    {
+        public UpdateAction(IList<UpdatableDriver> updatableDrivers) { }
+
+        public void Call() { }
+    }
+}

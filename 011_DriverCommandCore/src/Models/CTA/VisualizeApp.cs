@@ -1,0 +1,14 @@
+using DriverCommand.Core.Kernel.Enumeration;
+using Microsoft.Toolkit.Mvvm.Messaging;
+
+namespace DriverCommand.Core.Models.CTA
+{
+    public class VisualizeApp : MessengerActionBase
+    {
+        public VisualizeApp(IMessenger messenger)
+        {
+            Messenger = messenger;
+            MessageActionType = MessageActionType.VisualizeDriverCommand;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using DriverCommand.Core.Kernel.Enumeration;
+
+namespace DriverCommand.Core.Models
+{
+    /// <summary>
+    /// Holds one driver to delete; State defaults to FixState.Error until a caller passes another
+    /// value.
+    /// </summary>
+    public class DeleteDriverInfo        
+    {
+        public DeleteDriverInfo(string publishName, string driverName,
+            DriverCategory categoryName, MechanismCategory mechanismCategory, FixState state = FixState.Error)
+        {
+            this.PublishName = publishName;
+            this.DriverName = driverName;
+            this.CategoryName = categoryName;
+            this.MechanismCategory = mechanismCategory;
+            this.State = state;
+        }
+
+        public string PublishName { get; set; }
+
+        public string DriverName { get; set; }
+
+        public DriverCategory CategoryName { get; set; }
+
+        public MechanismCategory MechanismCategory { get; set; }
+
+        public FixState State { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace DriverCommand.Core.Models
+{
+    public interface ISystemInfo
+    {
+        public SystemInformation GetSystemInformation(IList<DriverDetailResponse> driverResponses);
+    }
+}

@@ -1,0 +1,17 @@
+#region
+
+using System.Text.Json.Serialization;
+
+#endregion
+
+namespace DriverCommand.Core.Kernel.Enumeration;
+
+/// <summary>
+/// Manual turns off the scheduled check; only Weekly and Monthly schedule one.
+/// </summary>
+public enum AutomaticCheckFrequency
+{
+    Manual  = 0,
+    Weekly  = 1,
+    Monthly = 2
+}

@@ -1,0 +1,19 @@
+namespace DriverCommand.Core.Kernel.Enumeration
+{
+    /// <summary>
+    ///     Driver CTA
+    /// </summary>
+    public enum DeviceCTA
+    {
+        /// <summary>
+        /// The trailing comments say which user or app action sets each value.
+        /// </summary>
+        Empty                  = 0, //Default
+        AutoUpdate             = 1, //Auto update or show "pop up" window for user when check completed.
+        AutoUpdateUnfinished   = 2, //Auto update or show "pop up" window for user when ready to resume update.
+        ManualUpdate           = 3, //When click the "Check" or "Update" button in the app homepage or "Message Center" window.
+        ManualCheck            = 4, //When click the "Check" button in the system tray menu.
+        NotifyOnly             = 5, //when click the "Only Notify" button is "Message Center" window.
+        AllNew                 = 6  //when new app is added into db
+    }
+}

@@ -9,7 +9,7 @@ using DriverCommand.Core.Models.Update;
 using DriverCommand.Core.ViewModels;
 using DriverCommand.Core.ViewModels.UpdateComponents;
 using DriverCommand.Views;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media.Animation;
 using WindowsAppUILibrary.Dialog;

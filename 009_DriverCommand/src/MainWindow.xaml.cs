@@ -26,7 +26,7 @@ using DriverCommand.Views;
 using DriverCommand.UI.LocalizationStrings;
 using DriverCommand.UI.Utilities;
 
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.UI.Input;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;

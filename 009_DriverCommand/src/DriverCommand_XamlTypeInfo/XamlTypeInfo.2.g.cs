@@ -342,12 +342,12 @@ namespace DriverCommand.DriverCommand_XamlTypeInfo
         }
         private object get_146_ObservableRecipient_IsActive(object instance)
         {
-            return ((global::Microsoft.Toolkit.Mvvm.ComponentModel.ObservableRecipient)instance)
+            return ((global::CommunityToolkit.Mvvm.ComponentModel.ObservableRecipient)instance)
                 .IsActive;
         }
         private void set_146_ObservableRecipient_IsActive(object instance, object Value)
         {
-            ((global::Microsoft.Toolkit.Mvvm.ComponentModel.ObservableRecipient)instance)
+            ((global::CommunityToolkit.Mvvm.ComponentModel.ObservableRecipient)instance)
                 .IsActive = (bool) Value;
         }
         private object get_147_AvailableUpdatesDialog_SelectedWindowsKBs(object instance)

@@ -25,7 +25,7 @@ namespace DriverCommand.DriverCommand_XamlTypeInfo
                     break;
                 case "DriverCommand.ViewModels.ViewModelLocator.Messsenger":
                     var xamlUserType3 = (global::DriverCommand.DriverCommand_XamlTypeInfo.XamlUserType)GetXamlTypeByName("DriverCommand.ViewModels.ViewModelLocator");
-                    xamlMember = new global::DriverCommand.DriverCommand_XamlTypeInfo.XamlMember(this, "Messsenger", "Microsoft.Toolkit.Mvvm.Messaging.IMessenger");
+                    xamlMember = new global::DriverCommand.DriverCommand_XamlTypeInfo.XamlMember(this, "Messsenger", "CommunityToolkit.Mvvm.Messaging.IMessenger");
                     xamlMember.Getter = get_2_ViewModelLocator_Messsenger;
                     xamlMember.SetIsReadOnly();
                     break;
@@ -937,18 +937,18 @@ namespace DriverCommand.DriverCommand_XamlTypeInfo
                     break;
                 case "DriverCommand.Core.ViewModels.UpdateComponents.UpdatableTargetViewModel.Update":
                     var xamlUserType145 = (global::DriverCommand.DriverCommand_XamlTypeInfo.XamlUserType)GetXamlTypeByName("DriverCommand.Core.ViewModels.UpdateComponents.UpdatableTargetViewModel");
-                    xamlMember = new global::DriverCommand.DriverCommand_XamlTypeInfo.XamlMember(this, "Update", "Microsoft.Toolkit.Mvvm.Input.RelayCommand");
+                    xamlMember = new global::DriverCommand.DriverCommand_XamlTypeInfo.XamlMember(this, "Update", "CommunityToolkit.Mvvm.Input.RelayCommand");
                     xamlMember.Getter = get_144_UpdatableTargetViewModel_Update;
                     xamlMember.SetIsReadOnly();
                     break;
                 case "DriverCommand.Core.ViewModels.UpdateComponents.UpdatableTargetViewModel.Cancel":
                     var xamlUserType146 = (global::DriverCommand.DriverCommand_XamlTypeInfo.XamlUserType)GetXamlTypeByName("DriverCommand.Core.ViewModels.UpdateComponents.UpdatableTargetViewModel");
-                    xamlMember = new global::DriverCommand.DriverCommand_XamlTypeInfo.XamlMember(this, "Cancel", "Microsoft.Toolkit.Mvvm.Input.RelayCommand");
+                    xamlMember = new global::DriverCommand.DriverCommand_XamlTypeInfo.XamlMember(this, "Cancel", "CommunityToolkit.Mvvm.Input.RelayCommand");
                     xamlMember.Getter = get_145_UpdatableTargetViewModel_Cancel;
                     xamlMember.SetIsReadOnly();
                     break;
-                case "Microsoft.Toolkit.Mvvm.ComponentModel.ObservableRecipient.IsActive":
-                    var xamlUserType147 = (global::DriverCommand.DriverCommand_XamlTypeInfo.XamlUserType)GetXamlTypeByName("Microsoft.Toolkit.Mvvm.ComponentModel.ObservableRecipient");
+                case "CommunityToolkit.Mvvm.ComponentModel.ObservableRecipient.IsActive":
+                    var xamlUserType147 = (global::DriverCommand.DriverCommand_XamlTypeInfo.XamlUserType)GetXamlTypeByName("CommunityToolkit.Mvvm.ComponentModel.ObservableRecipient");
                     xamlMember = new global::DriverCommand.DriverCommand_XamlTypeInfo.XamlMember(this, "IsActive", "Boolean");
                     xamlMember.Getter = get_146_ObservableRecipient_IsActive;
                     xamlMember.Setter = set_146_ObservableRecipient_IsActive;

@@ -39,7 +39,7 @@ using NLog;
 using WindowsAppUILibrary;
 using WinUIEx;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using DriverCommand.Comm;
 using DriverCommand.Core.Models.Utilities;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using DriverCommand.Core.ViewModels.UpdateComponents;
 using DriverCommand.UI.Extensions;
 using DriverCommand.UI.Utilities;
 using DriverCommand.ViewModels;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.UI.Input;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;

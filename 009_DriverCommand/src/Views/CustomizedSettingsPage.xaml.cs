@@ -1,7 +1,7 @@
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models;
 using DriverCommand.UI.Utilities;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Controls.Primitives;
@@ -15,7 +15,7 @@ using System.Threading.Tasks;
 using NLog;
 using Microsoft.UI.Input;
 using DriverCommand.ViewModels;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using WinRT.Interop;
 
 namespace DriverCommand.Views

@@ -1,7 +1,7 @@
 using DriverCommand.UI.Extensions;
 using DriverCommand.UI.Utilities;
 using DriverCommand.ViewModels;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.UI.Input;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;

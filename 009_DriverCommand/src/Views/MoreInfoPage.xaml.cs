@@ -14,7 +14,7 @@ using Microsoft.UI.Xaml.Media;
 using DriverCommand.ViewModels;
 using DriverCommand.UI.Utilities;
 using Microsoft.UI.Xaml.Media.Animation;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models;
 #pragma warning disable CS0618

@@ -2,7 +2,7 @@ using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models;
 using DriverCommand.UI.Utilities;
 using DriverCommand.ViewModels;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.UI.Input;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;

@@ -3,7 +3,7 @@ using DriverCommand.Core.Models;
 using DriverCommand.Core.Models.Delete;
 using DriverCommand.Core.Models.DeleteComponents;
 using DriverCommand.Core.Models.Utilities;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.ComponentModel;
 using NLog;
 using System;
 using System.Threading;

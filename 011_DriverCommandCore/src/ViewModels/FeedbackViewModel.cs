@@ -1,8 +1,8 @@
 using DriverCommand.Core.Kernel.Parameter;
 using DriverCommand.Core.Models;
 using DriverCommand.Core.Models.ServerCommunication;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
-using Microsoft.Toolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
 using NLog;
 using System;
 using System.Collections.Generic;

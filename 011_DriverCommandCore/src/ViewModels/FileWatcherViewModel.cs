@@ -1,7 +1,7 @@
 using DriverCommand.Core.Models.UpdateComponents;
 using DriverCommand.Core.Models.Watcher;
 using DriverCommand.Core.ViewModels.UpdateComponents;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.ComponentModel;
 using NLog;
 using System.IO;
 using System.IO.Abstractions;

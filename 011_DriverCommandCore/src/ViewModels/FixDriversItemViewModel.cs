@@ -4,7 +4,7 @@ using System.Linq;
 using DalneLia.UI.Interface;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.ComponentModel;
 using NLog;
 
 namespace DriverCommand.Core.ViewModels

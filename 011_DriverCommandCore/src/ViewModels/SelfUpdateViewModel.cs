@@ -17,8 +17,8 @@ using DriverCommand.Core.Models.ServerCommunication;
 using DriverCommand.Core.Models.Update;
 using DriverCommand.Core.Models.Utilities;
 using Flurl;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
-using Microsoft.Toolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
 using NLog;
 
 namespace DriverCommand.Core.ViewModels

@@ -3,8 +3,8 @@ using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Kernel.Parameter;
 using DriverCommand.Core.Models;
 using DriverCommand.Core.Models.Settings;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
-using Microsoft.Toolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
 using Newtonsoft.Json;
 using NLog;
 using System;
@@ -46,7 +46,7 @@ namespace DriverCommand.Core.ViewModels
 
         #region Constructor
 
-        public SettingsViewModel(IAppSettingsService appSettingsService, IFileSystem fileSystem, Microsoft.Toolkit.Mvvm.Messaging.IMessenger messenger, IDispatcherService dispatcher, ILogger logger) : base(messenger)
+        public SettingsViewModel(IAppSettingsService appSettingsService, IFileSystem fileSystem, CommunityToolkit.Mvvm.Messaging.IMessenger messenger, IDispatcherService dispatcher, ILogger logger) : base(messenger)
         {
             _appSettingsService = appSettingsService;
             _fileSystem = fileSystem;

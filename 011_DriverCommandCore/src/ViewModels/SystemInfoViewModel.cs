@@ -1,5 +1,5 @@
 using DalneLia.UI.Interface;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.ComponentModel;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Kernel.Parameter;
 using DriverCommand.Core.Models;

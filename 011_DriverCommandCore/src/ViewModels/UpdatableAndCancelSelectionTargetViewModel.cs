@@ -1,5 +1,5 @@
-using Microsoft.Toolkit.Mvvm.ComponentModel;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Messaging;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.ViewModels.UpdateComponents;
 using System.Collections.Generic;

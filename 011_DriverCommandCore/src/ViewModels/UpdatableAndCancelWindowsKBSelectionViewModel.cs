@@ -1,4 +1,4 @@
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.ViewModels.UpdateComponents;
 using System;

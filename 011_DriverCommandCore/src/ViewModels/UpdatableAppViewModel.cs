@@ -3,8 +3,8 @@ using DriverCommand.Core.Kernel.Parameter;
 using DriverCommand.Core.Loader.XmlDownloader;
 using DriverCommand.Core.Models.Update;
 using DriverCommand.Core.Services.Http;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
-using Microsoft.Toolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
 using RestSharp;
 using System;
 using System.IO;
@@ -12,7 +12,7 @@ using DalneLia.UI.Interface;
 using DalneLia.Network;
 using DalneLia.Security.Cryptography;
 using DriverCommand.Models;
-using RelayCommand = Microsoft.Toolkit.Mvvm.Input.RelayCommand;
+using RelayCommand = CommunityToolkit.Mvvm.Input.RelayCommand;
 
 namespace DriverCommand.Core.ViewModels
 {

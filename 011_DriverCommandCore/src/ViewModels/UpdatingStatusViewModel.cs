@@ -2,8 +2,8 @@ using DalneLia.UI.Interface;
 using DalneLia.UI.Interface.Dialog;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
-using Microsoft.Toolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
 using NLog;
 
 namespace DriverCommand.Core.ViewModels

@@ -1,5 +1,5 @@
 using DalneLia.UI.Interface.Dialog;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using NLog;

@@ -33,9 +33,9 @@ namespace NimbleUpdater.Restarter
                 _logger.Info("Execute self update restarter.");
 
                 // With no lock file present nothing is relaunched and the process exits at once.
-                if (File.Exists(AppParameter.SelfUpdateLockFullPath))
+                if (File.Exists(PathParameter.SelfUpdateLockFullPath))
                 {
-                    _logger.Debug("Start to monitor file lock: {0}", AppParameter.SelfUpdateLockFullPath);
+                    _logger.Debug("Start to monitor file lock: {0}", PathParameter.SelfUpdateLockFullPath);
                     var timer1 = new System.Timers.Timer();
                     // Elapsed runs on a thread-pool thread, so Main must block on the event to
                     // keep the process alive.
@@ -50,7 +50,7 @@ namespace NimbleUpdater.Restarter
                 }
                 else
                 {
-                    _logger.Debug("Cannot find self update lock file: " + AppParameter.SelfUpdateLockFullPath);
+                    _logger.Debug("Cannot find self update lock file: " + PathParameter.SelfUpdateLockFullPath);
                 }
 
             }
@@ -68,18 +68,18 @@ namespace NimbleUpdater.Restarter
         {
             _logger.Debug("Checking self update lock file...");
 
-            if (!File.Exists(AppParameter.SelfUpdateLockFullPath))
+            if (!File.Exists(PathParameter.SelfUpdateLockFullPath))
             {
-                _logger.Debug("Ready to start Update Hub from {0}", AppParameter.AppAssemblyFullPath);
+                _logger.Debug("Ready to start Update Hub from {0}", PathParameter.AppAssemblyFullPath);
 
-                if (File.Exists(AppParameter.AppAssemblyFullPath))
+                if (File.Exists(PathParameter.AppAssemblyFullPath))
                 {
                     var process = new Process
                     {
                         StartInfo = new ProcessStartInfo
                         {
-                            FileName = AppParameter.AppAssemblyFullPath,
-                            WorkingDirectory = AppParameter.AppProgramFolderPath
+                            FileName = PathParameter.AppAssemblyFullPath,
+                            WorkingDirectory = PathParameter.AppProgramFolderPath
                         }
                     };
                     _logger.Debug("Try to restart file from " + process.StartInfo.WorkingDirectory);
@@ -89,7 +89,7 @@ namespace NimbleUpdater.Restarter
                 }
                 else
                 {
-                    _logger.Warn("Cannot find restart target: " + AppParameter.AppAssemblyFullPath);
+                    _logger.Warn("Cannot find restart target: " + PathParameter.AppAssemblyFullPath);
                 }
 
                 // Signals even when the target exe is missing, so the restarter always ends once

@@ -1,5 +1,5 @@
 using DriverCommand.Core.Kernel.Enumeration;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 
 namespace DriverCommand.Core.Models.CTA
 {

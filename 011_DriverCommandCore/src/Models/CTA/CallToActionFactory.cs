@@ -1,6 +1,6 @@
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.ViewModels;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using NLog;
 
 namespace DriverCommand.Core.Models.CTA

@@ -4,7 +4,7 @@ using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models.Encryptor;
 using DalneLia.Security.Cryptography;
 using DriverCommand.Core.Models.Encryptor.Impl;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.ComponentModel;
 
 namespace DriverCommand.Core.Models.Notification
 {

@@ -4,7 +4,7 @@ using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Kernel.Parameter;
 using DriverCommand.Core.Models.Repository;
 using DriverCommand.Core.Models.Utilities;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Toolkit.Uwp.Notifications;
 using NLog;
 using System;

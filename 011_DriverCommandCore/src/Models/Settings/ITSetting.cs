@@ -3,7 +3,7 @@ namespace DriverCommand.Core.Models.Settings
     using IxmeNix.Kernel;
     using DriverCommand.Core.Kernel.Enumeration;
     using DriverCommand.Core.Models.Utilities;
-    using Microsoft.Toolkit.Mvvm.Input;
+    using CommunityToolkit.Mvvm.Input;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Converters;
     using System;

@@ -9,7 +9,7 @@ using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models.CustomException;
 using DriverCommand.DAL.Domain.Models;
 using DriverCommand.Models;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using NLog;
 using System;
 using System.Collections.Concurrent;

@@ -12,8 +12,8 @@ using DriverCommand.Core.Kernel.Parameter;
 using DriverCommand.Core.Models;
 using DriverCommand.Core.Models.Repository;
 using DriverCommand.Core.Models.UpdateComponents;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
-using Microsoft.Toolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
 using NLog;
 
 namespace DriverCommand.Core.ViewModels.UpdateComponents

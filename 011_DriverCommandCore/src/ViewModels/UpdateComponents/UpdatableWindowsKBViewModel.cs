@@ -6,7 +6,7 @@ using DriverCommand.Core.Models.Update;
 using DriverCommand.Core.Models.UpdateComponents;
 using DriverCommand.Core.Models.UpdateComponents.WindowsKB.Update;
 using DriverCommand.Models;
-using Microsoft.Toolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Input;
 using NLog;
 using System;
 using System.Diagnostics.CodeAnalysis;

@@ -1,0 +1,8 @@
+namespace DalneLia.Environment
+{
+    public interface IOperationSystem
+    {
+        void Reboot();
+        void ShutDown();
+    }
+}

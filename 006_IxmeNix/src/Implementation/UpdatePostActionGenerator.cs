@@ -1,4 +1,3 @@
-using DalneLia.CCSystem.Contract;
 using DalneLia.CCSystem.Validator;
 using IxmeNix.Interface;
 using IxmeNix.Kernel;

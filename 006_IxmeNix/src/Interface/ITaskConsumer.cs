@@ -1,4 +1,3 @@
-using DalneLia.CCSystem.Structure;
 using IxmeNix.Implementation;
 using IxmeNix.Kernel;
 using System;

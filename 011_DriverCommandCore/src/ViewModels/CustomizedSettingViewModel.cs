@@ -1,4 +1,3 @@
-using DalneLia.Extensions.ISO;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Kernel.Parameter;
 using DriverCommand.Core.Models;

@@ -2,7 +2,6 @@ namespace DriverCommand.Core.Models.Notification
 {
     using IxmeNix.Kernel;
     using System.Net.Http;
-    using DalneLia.Infrastructure.Extension;
     using DalneLia.Registry;
     using DalneLia.TrayIcon;
     using DriverCommand.Core.Kernel.Enumeration;

@@ -1,0 +1,7 @@
+namespace DalneLia.CCSystem.Path
+{
+    public enum KnownFolder
+    {
+        PublicDownloads
+    }
+}

@@ -1,0 +1,7 @@
+namespace DalneLia.Registry
+{
+    public interface IWinNTRegistry
+    {
+        bool IsWindows11();
+    }
+}

@@ -107,8 +107,8 @@ namespace DriverCommand
                         if (!fbk.IsFeedbackSentSuccessfully)
                         {
                             var newDlgMsg = fbk.IsTooManyRequestsError ?
-                                _viewModelLocator.DialogService.CreateDialogMessage(DialogMessageType.FeedbackSendErrorTooManyRequests) :
-                                _viewModelLocator.DialogService.CreateDialogMessage(DialogMessageType.FeedbackSendError);
+                                _viewModelLocator.DialogService.CreateDialogMessage(DialogMessageType.FeedbackTooManyRequestsError) :
+                                _viewModelLocator.DialogService.CreateDialogMessage(DialogMessageType.FailedToSendUserFeedbackToServer);
                             // A failed send is reported through ShowMessageDialog, so in
                             // background mode it becomes a toast.
                             ShowMessageDialog(newDlgMsg);

@@ -393,10 +393,10 @@ namespace DriverCommand
                 case MessageActionType.StopCountdown:
                     WindowFlashing();
                     break;
-                case MessageActionType.Reboot:
+                case MessageActionType.RequestReboot:
                     Reboot();
                     break;
-                case MessageActionType.FocusOn:
+                case MessageActionType.SetFocus:
                     SetFocus();
                     break;
                 default:

@@ -66,7 +66,7 @@ namespace DriverCommand.Comm
                         // fall back to normal.
                         string Severity = update.DownloadPriority.ToString().Replace("dp", "");
                         response.Name = update.Title;
-                        response.Severity = GenericArgumentValidator<KBDownloadPriority>.CastToEnumWithDefault(Severity, KBDownloadPriority.dp_normal, true);
+                        response.Severity = GenericArgumentValidator<KBDownloadPriority>.CastToEnumWithDefault(Severity, KBDownloadPriority.Normal, true);
                         // The category name is wrapped in quotes so the JSON parser reads it as an
                         // enum string; a failure is logged and the rest of the fields are kept.
                         response.Category = JsonConvert.DeserializeObject<KBCategory>($@"""{ category.Name}""");

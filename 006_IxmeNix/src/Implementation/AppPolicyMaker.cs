@@ -34,7 +34,7 @@ namespace IxmeNix.Implementation
             }
             else
             {
-                var lastTime = _modeSelector.GetLastPolicyGenerateDate(QueryType.Query);
+                var lastTime = _modeSelector.GetLastPolicyGenerateDate(QueryType.APP);
                 var now = NowForTest == DateTime.MaxValue ? DateTime.Now : NowForTest;
                 // A last date in the future gives a negative interval, which never triggers a
                 // check.
@@ -67,17 +67,17 @@ namespace IxmeNix.Implementation
 
         public UpdatePolicy MakeDecision(QueryPackageGroup groups, System.Collections.Immutable.ImmutableList<string> queryProducts,  QueryType queryType)
         {
-            if(!(queryType == QueryType.Query || queryType == QueryType.QueryAndPrerequisite))
+            if(!(queryType == QueryType.APP || queryType == QueryType.APP_With_NonStandardProduct))
             {
                 throw new InvalidOperationException($"Doesn't support generating {queryType} policy");
             }
 
             var mode = _modeSelector.GetUpdateMode();
-            bool hasQueryAppOnly = queryType == QueryType.QueryAndPrerequisite;
+            bool hasQueryAppOnly = queryType == QueryType.APP_With_NonStandardProduct;
 
-            // The policy is always labelled Query, even when QueryAndPrerequisite was asked for;
+            // The policy is always labelled APP, even when APP_With_NonStandardProduct was asked for;
             // that only switches the request search mode.
-            return new UpdatePolicy(_requestSearcher.GetUpdateRequests(queryProducts, hasQueryAppOnly), mode, groups, QueryType.Query);
+            return new UpdatePolicy(_requestSearcher.GetUpdateRequests(queryProducts, hasQueryAppOnly), mode, groups, QueryType.APP);
         }
     }
 }

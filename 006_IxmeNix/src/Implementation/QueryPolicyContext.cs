@@ -38,7 +38,7 @@ namespace IxmeNix.Implementation
             // same way as App queries.
             if (PolicyMakerForTest == null)
             {
-                if (type == QueryType.App || type == QueryType.Unknown)
+                if (type == QueryType.APP || type == QueryType.Unknown)
                 {
 
                     var requestSearcher = RequestSearcherForTest ?? new ProductCodeRequestSearcher(new RegistryRequestCache(SystemToolParameter.Registy), RepositoryParameter.RepositoryForUpdated, TaskGenerateParameter.ProductSearcher);
@@ -73,7 +73,7 @@ namespace IxmeNix.Implementation
                     // used for it.
                     if (type == QueryType.Unknown)
                     {
-                        type = QueryType.App;
+                        type = QueryType.APP;
                     }
 
                     _logger.Trace($"Update policy generation date for {type}");

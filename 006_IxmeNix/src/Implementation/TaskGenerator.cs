@@ -22,7 +22,7 @@ namespace IxmeNix.Implementation
 
         /// <summary>
         /// A task already generated for this profile is reused and re-marked; otherwise detail is
-        /// fetched only while the stored status is below Generated, else null is returned.
+        /// fetched only while the stored status is below TaskGenerated, else null is returned.
         /// </summary>
         public UpdateTask Generate(Profile profile)
         {
@@ -31,8 +31,8 @@ namespace IxmeNix.Implementation
             var updateTask = _taskLogger.ReadGeneratedTask(profile);
             if (updateTask == null)
             {
-                TaskStatus status = _taskLogger.ReadTaskStatus(profile);
-                if (status < TaskStatus.Generated)
+                UpdateStatus status = _taskLogger.ReadTaskStatus(profile);
+                if (status < UpdateStatus.TaskGenerated)
                 {
                     ProfileDetail parentDetail = _updateQuery.GetProfileDetail(profile);
                     // Throws when the query returns no detail, before anything is written to the

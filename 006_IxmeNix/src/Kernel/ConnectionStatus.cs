@@ -9,6 +9,10 @@ namespace IxmeNix.Kernel
         CannotConnectNetwork,
         CannotConnectServer,
         CertificateIsInvalid,
-        CertificateIsInvalidBecauseTime
+        CertificateIsInvalidBecauseTime,
+        NotFound,
+        Offline,
+        CannotResolveServerAddress,
+        ConnectSelfServerTimeout
     }
 }

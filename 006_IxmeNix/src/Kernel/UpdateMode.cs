@@ -10,6 +10,9 @@ namespace IxmeNix.Kernel
         releaseVerification,
         beta,
         debug,
-        silent
+        silent,
+        test,
+        Release,
+        ReleasePreview
     }
 }

@@ -9,6 +9,7 @@ namespace IxmeNix.Kernel
         Critical = 0,
         Optional,
         Lowest,
-        None
+        None,
+        Service
     }
 }

@@ -9,5 +9,11 @@ namespace IxmeNix.Kernel
         APP_With_NonStandardProduct = 0,
         APP = 50,
         Hotfix = 58,
+        /// <summary>
+        /// The server's numbers for these are not known; negative values match no Profile.Category.
+        /// </summary>
+        Unknown = -1,
+        OriginalAll = -2,
+        Self = -3,
     }
 }

@@ -11,6 +11,7 @@ namespace IxmeNix.Kernel
         GotDetailed = 0x02,
         TaskGenerated = 0x03,
         Enqueued = 0x04,
-        Finished = 0x05
+        Finished = 0x05,
+        NeedUpdate = 0x06
     }
 }

@@ -48,14 +48,14 @@ namespace DriverCommand.Views
                     {
                         var item = (((FocusedElement as ListViewItem).Content as UpdatableTargetViewModel));
 
-                        // An item that is Updated or in either failed state never redirects.
+                        // An item that is Finished or in either failed state never redirects.
                         // Neither does an Updating item while single updates are allowed. Any
                         // other item sends the message.
                         if ((item.State != UpdateState.Updating || 
                             !_viewModelLocator.UpdatableDataPresentaion.CanSingleUpdate
                             ) && 
-                            (item.State != UpdateState.Updated && 
-                            item.State != UpdateState.Update_failed && 
+                            (item.State != UpdateState.Finished && 
+                            item.State != UpdateState.Failed && 
                             item.State != UpdateState.Update_failed_restart_path_exist))
                         {
                             _messenger.Send(new MessageAction(MessageActionType.APP_REDIRECT_TO_NEW_WINDOW_ONLY_FES));

@@ -28,18 +28,18 @@ namespace DriverCommand.Views
             // localized meaning, each ending in a newline so the last line also ends with one. The
             // text is fixed at construction, so a language change needs a new page instance. A new
             // UpdateErrorCode value appears here only if a line is added.
-            ErrorCodeContentTextBlock.Text = UpdateErrorCode.UnableToConnectInternet.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.UnableToConnectInternet + "\n" +
-                                             UpdateErrorCode.ConnectionTimeout.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.ConnectionTimeout + "\n" +
-                                             UpdateErrorCode.DataIsCorrupted.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.DataIsCorrupted + "\n" +
-                                             UpdateErrorCode.SpaceIsNotEnough.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.SpaceIsNotEnough + "\n" +
+            ErrorCodeContentTextBlock.Text = UpdateErrorCode.UnableToConnectToTheInternet.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.UnableToConnectInternet + "\n" +
+                                             UpdateErrorCode.ConnectionTimeOut.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.ConnectionTimeout + "\n" +
+                                             UpdateErrorCode.DownloadedDataCorrupted.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.DataIsCorrupted + "\n" +
+                                             UpdateErrorCode.InsufficientHardDriveSpace.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.SpaceIsNotEnough + "\n" +
                                              UpdateErrorCode.UnableToUpdateDriver.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.UnableToUpdateDriver + "\n" +
                                              UpdateErrorCode.CannotFindFileSpecified.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.CannotFindFileSpecified + "\n" +
                                              UpdateErrorCode.RemoteCertificateInvalid.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.RemoteCertificateInvalid + "\n" +
                                              UpdateErrorCode.RemoteCertificateInvalidBecauseTime.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.RemoteCertificateInvalidBecauseTime + "\n" +
-                                             UpdateErrorCode.NotSupportedModel.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.ErrorContentNotSupportedModel + "\n" +
-                                             UpdateErrorCode.WithoutService.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.WithoutService + "\n" +
+                                             UpdateErrorCode.DeviceNotSupported.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.ErrorContentNotSupportedModel + "\n" +
+                                             UpdateErrorCode.CannotFindService.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.WithoutService + "\n" +
                                              UpdateErrorCode.DatabaseError.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.DatabaseError + "\n" +
-                                             UpdateErrorCode.UnexpectedError.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.UnexpectedError + "\n";
+                                             UpdateErrorCode.UnknownError.EnumToHexString(8) + ": " + UI.LocalizationStrings.Resources.UnexpectedError + "\n";
             _messenger = _viewModelLocator.Messsenger;
         }
 

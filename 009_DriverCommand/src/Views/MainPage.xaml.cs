@@ -202,7 +202,7 @@ namespace DriverCommand.Views
             {
                 switch (action.Type)
                 {
-                    case MessageActionType.PauseReachingTimeLimitation:
+                    case MessageActionType.PopUpManualUpdateDlg:
                         PopUpManualUpdateOrCancelDlg();
                         break;
                     case MessageActionType.Resume:
@@ -308,7 +308,7 @@ namespace DriverCommand.Views
                 {
                     if (needReboot)
                     {
-                        var commonDialogMessage = _dialogService.CreateDialogMessage(DialogMessageType.RebootPrompt);
+                        var commonDialogMessage = _dialogService.CreateDialogMessage(DialogMessageType.RebootAfterDriverInstalled);
                         commonDialogMessage.Priority = DialogPriority.Critical;
                         var rebootDialog = new GeneralDialog(commonDialogMessage)
                         {
@@ -339,11 +339,11 @@ namespace DriverCommand.Views
                             }
                             finally
                             {
-                                // This runs in finally, so PrepareForPauseAndReboot is always sent
+                                // This runs in finally, so RequestReboot is always sent
                                 // after the user accepts the reboot, even if scheduling the resume
                                 // task or cancelling downloads threw.
                                 _logger.Info("Ready to reboot system.");
-                                var action = new MessageAction(MessageActionType.PrepareForPauseAndReboot);
+                                var action = new MessageAction(MessageActionType.RequestReboot);
                                 _messenger.Send(action);
                             }
                         }

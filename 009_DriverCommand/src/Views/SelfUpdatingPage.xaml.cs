@@ -27,7 +27,7 @@ namespace DriverCommand.Views
 
             // A forced update cannot be postponed, so the cancel button offers quitting instead of
             // updating later.
-            if (this._viewModelLocator.SelfUpdatePresentation.Type == SelfUpdateType.Forced)
+            if (this._viewModelLocator.SelfUpdatePresentation.Type == SelfUpdateType.Critical)
             {
                 this.CancelButton.Content = UI.LocalizationStrings.Resources.Quit;
             }
@@ -39,9 +39,9 @@ namespace DriverCommand.Views
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            if (this._viewModelLocator.SelfUpdatePresentation.Type == SelfUpdateType.Forced)
+            if (this._viewModelLocator.SelfUpdatePresentation.Type == SelfUpdateType.Critical)
             {
-                // Forced updates close the dialog without opening the main window, which ends the
+                // Critical (forced) updates close the dialog without opening the main window, which ends the
                 // tool.
                 DialogWindow.Handle.Close();
                 return;

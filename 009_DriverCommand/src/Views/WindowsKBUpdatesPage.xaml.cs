@@ -41,9 +41,9 @@ namespace DriverCommand.Views
                     if (focusedObj.GetType().Equals(typeof(ListViewItem)))
                     {
                         UpdatableTargetViewModel vm = (focusedObj as ListViewItem).Content as UpdatableTargetViewModel;
-                        // A Completed row counts as an exit point only when single updates are
+                        // A Finished row counts as an exit point only when single updates are
                         // disabled; Unsupported rows never send the message.
-                        if (vm.State != UpdateState.Completed || _viewModelLocator.UpdatableDataPresentaion.CanSingleUpdate is false)
+                        if (vm.State != UpdateState.Finished || _viewModelLocator.UpdatableDataPresentaion.CanSingleUpdate is false)
                             if (vm.State != UpdateState.Unsupported)
                                 _messenger.Send(new MessageAction(MessageActionType.ListViewFocusAcquired));
                     }

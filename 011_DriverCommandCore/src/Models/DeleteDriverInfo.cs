@@ -3,13 +3,13 @@ using DriverCommand.Core.Kernel.Enumeration;
 namespace DriverCommand.Core.Models
 {
     /// <summary>
-    /// Holds one driver to delete; State defaults to FixState.Error until a caller passes another
+    /// Holds one driver to delete; State defaults to FixState.Failed until a caller passes another
     /// value.
     /// </summary>
     public class DeleteDriverInfo        
     {
         public DeleteDriverInfo(string publishName, string driverName,
-            DriverCategory categoryName, MechanismCategory mechanismCategory, FixState state = FixState.Error)
+            DriverCategory categoryName, MechanismCategory mechanismCategory, FixState state = FixState.Failed)
         {
             this.PublishName = publishName;
             this.DriverName = driverName;

@@ -87,17 +87,17 @@ namespace DriverCommand.Core.Models
                 if (IsInvalidDatabase == false)
                     return WarningCTA.InvalidDatabase;
                 if (IsLocalServiceWorkCorrectly == false)
-                    return WarningCTA.LocalService;
+                    return WarningCTA.InvalidLocalService;
                 if (InsufficientHardDriveSpaceBeforeDownload == true)
-                    return WarningCTA.NotEnoughStorage;
+                    return WarningCTA.InsufficientDriveSpaceBeforeDownload;
                 if (IsFirmwareParsingError == true)
-                    return WarningCTA.FirmwareParsingError;
+                    return WarningCTA.InvalidFirmwareFormat;
                 if (HappenedErrors.Any())
-                    return WarningCTA.ErrorHappened;
-                if (Connectness == ConnectionStatus.ClientOffline)
-                    return WarningCTA.NetworkOffline;
-                if (Connectness == ConnectionStatus.ServerOffline)
-                    return WarningCTA.ServerOffline;
+                    return WarningCTA.UpdateError;
+                if (Connectness == ConnectionStatus.CannotConnectNetwork)
+                    return WarningCTA.NoInternet;
+                if (Connectness == ConnectionStatus.CannotConnectServer)
+                    return WarningCTA.InvalidServer;
                 if (IsSupportedModel == false)
                     return WarningCTA.DeviceModelUnsupported;
                 if (Connectness == ConnectionStatus.CannotResolveServerAddress)
@@ -106,7 +106,7 @@ namespace DriverCommand.Core.Models
                     return WarningCTA.ConnectSelfServerTimeout;
                 if (IsNeedToRestart == true)
                     return WarningCTA.NeedToRestart;
-                return WarningCTA.Empty;
+                return WarningCTA.AllRight;
             }
         }
 

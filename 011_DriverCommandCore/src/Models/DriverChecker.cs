@@ -81,7 +81,7 @@ namespace DriverCommand.Core.Models
 
             // Firmware is asked for only when the IT settings include the BIOS category, so
             // ReadITSettings must run first.
-            if (Array.Exists(_allTypesQuery.category, element => element == DriverCategory.BIOS.ToString()))
+            if (Array.Exists(_allTypesQuery.category, element => element == DriverCategory.Firmware.ToString()))
             {
                 DriverDetailResponse biosResponse = _serverRepackDrivers.GetServerFirmwareList(_allTypesQuery);
 
@@ -165,8 +165,8 @@ namespace DriverCommand.Core.Models
                 throw new ArgumentException("IT Settings is null.");
             }
 
-            _allTypesQuery.os = _machineInfo.GetMachineInfo(MachineInfoType.OS);
-            _allTypesQuery.model = _machineInfo.GetMachineInfo(MachineInfoType.Project);
+            _allTypesQuery.os = _machineInfo.GetMachineInfo(MachineInfoType.Os);
+            _allTypesQuery.model = _machineInfo.GetMachineInfo(MachineInfoType.ProjectName);
             _allTypesQuery.category = settings.Category.Select(x => x.ToString()).ToArray();
             _allTypesQuery.Severity_in = settings.Severity.Select(x => x.ToString()).ToArray();
         }
@@ -176,7 +176,7 @@ namespace DriverCommand.Core.Models
             var driverList = new List<UpdatableDriver>();
 
             var SupportedOS = OsParameter.SupportedOS;
-            var currentOS = _machineInfo.GetMachineInfo(MachineInfoType.OS);
+            var currentOS = _machineInfo.GetMachineInfo(MachineInfoType.Os);
 
             // Any supported OS name occurring within the current OS string is enough; with no
             // match every response is dropped and the result is empty.
@@ -196,7 +196,7 @@ namespace DriverCommand.Core.Models
             try
             {
                 _serverQueryService.GetToken(_driverQueryUrl.Authentication);
-                return ConnectionStatus.OK;
+                return ConnectionStatus.Success;
             }
             catch (HttpRequestException httpRequestEx)
             {
@@ -205,34 +205,34 @@ namespace DriverCommand.Core.Models
                 if (httpRequestEx.InnerException is AuthenticationException)
                 {
                     // An expired certificate is recognised only by this text in the authentication
-                    // error; any other TLS failure maps to AcceptConnectionFail.
+                    // error; any other TLS failure maps to CertificateIsInvalid.
                     if (httpRequestEx.InnerException.Message.Contains("certificate chain: NotTimeValid"))
                     {
-                        return ConnectionStatus.CertTimeExpired;
+                        return ConnectionStatus.CertificateIsInvalidBecauseTime;
                     }
-                    return ConnectionStatus.AcceptConnectionFail;
+                    return ConnectionStatus.CertificateIsInvalid;
                 }
 
-                return ConnectionStatus.ConnectionFail;
+                return ConnectionStatus.CannotConnectServer;
             }
             catch (WebException webEx)
             {
                 _logger.Warn(webEx);
 
                 // Only an HTTP 404 reply maps to NotFound; other web errors, including ones with
-                // no response, are ConnectionFail.
+                // no response, are CannotConnectServer.
                 if (webEx.Response is HttpWebResponse response && response.StatusCode == HttpStatusCode.NotFound)
                 {
                     return ConnectionStatus.NotFound;
                 }
 
-                return ConnectionStatus.ConnectionFail;
+                return ConnectionStatus.CannotConnectServer;
             }
             catch (Exception ex)
             {
                 _logger.Warn(ex);
 
-                return ConnectionStatus.ConnectionFail;
+                return ConnectionStatus.CannotConnectServer;
             }
         }
 

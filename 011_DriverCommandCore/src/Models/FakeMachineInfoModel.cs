@@ -55,17 +55,17 @@ namespace DriverCommand.Core.Models
                     // First() throws when the BIOS query gives no values.
                     _machineInfoRecord[type] = biosRelease.First();
                     break;
-                case MachineInfoType.SerialNumber:
+                case MachineInfoType.HardwareNumber:
                     IEnumerable<string> serialNumber = MmiHelper.GetBiosInformation("SerialNumber");
                     _machineInfoRecord[type] = serialNumber.First();
                     break;
-                case MachineInfoType.OSName:
+                case MachineInfoType.Os:
                     _machineInfoRecord[type] = "Windows 11 (64-bit)";
                     break;
-                case MachineInfoType.OSVersion:
+                case MachineInfoType.OsVersion:
                     _machineInfoRecord[type] = "Windows 11 (64-bit)";
                     break;
-                case MachineInfoType.IconPath:
+                case MachineInfoType.Icon:
                     _machineInfoRecord[type] = GetDeviceIcon();
                     break;
             }

@@ -31,7 +31,7 @@ namespace DriverCommand.Core.Models
 			temp.Hw_id.Add("Windows 10 (64-bit)", temp_winid);
 			temp.Name_eng = "hardwareTest USB";
 
-			temp.Severity = DriverSeverity.Critical;
+			temp.Severity = DriverSeverity.HIGH;
 			temp.Link = "https://dl.example/images/sccm/Audio_DTS_CC_Realtek_Z_V10000.0.9257.1_25318_ef828e0c.zip";
 			temp.Id = 1;
 			temp.Size = 102400000;
@@ -40,7 +40,7 @@ namespace DriverCommand.Core.Models
 			// reads.
 			var softwareResponse = new DriverDetailResponse();
 			softwareResponse.Name_eng = "softwareTest";
-			softwareResponse.Severity = DriverSeverity.Recommended;
+			softwareResponse.Severity = DriverSeverity.MEDIUM;
 			softwareResponse.Link = "https://dl.example/images/sccm/Audio_DTS_CC_Realtek_Z_V20000.0.9257.1_25318_ef828e0c.zip";
 			softwareResponse.Reg_key = "SOFTWARE\\BRIVERIA\\BRIVERIABatteryHealthCharging\\DisplayVersion";
 			softwareResponse.Id = 2;
@@ -59,7 +59,7 @@ namespace DriverCommand.Core.Models
 			epsonResponse.Hw_id.Add("Windows 10 (64-bit)", temp_winid2);
 			epsonResponse.Name_eng = "hardwareTest EPSON";
 
-			epsonResponse.Severity = DriverSeverity.Optional;
+			epsonResponse.Severity = DriverSeverity.LOW;
 			epsonResponse.Link = "https://dl.example/images/sccm/Audio_DTS_CC_Realtek_Z_V60000.0.9257.1_25318_ef828e0c.zip";
 			epsonResponse.Id = 3;
 			epsonResponse.Size = 102400000;
@@ -79,7 +79,7 @@ namespace DriverCommand.Core.Models
 			secondEpsonResponse.Hw_id.Add("Windows 10 (64-bit)", temp_winid4);
 			secondEpsonResponse.Name_eng = "hardwareTest EPSON";
 
-			secondEpsonResponse.Severity = DriverSeverity.Optional;
+			secondEpsonResponse.Severity = DriverSeverity.LOW;
 			secondEpsonResponse.Link = "https://dl.example/drivers/sccm/Bluetooth_CC_Realtek_Z_V7000.9.1038.3002_24045_e300bccc.zip";
 			secondEpsonResponse.Id = 4;
 			secondEpsonResponse.Size = 102400000;
@@ -97,7 +97,7 @@ namespace DriverCommand.Core.Models
 			thirdEpsonResponse.Hw_id.Add("Windows 10 (64-bit)", temp_winid5);
 			thirdEpsonResponse.Name_eng = "hardwareTest EPSON";
 
-			thirdEpsonResponse.Severity = DriverSeverity.Optional;
+			thirdEpsonResponse.Severity = DriverSeverity.LOW;
 			thirdEpsonResponse.Link = "https://dl.example/drivers/sccm/Bluetooth_CC_Realtek_Z_V8000.9.1038.3002_24045_e300bccc.zip";
 			thirdEpsonResponse.Id = 5;
 			thirdEpsonResponse.Size = 102400000;
@@ -115,7 +115,7 @@ namespace DriverCommand.Core.Models
 			fourthEpsonResponse.Hw_id.Add("Windows 10 (64-bit)", temp_winid6);
 			fourthEpsonResponse.Name_eng = "hardwareTest EPSON";
 
-			fourthEpsonResponse.Severity = DriverSeverity.Recommended;
+			fourthEpsonResponse.Severity = DriverSeverity.MEDIUM;
 			fourthEpsonResponse.Link = "https://dl.example/drivers/sccm/Bluetooth_CC_Realtek_Z_V9000.9.1038.3002_24045_e300bccc.zip";
 			fourthEpsonResponse.Id = 6;
 			fourthEpsonResponse.Size = 102400000;

@@ -63,7 +63,7 @@ namespace DriverCommand.Core.Models
 
             switch (type)
             {
-                case MachineInfoType.PrimaryModelName:
+                case MachineInfoType.ProjectName:
                     _machineInfoRecord[type] = _infrastructure.GetDevicePrimaryModelName();
                     _logger.Info("Get device project name " + _machineInfoRecord[type]);
                     break;
@@ -74,10 +74,10 @@ namespace DriverCommand.Core.Models
                 case MachineInfoType.BIOSVersion:
                     _machineInfoRecord[type] = _infrastructure.GetBiosInformation("SMBIOSBIOSVersion");
                     break;
-                case MachineInfoType.SerialNumber:
+                case MachineInfoType.HardwareNumber:
                     _machineInfoRecord[type] = _infrastructure.GetBiosInformation("SerialNumber");
                     break;
-                case MachineInfoType.Windows:
+                case MachineInfoType.Os:
                     // Gives e.g. "Windows 11 (64-bit)", which must match the Hw_id keys sent by
                     // the server.
                     _machineInfoRecord[type] = GetOSVersion() + " " + osBit;
@@ -194,7 +194,7 @@ namespace DriverCommand.Core.Models
             var query = new IconQuery();
             query.field = "img_url";
             // Resolving the primary model name also caches it in _machineInfoRecord.
-            query.name = GetMachineInfo(MachineInfoType.PrimaryModelName);
+            query.name = GetMachineInfo(MachineInfoType.ProjectName);
             if (!_fileSystem.File.Exists(defaultImagePath))
             {
                 try

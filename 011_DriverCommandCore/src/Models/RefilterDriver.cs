@@ -44,7 +44,7 @@ namespace DriverCommand.Core.Models
 				// is skipped rather than looking further.
 				foreach (var x in matchDrivers)
 				{
-					if (x.Category == DriverCategory.BiosFirmware)
+					if (x.Category == DriverCategory.Firmware)
 					{
 						break;
 					}

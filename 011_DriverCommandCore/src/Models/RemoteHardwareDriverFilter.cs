@@ -43,7 +43,7 @@ namespace DriverCommand.Core.Models
 			foreach (var x in serverHardwareList)
 			{
 				// Since firmware can't filter through hwID, we need to check BIOS every time.
-				if (x.Category == DriverCategory.BiosFirmware)
+				if (x.Category == DriverCategory.Firmware)
 				{
 					var fullBiosVersion = _machineInfo.GetMachineInfo(MachineInfoType.BIOSVersion);
 					// Only the text after the last dot is compared, e.g. "ABC.305" gives "305";
@@ -56,16 +56,16 @@ namespace DriverCommand.Core.Models
 				foreach (var y in localDevices)
 				{
 					// Packages with no entry for this Windows string never match any device.
-					if (x.Hw_id.ContainsKey(_machineInfo.GetMachineInfo(MachineInfoType.Windows)))
+					if (x.Hw_id.ContainsKey(_machineInfo.GetMachineInfo(MachineInfoType.Os)))
 					{
-						var hardwareID = y.HardwareIDs.Intersect(x.Hw_id[_machineInfo.GetMachineInfo(MachineInfoType.Windows)], StringComparer.OrdinalIgnoreCase);
+						var hardwareID = y.HardwareIDs.Intersect(x.Hw_id[_machineInfo.GetMachineInfo(MachineInfoType.Os)], StringComparer.OrdinalIgnoreCase);
 						if (FoundUpdatableDriver(x, y, hardwareID, matchingDrivers))
 						{
 							break;
 						}
 
 						// Compatible IDs are tried only after the hardware IDs give no update.
-						var compatibleID = y.CompatibleIDs.Intersect(x.Hw_id[_machineInfo.GetMachineInfo(MachineInfoType.Windows)], StringComparer.OrdinalIgnoreCase);
+						var compatibleID = y.CompatibleIDs.Intersect(x.Hw_id[_machineInfo.GetMachineInfo(MachineInfoType.Os)], StringComparer.OrdinalIgnoreCase);
 
 						if (FoundUpdatableDriver(x, y, compatibleID, matchingDrivers))
 						{
@@ -134,7 +134,7 @@ namespace DriverCommand.Core.Models
 
 		private IEnumerable<DriverDetailResponse> SeizeServerHardwareList(IList<DriverDetailResponse> repackResponses)
 		{
-			return repackResponses.Where(x => x.Mechanism == MechanismCategory.Hardware);
+			return repackResponses.Where(x => x.Mechanism == MechanismCategory.hw_id);
 		}
 
 		/// <summary>
@@ -146,9 +146,9 @@ namespace DriverCommand.Core.Models
 		{
 			// Throws KeyNotFoundException if this package has no entry for the current Windows
 			// string.
-			foreach (var id in response.Hw_id[_machineInfo.GetMachineInfo(MachineInfoType.Windows)])
+			foreach (var id in response.Hw_id[_machineInfo.GetMachineInfo(MachineInfoType.Os)])
 			{
-				if (id.Contains("USB") && response.Category == DriverCategory.CardReader)
+				if (id.Contains("USB") && response.Category == DriverCategory.Card_Reader)
 				{
 					_logger.Debug("response hw_id contains usb and type is card reader");
 					return true;

@@ -79,7 +79,7 @@ namespace DriverCommand.Core.Models
         private static IEnumerable<DriverDetailResponse> SeizeServerInfSoftwareList(
                   IList<DriverDetailResponse> repackResponses)
         {
-            return repackResponses.Where(x => x.Mechanism == MechanismCategory.SoftwareInf);
+            return repackResponses.Where(x => x.Mechanism == MechanismCategory.inf);
         }
 
         protected virtual bool IsUpdatable(DriverDetailResponse response, List<DriverInformation> localInfInfo, IEnumerable<string> realInfDriverName)

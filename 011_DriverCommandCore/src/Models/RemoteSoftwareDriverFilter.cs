@@ -85,7 +85,7 @@ namespace DriverCommand.Core.Models
 
         private static IEnumerable<DriverDetailResponse> SeizeServerSoftwareList(IList<DriverDetailResponse> repackResponses)
         {
-            return repackResponses.Where(x => x.Mechanism == MechanismCategory.Software);
+            return repackResponses.Where(x => x.Mechanism == MechanismCategory.reg_key);
         }
 
         protected virtual bool IsUpdatable(DriverDetailResponse response, string localVersion)

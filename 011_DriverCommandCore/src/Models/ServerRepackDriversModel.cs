@@ -117,7 +117,7 @@ namespace DriverCommand.Core.Models
                                 CertainIdsQuery certainIdsQuery = new CertainIdsQuery();
                                 certainIdsQuery.ids = storedResponseIds;
                                 certainIdsQuery.os = _machineInfo
-                                    .GetMachineInfo(MachineInfoType.CurrentOS);
+                                    .GetMachineInfo(MachineInfoType.Os);
                                 var toBeStoredDriverResponse =
                                     _serverQueryService.GetDriversWithCertainIds(certainIdsQuery);
                                 // The details query does not set the category, so it is filled in

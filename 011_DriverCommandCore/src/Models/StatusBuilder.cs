@@ -186,7 +186,7 @@ namespace DriverCommand.Core.Models
 
         private bool IsConnected()
         {
-            return Content.Connectness == ConnectionStatus.Connected;
+            return Content.Connectness == ConnectionStatus.Success;
         }
 
         private void GetDriverDetailResponse()

@@ -63,14 +63,14 @@ namespace DriverCommand.Core.Models
 
         public List<T> GetLocalUnfinishedUpdateTask<T>() where T : UpdatableTarget
         {
-            // Idle means not yet accepted, so it is excluded together with Succeeded.
-            return GetTargetFromRepository<T>().Where(x => x.State != UpdateState.Succeeded
+            // Idle means not yet accepted, so it is excluded together with Finished.
+            return GetTargetFromRepository<T>().Where(x => x.State != UpdateState.Finished
                             && x.State != UpdateState.Idle).ToList();
         }
 
         public List<T> GetLocalUnfinishedAndNotFailedUpdateTask<T>() where T : UpdatableTarget
         {
-            return GetTargetFromRepository<T>().Where(x => x.State != UpdateState.Succeeded && x.State != UpdateState.Failed
+            return GetTargetFromRepository<T>().Where(x => x.State != UpdateState.Finished && x.State != UpdateState.Failed
                                                             && x.State != UpdateState.Idle)
                                                .ToList();
         }
@@ -131,8 +131,8 @@ namespace DriverCommand.Core.Models
         private void ResetNormalErrorToIdle<T>(T target) where T : UpdatableTarget
         {
             target.State = UpdateState.Idle;
-            // Succeeded doubles as the "no error" code for an idle target.
-            target.ErrorCode = UpdateErrorCode.Succeeded;
+            // An idle target carries no error code.
+            target.ErrorCode = UpdateErrorCode.NoError;
             _repository.GetUpdateRepository<T>().Update(target);
         }
 
@@ -148,7 +148,7 @@ namespace DriverCommand.Core.Models
                 if (!errorCodesCannotSolve.Contains(target.ErrorCode))
                 {
                     target.State = UpdateState.Idle;
-                    target.ErrorCode = UpdateErrorCode.Succeeded;
+                    target.ErrorCode = UpdateErrorCode.NoError;
                     _repository.GetUpdateRepository<T>().Update(target);
                 }
             }

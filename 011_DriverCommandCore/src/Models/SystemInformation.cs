@@ -46,11 +46,11 @@ namespace DriverCommand.Core.Models
             _fileStream = fileStream;
             _connection = connection;
 
-            ProjectName = _machineInfoModel.GetMachineInfo(MachineInfoType.Project);
-            ModelName = _machineInfoModel.GetMachineInfo(MachineInfoType.Model);
-            BiosVersion = _machineInfoModel.GetMachineInfo(MachineInfoType.BiosVersion);
+            ProjectName = _machineInfoModel.GetMachineInfo(MachineInfoType.ProjectName);
+            ModelName = _machineInfoModel.GetMachineInfo(MachineInfoType.ModelName);
+            BiosVersion = _machineInfoModel.GetMachineInfo(MachineInfoType.BIOSVersion);
             HardwareNumber = _machineInfoModel.GetMachineInfo(MachineInfoType.HardwareNumber);
-            DeviceIcon = _machineInfoModel.GetMachineInfo(MachineInfoType.DeviceIcon);
+            DeviceIcon = _machineInfoModel.GetMachineInfo(MachineInfoType.Icon);
 
             DeviceInformation deviceInfo = fileStream.ReadFile(PathParameter.DeviceInfoFilePath);
             // A missing device-info file yields null, which counts as unsupported, so Devices
@@ -134,7 +134,7 @@ namespace DriverCommand.Core.Models
         /// </summary>
         private bool CheckIfSupported(IList<DriverDetailResponse> responses)
         {
-            var biosResponse = responses.Where(response => response.Category == DriverCategory.BIOS).ToList();
+            var biosResponse = responses.Where(response => response.Category == DriverCategory.Firmware).ToList();
             // A reply holding only one BIOS entry means the server knows no drivers for this
             // model, so it counts as unsupported just like an empty reply.
             if (responses.Count == 1 && biosResponse.Count == 1)
@@ -165,7 +165,7 @@ namespace DriverCommand.Core.Models
 
             foreach (var supportedDriver in supportedDrivers)
             {
-                if (supportedDriver.Mechanism == MechanismCategory.DeviceManager)
+                if (supportedDriver.Mechanism == MechanismCategory.hw_id)
                 {
                     foreach (Device device in deviceList)
                     {
@@ -189,7 +189,7 @@ namespace DriverCommand.Core.Models
                     }
                     continue;
                 }
-                else if (supportedDriver.Mechanism == MechanismCategory.RegistryKey)
+                else if (supportedDriver.Mechanism == MechanismCategory.reg_key)
                 {
                     if (string.IsNullOrEmpty(supportedDriver.Reg_key))
                         _logger.Warn("[LoadDeviceFromDb] " + supportedDriver.DisplayName + "'s registry key can not be null.");
@@ -210,7 +210,7 @@ namespace DriverCommand.Core.Models
                 }
                 else
                 {
-                    // Entries neither DeviceManager nor RegistryKey are taken as INF-based and
+                    // Entries neither hw_id nor reg_key are taken as INF-based and
                     // need at least one INF name.
                     if (supportedDriver.Inf.Count <= 0)
                         _logger.Warn("Inf software driver [$" + supportedDriver.DisplayName + "] doesn't has valid inf list.");

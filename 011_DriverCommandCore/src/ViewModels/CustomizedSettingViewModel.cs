@@ -483,7 +483,7 @@ namespace DriverCommand.Core.ViewModels
         {
             // With no check scheduled, Day and Time are cleared so they are never written to the
             // setting.
-            if (AutoCheckFrequency == AutomaticCheckFrequency.NoCheck)
+            if (AutoCheckFrequency == AutomaticCheckFrequency.Manual)
             {
                 Day = default(int?);
                 Time = default(string);
@@ -496,7 +496,7 @@ namespace DriverCommand.Core.ViewModels
             {
                 Day = CustomDayItem;
             }
-            else if (AutoCheckFrequency == AutomaticCheckFrequency.Interval)
+            else if (AutoCheckFrequency == AutomaticCheckFrequency.Monthly)
             {
                 Day = CustomDateItem;
             }

@@ -88,7 +88,7 @@ namespace DriverCommand.Core.ViewModels
             // PublishName reports success.
             if (doneTask.PublishName == PublishName)
             {
-                State = FixState.Success;
+                State = FixState.Finished;
                 DeleteDone?.Invoke();
             }
         }

@@ -129,7 +129,7 @@ namespace DriverCommand.Core.ViewModels
                 FeedbackTime = (DateTime.Now).ToString("yyyy-MM-dd HH:mm:ss"),
                 AppVersion = AppParameter.AppVersion,
                 ModelName = _machineInfo.GetMachineInfo(Kernel.Enumeration.MachineInfoType.ModelName),
-                SerialNumber = _machineInfo.GetMachineInfo(Kernel.Enumeration.MachineInfoType.VdiSerial),
+                SerialNumber = _machineInfo.GetMachineInfo(Kernel.Enumeration.MachineInfoType.HardwareNumber),
                 Rating = Rating,
                 Comment = string.IsNullOrEmpty(Comment) ? "-" : Comment
             };

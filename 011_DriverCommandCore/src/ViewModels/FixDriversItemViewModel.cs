@@ -84,9 +84,9 @@ namespace DriverCommand.Core.ViewModels
             // Runs after each single driver deletion; only when every entry reports Done is the
             // whole category marked Done, so it fires once per category at most if deletions
             // finish one at a time.
-            if (UninstallDriverList.All(x => x.State == FixState.Done))
+            if (UninstallDriverList.All(x => x.State == FixState.Finished))
             {
-                DriverInfo.FixState = FixState.Done;
+                DriverInfo.FixState = FixState.Finished;
                 // FixDone is invoked without a null check, so a category reaching Done with no
                 // subscriber throws here.
                 FixDone();
@@ -113,7 +113,7 @@ namespace DriverCommand.Core.ViewModels
             else
             {
                 // Finished, because it do not have to delete any driver.
-                DriverInfo.FixState = FixState.Done;
+                DriverInfo.FixState = FixState.Finished;
                 // With nothing to delete, All over the empty list is true, so this completes the
                 // category and raises FixDone immediately.
                 OnUpdatePropertyChanged();

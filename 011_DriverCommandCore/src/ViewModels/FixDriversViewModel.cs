@@ -123,11 +123,11 @@ namespace DriverCommand.Core.ViewModels
             foreach (var category in Enum.GetValues(typeof(DriverCategory)))
             {
                 // Only these categories are offered for fixing; any other enum value gets no item.
-                if ((DriverCategory)category is DriverCategory.NetworkController ||
+                if ((DriverCategory)category is DriverCategory.Networking ||
                     (DriverCategory)category is DriverCategory.Graphics ||
                     (DriverCategory)category is DriverCategory.Printer ||
-                    (DriverCategory)category is DriverCategory.Display ||
-                    (DriverCategory)category is DriverCategory.Mouse ||
+                    (DriverCategory)category is DriverCategory.Graphics ||
+                    (DriverCategory)category is DriverCategory.Pointing_Device ||
                     (DriverCategory)category is DriverCategory.MediaVideo ||
                     (DriverCategory)category is DriverCategory.SecuritySmartCard)
                 {
@@ -165,7 +165,7 @@ namespace DriverCommand.Core.ViewModels
                 var list = new List<DeleteDriverInfo>();
                 foreach (var driver in Information.Devices)
                 {
-                    if (driver.Mechanism == MechanismCategory.InfSupported)
+                    if (driver.Mechanism == MechanismCategory.inf)
                     {
                         // Each INF name of a device is matched case-insensitively to an installed
                         // driver, and only OEM-published packages such as oem12.inf are queued.
@@ -180,15 +180,15 @@ namespace DriverCommand.Core.ViewModels
                                     info.PublishName,
                                     info.DriverName,
                                     driver.Category,
-                                    MechanismCategory.InfSupported,
-                                    args: FixState.NotYetStarted)
+                                    MechanismCategory.inf,
+                                    args: FixState.Idle)
                                 );
                                 _logger.Trace($"inf infPath: {info.PublishName}, driverName: {info.DriverName}.");
                             }
                         }
                     }
 
-                    else if (driver.Mechanism == MechanismCategory.HwIdSupported)
+                    else if (driver.Mechanism == MechanismCategory.hw_id)
                     {
                         foreach (var device in systemDeviceList)
                         {
@@ -202,8 +202,8 @@ namespace DriverCommand.Core.ViewModels
                                     device.Driver.InfPath,
                                     device.Driver.Name,
                                     driver.Category,
-                                    MechanismCategory.HwIdSupported,
-                                    args: FixState.NotYetStarted)
+                                    MechanismCategory.hw_id,
+                                    args: FixState.Idle)
                                 );
                                 _logger.Trace($"hw_id infPath: {device.Driver.InfPath}, driverName: {device.Driver.Name}.");
                             }
@@ -305,7 +305,7 @@ namespace DriverCommand.Core.ViewModels
         {
             // Each category's FixDone calls this; only the last one to finish sees all Done and
             // triggers the restart.
-            if (FixDriversList.All(x => x.State == FixState.Done))
+            if (FixDriversList.All(x => x.State == FixState.Finished))
             {
                 _logger.Debug("Close the program, REBOOT.");
                 // The returned stream is not disposed, so the marker file stays open by this
@@ -313,7 +313,7 @@ namespace DriverCommand.Core.ViewModels
                 File.Create(AppParameter.RunOncePath);
                 var currentModule = System.Diagnostics.Process.GetCurrentProcess().MainModule;
                 _connection.RunOnceRestart(currentModule.FileName);
-                var message = new MessageAction(MessageActionType.ShutDown);
+                var message = new MessageAction(MessageActionType.RequestReboot);
                 _messenger.Send(message);
             }
         }

@@ -217,20 +217,20 @@ namespace DriverCommand.Core.ViewModels
 
                     // A Low priority package maps to Medium; any other priority leaves Type at its
                     // previous value.
-                    if (profileDetail.Priority == PackagePriority.High)
-                        Type = SelfUpdateType.High;
-                    else if (profileDetail.Priority == PackagePriority.Low)
-                        Type = SelfUpdateType.Medium;
+                    if (profileDetail.Priority == PackagePriority.Critical)
+                        Type = SelfUpdateType.Critical;
+                    else if (profileDetail.Priority == PackagePriority.Optional)
+                        Type = SelfUpdateType.Optional;
                 }
                 else
                 {
-                    Type = SelfUpdateType.None;
+                    Type = SelfUpdateType.NoUpdate;
                 }
             }
             catch (System.Exception e)
             {
                 // Any failure in querying is treated as no update available.
-                Type = SelfUpdateType.None;
+                Type = SelfUpdateType.NoUpdate;
                 _logger.Error(
                     $"[DoCheckSelfUpdateFromServer] Exception occured while checking self-update from server. Exception: {e.Message}");
             }

@@ -75,7 +75,7 @@ namespace DriverCommand.Core.ViewModels
         /// Custom settings stay editable when no IT settings file is present, whatever the stored
         /// type.
         /// </summary>
-        public bool EnableCustomSetting => AppSetting.UpdateBehaviorSettings.Type == ITSettingType.Custom || !IsConfigFileExist;
+        public bool EnableCustomSetting => AppSetting.UpdateBehaviorSettings.Type == ITSettingType.Customized || !IsConfigFileExist;
 
         #endregion Command
 

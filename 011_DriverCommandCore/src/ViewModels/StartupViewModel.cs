@@ -132,7 +132,7 @@ namespace DriverCommand.Core.ViewModels
                 // shown again on the next start even if it is closed early.
                 _fileStream.WriteFile(TutorialInfoFile, PathParameter.PathTutorialInfoFile, false);
 
-                _messenger.Send(new MessageAction(MessageActionType.ShowTutorial));
+                _messenger.Send(new MessageAction(MessageActionType.PopUpTutorialDialog));
             }
         }
 

@@ -144,10 +144,10 @@ namespace DriverCommand.Core.ViewModels
             get => _isPause;
             set
             {
-                // Pause can only change while the device is in AUTO_UPDATE or AUTO_PAUSE. Any
+                // Pause can only change while the device is in AutoUpdate or AUTO_PAUSE. Any
                 // other state only logs a warning and leaves _isPause untouched.
                 var ctaAction = Status.UpdateCTA;
-                if (ctaAction == DeviceCTA.AUTO_UPDATE || ctaAction == DeviceCTA.AUTO_PAUSE)
+                if (ctaAction == DeviceCTA.AutoUpdate || ctaAction == DeviceCTA.AUTO_PAUSE)
                 {
                     _isPause = value;
                     OnPropertyChanged(nameof(IsPause));
@@ -178,13 +178,13 @@ namespace DriverCommand.Core.ViewModels
         }
 
         /// <summary>
-        /// Graphics priority is 1 plus the category's distance past DISPLAY_ADAPTERS in the enum.
-        /// DISPLAY_ADAPTERS itself and any category before it give 1. A category two enum steps
+        /// Graphics priority is 1 plus the category's distance past Graphics in the enum.
+        /// Graphics itself and any category before it give 1. A category two enum steps
         /// after it gives 3.
         /// </summary>
         public static int GetGraphicsDriverPriority(DriverCategory driverCategory)
         {
-            var startIndexOfVgaGroup = DriverCategory.DISPLAY_ADAPTERS;
+            var startIndexOfVgaGroup = DriverCategory.Graphics;
             var delta = driverCategory >= startIndexOfVgaGroup
                 ? driverCategory - startIndexOfVgaGroup
                 : 0;
@@ -241,10 +241,10 @@ namespace DriverCommand.Core.ViewModels
         /// </summary>
         private void ExitWhenWarningNoInternetInUnfinishedMode(StatusBuilder statusBuilder)
         {
-            if (statusBuilder.Content.Warning == WarningCTA.NO_INTERNET && IsCheckUnfinishedTaskOnly)
+            if (statusBuilder.Content.Warning == WarningCTA.NoInternet && IsCheckUnfinishedTaskOnly)
             {
                 _logger.Trace(
-                    $"Exit with warning: {WarningCTA.NO_INTERNET} and Unfinished mode is {IsCheckUnfinishedTaskOnly}. ");
+                    $"Exit with warning: {WarningCTA.NoInternet} and Unfinished mode is {IsCheckUnfinishedTaskOnly}. ");
                 Environment.Exit(0);
             }
         }
@@ -288,16 +288,16 @@ namespace DriverCommand.Core.ViewModels
                 // auto-pause. Otherwise the downloaded toast group is removed and only the UI is
                 // refreshed.
                 if (IsBackgroundMode &&
-                    (Status.SettingsCTA == UpdateBehavior.AUTO_DOWNLOAD ||
+                    (Status.SettingsCTA == UpdateBehavior.AutoUpdate ||
                      Status.UpdateCTA == DeviceCTA.AUTO_PAUSE))
                 {
                     // Waits 2000 ms before replacing the unfinished hint with the progress toast.
                     Thread.Sleep(2000);
                     _toastManager.RemoveFromActionCenter(
-                        ToastGroupType.UNFINISHED.ToString());
+                        ToastGroupType.UnfinishedHintToast.ToString());
                     var toast = _toastNotificationFactory.CreateToast(downloadingProgressData, true,
                         IsPause);
-                    toast.Group = ToastGroupType.DOWNLOADED.ToString();
+                    toast.Group = ToastGroupType.DownloadingToast.ToString();
 
                     if (isShow)
                     {
@@ -321,7 +321,7 @@ namespace DriverCommand.Core.ViewModels
                 }
                 else
                 {
-                    _toastManager.RemoveFromActionCenter(ToastGroupType.DOWNLOADED
+                    _toastManager.RemoveFromActionCenter(ToastGroupType.DownloadingToast
                         .ToString());
                     _dispatcher.Dispatch(() =>
                     {
@@ -461,8 +461,8 @@ namespace DriverCommand.Core.ViewModels
             }
 
             // Remote drivers are fetched when there was no toast activation, or when it was PAUSE
-            // or UPDATE. Other toast actions skip the fetch.
-            if ((hasActivated && (action == ToastAction.PAUSE || action == ToastAction.UPDATE)) ||
+            // or Update. Other toast actions skip the fetch.
+            if ((hasActivated && (action == ToastAction.PAUSE || action == ToastAction.Update)) ||
                 !hasActivated)
             {
                 _logger.Trace(
@@ -605,7 +605,7 @@ namespace DriverCommand.Core.ViewModels
                 return false;
             }
 
-            if (Status?.Warning == WarningCTA.NONE &&
+            if (Status?.Warning == WarningCTA.AllRight &&
                 Status.UpdateCTA == DeviceCTA.AUTO_MANUAL)
             {
                 return false;
@@ -648,7 +648,7 @@ namespace DriverCommand.Core.ViewModels
                     _logger.Trace("Ready to do toast action.");
                 }
 
-                if (toastAction == ToastAction.PAUSE || toastAction == ToastAction.UPDATE)
+                if (toastAction == ToastAction.PAUSE || toastAction == ToastAction.Update)
                 {
                     _logger.Trace($"Received update toast action: {toastAction}.");
                     Resume<UpdatableDriver>();
@@ -687,11 +687,11 @@ namespace DriverCommand.Core.ViewModels
                     IsOfflineProcess = true;
                     ExecuteAccordingToStatus();
                 }
-                else if (warning == WarningCTA.NONE && action == DeviceCTA.AUTO_UPDATE)
+                else if (warning == WarningCTA.AllRight && action == DeviceCTA.AutoUpdate)
                 {
                     ExecuteAccordingToStatus();
                 }
-                else if (action == DeviceCTA.UPDATING || action == DeviceCTA.PAUSING)
+                else if (action == DeviceCTA.Updating || action == DeviceCTA.PAUSING)
                 {
                     if (Status.HasUnfinishedTasks)
                     {
@@ -745,7 +745,7 @@ namespace DriverCommand.Core.ViewModels
 
             try
             {
-                if (Status.Warning == WarningCTA.NO_INTERNET || Status.Warning == WarningCTA.LOCATION_RESTRICT)
+                if (Status.Warning == WarningCTA.NoInternet || Status.Warning == WarningCTA.LOCATION_RESTRICT)
                 {
                     _logger.Debug("Internet is not connected.");
                     // Offline installation is attempted only when ConfigPath does not exist and a
@@ -874,16 +874,16 @@ namespace DriverCommand.Core.ViewModels
         {
             var text = _toastTitleAndContent.GetToastUnfinishedHintText();
             var toast = _toastNotificationFactory.CreateToast(text);
-            toast.Group = ToastGroupType.UNFINISHED.ToString();
+            toast.Group = ToastGroupType.UnfinishedHintToast.ToString();
             _toastManager.Show(toast);
         }
 
         private void PopupInstallingToast()
         {
-            _toastManager.RemoveFromActionCenter(ToastGroupType.DOWNLOADED.ToString());
+            _toastManager.RemoveFromActionCenter(ToastGroupType.DownloadingToast.ToString());
             var text = _toastTitleAndContent.GetToastInstallingText();
             var toast = _toastNotificationFactory.CreateToast(text);
-            toast.Group = ToastGroupType.INSTALL.ToString();
+            toast.Group = ToastGroupType.InstallingToast.ToString();
             _toastManager.Show(toast);
         }
 
@@ -892,11 +892,11 @@ namespace DriverCommand.Core.ViewModels
             // The counter makes each error toast's tag unique, so a new error toast does not
             // replace an earlier one.
             _countErrorToast++;
-            _toastManager.RemoveFromActionCenter(ToastGroupType.UNFINISHED.ToString());
+            _toastManager.RemoveFromActionCenter(ToastGroupType.UnfinishedHintToast.ToString());
             var text = _toastTitleAndContent.GetToastErrorText(Status.HappenedErrors);
             var toast = _toastNotificationFactory.CreateToast(text, ToastScenario.Reminder,
                 true);
-            toast.Tag = $"{ToastGroupType.ERROR}{_countErrorToast}";
+            toast.Tag = $"{ToastGroupType.ErrorToast}{_countErrorToast}";
             _toastManager.Show(toast);
         }
 

@@ -74,7 +74,7 @@ namespace DriverCommand.Core.ViewModels
         public override void SwitchToUpdatableTargets(bool needRegisterPropertyChangedEvent = true)
         {
             // Updatable view: drivers with no version, an available update, or a failed update.
-            RefreshTargetList(needRegisterPropertyChangedEvent, new List<UpdateState>() { UpdateState.NoVersion, UpdateState.Updatable, UpdateState.UpdateFailed });
+            RefreshTargetList(needRegisterPropertyChangedEvent, new List<UpdateState>() { UpdateState.NoVersion, UpdateState.Idle, UpdateState.Failed });
             // Set after the refresh, so a state change raised during it is handled with the
             // previous mode.
             _isCancelling = false;
@@ -83,7 +83,7 @@ namespace DriverCommand.Core.ViewModels
         public override void SwitchToCancellableTargets(bool needRegisterPropertyChangedEvent = true)
         {
             // Cancellable view: drivers already downloaded, still downloading, or installing.
-            RefreshTargetList(needRegisterPropertyChangedEvent, new List<UpdateState>() { UpdateState.Downloaded, UpdateState.Downloading, UpdateState.Installing });
+            RefreshTargetList(needRegisterPropertyChangedEvent, new List<UpdateState>() { UpdateState.ReadyToInstall, UpdateState.Downloading, UpdateState.Installing });
             _isCancelling = true;
         }
 
@@ -119,9 +119,9 @@ namespace DriverCommand.Core.ViewModels
 
             // New collections are assigned rather than edited in place, so the explicit notices
             // below are what make the view rebind.
-            UrgentDrivers = GetDriverListFromDictBySeverity(driverDict, DriverSeverity.Urgent);
-            RecommendDrivers = GetDriverListFromDictBySeverity(driverDict, DriverSeverity.Recommend);
-            OptionalDrivers = GetDriverListFromDictBySeverity(driverDict, DriverSeverity.Optional);
+            UrgentDrivers = GetDriverListFromDictBySeverity(driverDict, DriverSeverity.HIGH);
+            RecommendDrivers = GetDriverListFromDictBySeverity(driverDict, DriverSeverity.MEDIUM);
+            OptionalDrivers = GetDriverListFromDictBySeverity(driverDict, DriverSeverity.LOW);
 
             OnPropertyChanged("UrgentDrivers");
             OnPropertyChanged("RecommendDrivers");
@@ -137,13 +137,13 @@ namespace DriverCommand.Core.ViewModels
                 {
                     switch ((DriverSeverity)driverPresentation.Driver.Priority)
                     {
-                        case DriverSeverity.Urgent:
+                        case DriverSeverity.HIGH:
                             OnPropertyChanged("IsAllUrgentSelected");
                             break;
-                        case DriverSeverity.Recommend:
+                        case DriverSeverity.MEDIUM:
                             OnPropertyChanged("IsAllRecommendSelected");
                             break;
-                        case DriverSeverity.Optional:
+                        case DriverSeverity.LOW:
                             OnPropertyChanged("IsAllOptionalSelected");
                             break;
                     }

@@ -85,7 +85,7 @@ namespace DriverCommand.Core.ViewModels
         public override void SwitchToUpdatableTargets(bool needRegisterPropertyChangedEvent = true)
         {
             // Updatable view: KBs with no version, an available update, or a failed update.
-            RefreshTargetList(needRegisterPropertyChangedEvent, new List<UpdateState>() { UpdateState.NoVersion, UpdateState.Updatable, UpdateState.UpdateFailed });
+            RefreshTargetList(needRegisterPropertyChangedEvent, new List<UpdateState>() { UpdateState.NoVersion, UpdateState.Idle, UpdateState.Failed });
             // Set after the refresh, so a state change raised during it is handled with the
             // previous mode.
             _isCancelling = false;
@@ -95,7 +95,7 @@ namespace DriverCommand.Core.ViewModels
         {
             // Unlike drivers, only downloaded KBs are offered for cancelling; downloading or
             // installing ones are not shown.
-            RefreshTargetList(needRegisterPropertyChangedEvent, new List<UpdateState>() { UpdateState.Downloaded });
+            RefreshTargetList(needRegisterPropertyChangedEvent, new List<UpdateState>() { UpdateState.ReadyToInstall });
             _isCancelling = true;
         }
 

@@ -141,15 +141,15 @@ namespace DriverCommand.Core.ViewModels
 
         public void Install()
         {
-            State = UpdateState.InstallBegin;
+            State = UpdateState.Installing;
             try
             {
-                State = UpdateState.InstallEnd;
+                State = UpdateState.Finished;
                 UpdateDoneTime = DateTime.Now;
             }
             catch
             {
-                State = UpdateState.Error;
+                State = UpdateState.Failed;
                 throw;
             }
         }
@@ -161,8 +161,8 @@ namespace DriverCommand.Core.ViewModels
             // Reset progress before flagging the error, so a cancelled package shows zero rather
             // than a stale percentage.
             DownloadProgress = 0;
-            State = UpdateState.Error;
-            ErrorCode = UpdateErrorCode.Cancel;
+            State = UpdateState.Failed;
+            ErrorCode = UpdateErrorCode.Cancelled;
         }
 
         public void SetUpdateFailed(UpdateErrorCode errorCode)
@@ -170,7 +170,7 @@ namespace DriverCommand.Core.ViewModels
             // CancelDownload sets ErrorCode to Cancel, so the caller's code is written afterwards
             // to take precedence.
             CancelDownload();
-            State = UpdateState.Error;
+            State = UpdateState.Failed;
             ErrorCode = errorCode;
         }
 
@@ -203,7 +203,7 @@ namespace DriverCommand.Core.ViewModels
             // Only idle, queued, cancelled or failed packages can be started; a repeated command
             // while downloading or installing is ignored.
             if (State == UpdateState.Queueing || State == UpdateState.UpdatablePackage
-                                              || State == UpdateState.CancellationRequest || State == UpdateState.Error)
+                                              || State == UpdateState.CancellationRequest || State == UpdateState.Failed)
             {
                 IsCanceled = false;
                 State = UpdateState.DownloadBegin;

@@ -70,7 +70,7 @@ namespace DriverCommand.Core.ViewModels
         /// Lightweight constructor with no dispatcher, logger or updater, so Download, Pause,
         /// Install and progress updates cannot be used on instances built this way.
         /// </summary>
-        public UpdatableDriverViewModel(UpdatableDriver updatableDriver, IRepositoryParameter repository) : base(repository, null, null, DeviceCTA.None)
+        public UpdatableDriverViewModel(UpdatableDriver updatableDriver, IRepositoryParameter repository) : base(repository, null, null, DeviceCTA.Empty)
         {
             Driver = updatableDriver;
         }
@@ -101,7 +101,7 @@ namespace DriverCommand.Core.ViewModels
         /// regular drivers of the same product code and version.
         /// </summary>
         public string DownloadDirectory
-            => Driver.Category == DriverCategory.BIOS ?
+            => Driver.Category == DriverCategory.Firmware ?
                 Path.Combine(DownloadDirectoryRoot, "Firmware", ProductCode, Version) :
                 Path.Combine(DownloadDirectoryRoot, ProductCode, Version);
         
@@ -122,7 +122,7 @@ namespace DriverCommand.Core.ViewModels
                     // field when the dispatched action runs, not the value passed in.
                     if (_downloadProgress == 100)
                     {
-                        State = UpdateState.Download_Completed;
+                        State = UpdateState.ReadyToInstall;
                     }
                 });
             }
@@ -159,7 +159,7 @@ namespace DriverCommand.Core.ViewModels
 
             // Only targets that have not started downloading are marked Paused in the repository;
             // later states keep their state and only the components are paused.
-            if (currentState == UpdateState.None || currentState == UpdateState.WaitingDownload)
+            if (currentState == UpdateState.Idle || currentState == UpdateState.ReadyToDownload)
             {
                 var updateRepository = Repos.GetUpdateRepository<UpdatableDriver>();
 
@@ -230,7 +230,7 @@ namespace DriverCommand.Core.ViewModels
                 _toastManager.RemoveFromActionCenter($"{ToastGroupType.DriverDownloadCompleted}");
                 _logger.Trace($"Install {Name} completely.");
 
-                State = UpdateState.Done;
+                State = UpdateState.Finished;
             }
             catch (UpdateFailException)
             {
@@ -240,18 +240,18 @@ namespace DriverCommand.Core.ViewModels
             {
                 ErrorCode = UpdateErrorCode.UnknownError;
                 _logger.Error(ex, $"[Driver Do Install]: {Driver} errorCode is {ErrorCode}.");
-                State = UpdateState.Error;
+                State = UpdateState.Failed;
                 throw;
             }
         }
         
         public void SetUpdateState(UpdateState updateState)
         {
-            if (updateState == UpdateState.Download_Completed || updateState == UpdateState.Installing)
+            if (updateState == UpdateState.ReadyToInstall || updateState == UpdateState.Installing)
             {
                 // Setting 99 first avoids the setter's 100 branch; the field is then forced to 100
                 // on the dispatcher so the bar is full without switching the state to
-                // Download_Completed over the one passed in.
+                // ReadyToInstall over the one passed in.
                 DownloadProgress = 99;
                 DispatcherService.Dispatch(() =>
                 {

@@ -67,7 +67,7 @@ namespace DriverCommand.Core.ViewModels
         private readonly object _downloadSizeLock = new object();
         /// <summary>
         /// Period of the progress timer. The first tick fires at once (due time 0), then every 2000
-        /// ms until no target is Downloading or Preparing.
+        /// ms until no target is Downloading or ReadyToDownload.
         /// </summary>
         private static readonly int _updateDriverDownloadingStatusIntervalInMilliSec = 2000;
         private List<string> _updatedTaskProductCode;
@@ -123,7 +123,7 @@ namespace DriverCommand.Core.ViewModels
                 _refilterDriver = refilterDriver;
                 // Drivers whose Priority equals this value count as graphics drivers for the
                 // IsUpdatingGraphicsDriver flag.
-                _graphicsDriverPriority = StatusViewModel.GetGraphicsDriverPriority(DriverCategory.DISPLAY);
+                _graphicsDriverPriority = StatusViewModel.GetGraphicsDriverPriority(DriverCategory.Graphics);
                 _toastManager.OnActivated += OnToastActivated;
                 _connection = connection;
                 _settingsViewModel = settingsViewModel;
@@ -447,7 +447,7 @@ namespace DriverCommand.Core.ViewModels
                     AddDwnloadSize(addedTask.FileSize);
                     SetIsUpdatingGraphicsDriver(addedTask, true);
                     // Only one progress timer exists at a time. UpdateUpdatingStatus disposes it
-                    // and sets it back to null when no target is Downloading or Preparing.
+                    // and sets it back to null when no target is Downloading or ReadyToDownload.
                     if (_downloadProgressQueryingTimer == null)
                     {
                         _logger.Debug("Start timer to monitor downloading status.");
@@ -508,13 +508,13 @@ namespace DriverCommand.Core.ViewModels
         private void OnToastActivated(ToastAction toastAction, ToastArguments argument)
         {
             _logger.Trace($"Receive toast activated event in UpdatableDriverManagerViewModel with argument [{toastAction}].");
-            if (toastAction == ToastAction.RebootNow)
+            if (toastAction == ToastAction.RebootAfterClear)
             {
-                // RebootNow also recycles downloaded folders. RebootLater only records feedback
+                // RebootAfterClear also recycles downloaded folders. RebootDirectly only records feedback
                 // and schedules the restart.
                 RebootAndRecycleDriversAfterUpdate();
             }
-            else if (toastAction == ToastAction.RebootLater)
+            else if (toastAction == ToastAction.RebootDirectly)
             {
                 RebootAfterUpdate();
             }
@@ -543,8 +543,8 @@ namespace DriverCommand.Core.ViewModels
 
                 if (!IsUpdating)
                 {
-                    // Only drivers in the Updated state go into the installed-driver JSON.
-                    var updatedDrivers = UpdatableDrivers.Where(x => x.State == UpdateState.Updated).ToList();
+                    // Only drivers in the Finished state go into the installed-driver JSON.
+                    var updatedDrivers = UpdatableDrivers.Where(x => x.State == UpdateState.Finished).ToList();
                     InstalledDriverDictionary = GetInstalledDriverDictionary(updatedDrivers);
                     try
                     {
@@ -622,10 +622,10 @@ namespace DriverCommand.Core.ViewModels
         {
             try
             {
-                // "Done downloading" means no driver or KB is Downloading or Preparing. Installing
+                // "Done downloading" means no driver or KB is Downloading or ReadyToDownload. Installing
                 // or failed states do not keep the timer alive.
-                if (!_updatableDrivers.Any(x => x.State == UpdateState.Downloading || x.State == UpdateState.Preparing) &&
-                    !_updatableKBs.Any(x => x.State == UpdateState.Downloading || x.State == UpdateState.Preparing))
+                if (!_updatableDrivers.Any(x => x.State == UpdateState.Downloading || x.State == UpdateState.ReadyToDownload) &&
+                    !_updatableKBs.Any(x => x.State == UpdateState.Downloading || x.State == UpdateState.ReadyToDownload))
                 {
                     _logger.Debug("All drivers have been downloaded. Destroy timer.");
                     _downloadProgressQueryingTimer?.Dispose();
@@ -662,10 +662,10 @@ namespace DriverCommand.Core.ViewModels
             _logger.Trace("Cancel drivers: " + string.Join(", ", updatables));
 
             // Each filter is copied with ToList before cancelling, because Cancel changes State
-            // and would otherwise alter the sequence being enumerated. Preparing targets are
+            // and would otherwise alter the sequence being enumerated. ReadyToDownload targets are
             // cancelled before Downloading ones.
             updatables
-                .Where(x => x.State == UpdateState.Preparing)
+                .Where(x => x.State == UpdateState.ReadyToDownload)
                 .ToList()
                 .ForEach(x => x.Cancel.Execute(null));
 
@@ -713,7 +713,7 @@ namespace DriverCommand.Core.ViewModels
         {
             _dispatcher.Dispatch(() =>
             {
-                var message = _dialogService.CreateDialogMessage(DialogMessageType.InsufficientDriveSpaceError);
+                var message = _dialogService.CreateDialogMessage(DialogMessageType.InsufficientDriveSpace);
 
                 _logger.Debug("Show 'Insufficient Driver Space' error in CTA.");
                 _statusVM.UpdateInsufficientHardDriveSpaceBeforeDownload();
@@ -746,7 +746,7 @@ namespace DriverCommand.Core.ViewModels
             var driver = repository.Read();
             foreach (var item in driver
                                 .Where(x =>
-                                    x.State != UpdateState.Updated))
+                                    x.State != UpdateState.Finished))
             {
                 _repo.GetUpdateRepository<UpdatableTarget>().Delete(item);
             }
@@ -823,7 +823,7 @@ namespace DriverCommand.Core.ViewModels
                     if (existedIndex != -1)
                     {
                         var existedDriver = UpdatableDrivers[existedIndex];
-                        if (existedDriver.State != UpdateState.Updated)
+                        if (existedDriver.State != UpdateState.Finished)
                             existedDriver.Cancel.Execute(null);
 
                         UpdatableDrivers[existedIndex] =
@@ -893,7 +893,7 @@ namespace DriverCommand.Core.ViewModels
                     {
                         var existedDriver = UpdatableDrivers[existedIndex];
 
-                        // A driver in progress, meaning neither Updated nor Idle, is cancelled
+                        // A driver in progress, meaning neither Finished nor Idle, is cancelled
                         // before its newer version replaces it.
                         if (IsUpdateing(existedDriver))
                             existedDriver.Cancel.Execute(null);
@@ -951,7 +951,7 @@ namespace DriverCommand.Core.ViewModels
                     // whichever dialog action runs.
                     if (!File.Exists(AppParameter.FixedDriversPath) && originalBackup.Any())
                     {
-                        var message = _dialogService.CreateDialogMessage(DialogMessageType.NotifyMultiOptions);
+                        var message = _dialogService.CreateDialogMessage(DialogMessageType.ConfirmUpdateNewDriver);
                         List<UpdatableDriverViewModel> needUserToCheckUpdate = new List<UpdatableDriverViewModel>();
                         needUserToCheckUpdate.AddRange(sameNameWithHigherVersionDrivers);
                         needUserToCheckUpdate.AddRange(newDrivers);
@@ -978,9 +978,9 @@ namespace DriverCommand.Core.ViewModels
 
         private static bool IsUpdateing(UpdatableDriverViewModel driver)
         {
-            // Any state other than Updated or Idle counts as in progress, including Preparing,
+            // Any state other than Finished or Idle counts as in progress, including ReadyToDownload,
             // Downloading and error states.
-            return driver.State != UpdateState.Updated && driver.State != UpdateState.Idle;
+            return driver.State != UpdateState.Finished && driver.State != UpdateState.Idle;
         }
 
         /// <summary>
@@ -1008,7 +1008,7 @@ namespace DriverCommand.Core.ViewModels
             UpdatableDrivers = allWithNewDrivers;
             targetDrivers.ForEach(x =>
             {
-                if (x.State != UpdateState.Updated)
+                if (x.State != UpdateState.Finished)
                 {
                     x.Update.Execute(null);
                 }
@@ -1020,14 +1020,14 @@ namespace DriverCommand.Core.ViewModels
             _logger.Trace($"Receive message action: {action.Type}");
             switch (action.Type)
             {
-                case MessageActionType.StartAllDownload:
+                case MessageActionType.AutoUpdate:
                     UpdateSpecifiedTargets(AllTargets.GetTargets());
                     break;
 
-                case MessageActionType.ResumeAllDownload:
-                    // Resumes every target that is neither Updated nor Idle, with the same
+                case MessageActionType.AutoDealingUnfinished:
+                    // Resumes every target that is neither Finished nor Idle, with the same
                     // disk-space check as a fresh start.
-                    var pausedTargets = AllTargets.Where(x => x.State != UpdateState.Updated && x.State != UpdateState.Idle).ToList();
+                    var pausedTargets = AllTargets.Where(x => x.State != UpdateState.Finished && x.State != UpdateState.Idle).ToList();
                     UpdateSpecifiedTargets(pausedTargets);
                     break;
             }
@@ -1036,7 +1036,7 @@ namespace DriverCommand.Core.ViewModels
         private void RebootAfterUpdate()
         {
             // Feedback failures are only logged. The finally block still creates the run-once
-            // marker, schedules the restart and announces PrepareRestart.
+            // marker, schedules the restart and announces RequestReboot.
             try
             {
                 _logger.Debug("Call 'DeleteUpdatedCache'");
@@ -1058,7 +1058,7 @@ namespace DriverCommand.Core.ViewModels
                 ProcessModule objCurrentModule = Process.GetCurrentProcess().MainModule;
 
                 _connection.RunOnceRestart(objCurrentModule.FileName);
-                var action = new MessageAction(MessageActionType.PrepareRestart);
+                var action = new MessageAction(MessageActionType.RequestReboot);
                 _messenger.Send(action);
             }
         }
@@ -1100,7 +1100,7 @@ namespace DriverCommand.Core.ViewModels
         private void RebootAndRecycleDriversAfterUpdate()
         {
             _logger.Trace($"Ready to delete {_updatedTaskProductCode.Count} installed driver(s): {string.Join(", ", _updatedTaskProductCode)}");
-            var message = _dialogService.CreateDialogMessage(DialogMessageType.CleanUpAfterUpdatingProgress);
+            var message = _dialogService.CreateDialogMessage(DialogMessageType.ItWillTakeSomeTimeToDeleteInstallFiles);
 
             message.Priority = DialogPriority.Taskbar;
             _dialogService.ShowMessage(message);
@@ -1185,7 +1185,7 @@ namespace DriverCommand.Core.ViewModels
 
         /// <summary>
         /// Speed is the mean of the per-target average speeds of Downloading targets. For example,
-        /// 3 and 5 MB/s give 4 MB/s. Preparing targets add their full size to the remaining and
+        /// 3 and 5 MB/s give 4 MB/s. ReadyToDownload targets add their full size to the remaining and
         /// total bytes but are not counted in the speed.
         /// </summary>
         private DownloadProgressData GetDowloadProgressData(List<UpdatableTargetViewModel> targets)
@@ -1207,7 +1207,7 @@ namespace DriverCommand.Core.ViewModels
                     downloadingAndReadyToDownloadCount++;
                     sumOfTotalDownloadingFileSize += x.FileSize;
                 }
-                else if (x.State == UpdateState.Preparing)
+                else if (x.State == UpdateState.ReadyToDownload)
                 {
                     sumOfRemainingFileSize += x.FileSize;
                     downloadingAndReadyToDownloadCount++;
@@ -1250,17 +1250,17 @@ namespace DriverCommand.Core.ViewModels
 
         private void ShowRebootToast(bool canKillProcess, bool canClearToastHistory)
         {
-            // Clears progress and earlier reboot toasts so only the new RebootRequired toast
+            // Clears progress and earlier reboot toasts so only the new RebootToast toast
             // remains in the Action Center.
             _toastManager.RemoveFromActionCenter(ToastGroupType.UpdatingDone.ToString());
-            _toastManager.RemoveFromActionCenter(ToastGroupType.Downloading.ToString());
+            _toastManager.RemoveFromActionCenter(ToastGroupType.DownloadingToast.ToString());
             _toastManager.RemoveFromActionCenter(PopupToastType.ReadyToReboot.ToString());
             _toastManager.RemoveFromActionCenter(ToastGroupType.Updating.ToString());
 
             var message = CreateRebootToast();
 
             ToastNotification toast = _toastNotificationFactory.CreateToast(message, ToastScenario.Reminder, false, canClearToastHistory);
-            toast.Group = ToastGroupType.RebootRequired.ToString();
+            toast.Group = ToastGroupType.RebootToast.ToString();
             _toastManager.Show(toast, canKillProcess);
         }
 
@@ -1273,7 +1273,7 @@ namespace DriverCommand.Core.ViewModels
                 _messenger.Send(new string[] { "CloseNoButtonDialog", "" });
             });
 
-            var message = _dialogService.CreateDialogMessage(DialogMessageType.Reboot);
+            var message = _dialogService.CreateDialogMessage(DialogMessageType.RebootAfterDriverInstalled);
             message.PostActionPrimary += RebootAndRecycleDriversAfterUpdate;
             // Dismissing the dialog only marks the status as needing a restart. No files are
             // recycled.
@@ -1292,8 +1292,8 @@ namespace DriverCommand.Core.ViewModels
             _logger.Trace("ResetTargetStatus test");
             foreach (var target in AllTargets)
             {
-                target.ErrorCode = UpdateErrorCode.None;
-                target.Target.ErrorCode = UpdateErrorCode.None;
+                target.ErrorCode = UpdateErrorCode.NoError;
+                target.Target.ErrorCode = UpdateErrorCode.NoError;
                 target.State = UpdateState.Idle;
             }
         }

@@ -80,7 +80,7 @@ namespace DriverCommand.Core.ViewModels
                         {
                             _logger.Debug("Popup reboot/cancel dialog because there exists updated driver(s).");
 
-                            var message = _dialogService.CreateDialogMessage(DialogMessageType.RebootAndCancel);
+                            var message = _dialogService.CreateDialogMessage(DialogMessageType.CancelUpdateAndReboot);
                             // The token tells the dialog's handler which follow-up action to run.
                             message.Token = "CancelUpdateAndReboot";
                             _dialogService.ShowMessage(message);
@@ -89,7 +89,7 @@ namespace DriverCommand.Core.ViewModels
                         {
                             _logger.Debug("Popup pause/cancel dialog because there isn't any updated driver.");
 
-                            var message = _dialogService.CreateDialogMessage(DialogMessageType.PauseAndCancel);
+                            var message = _dialogService.CreateDialogMessage(DialogMessageType.CancelUpdateAndSelectWhenToContinue);
                             message.Token = "CancelUpdateAndSelectWhenToContinue";
                             _dialogService.ShowMessage(message);
                         }
@@ -117,7 +117,7 @@ namespace DriverCommand.Core.ViewModels
                 try
                 {
                     // Popup Resume dialog
-                    var dialog = _dialogService.CreateDialogMessage(DialogMessageType.ResumeUpdateConfirm);
+                    var dialog = _dialogService.CreateDialogMessage(DialogMessageType.ConfirmResumeUpdating);
                     _dialogService.ShowMessage(dialog);
                 }
                 catch (System.Exception ex)

@@ -44,9 +44,9 @@ namespace IxmeNix.Kernel.Database
 
         public UpdateStatus ReadTaskStatus(Profile profile)
         {
-            // An unreadable or unrecognised stored status maps to Unknown instead of throwing.
+            // An unreadable or unrecognised stored status maps to None instead of throwing.
             return GenericArgumentValidator<UpdateStatus>.CastToEnumWithDefault(_reader.ReadStatus(profile, _updateStatusKey),
-                UpdateStatus.Unknown, true);
+                UpdateStatus.None, true);
         }
 
         public UpdateTask ReadGeneratedTask(Profile profile)

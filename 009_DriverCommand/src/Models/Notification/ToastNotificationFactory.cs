@@ -142,12 +142,12 @@ namespace DriverCommand.Models.Notification
                        .AddButton(
                            new ToastButton()
                                .SetContent(dialogMsg.BtnPrimaryText)
-                               .AddArgument(_toastAction, ToastAction.ConfirmResumeYes)
+                               .AddArgument(_toastAction, ToastAction.Resume)
                                .SetBackgroundActivation())
                        .AddButton(
                            new ToastButton()
                                .SetContent(dialogMsg.BtnNoneText)
-                               .AddArgument(_toastAction, ToastAction.ConfirmResumeNo)
+                               .AddArgument(_toastAction, ToastAction.RemindLater)
                                .SetBackgroundActivation());
             }
             catch
@@ -168,16 +168,16 @@ namespace DriverCommand.Models.Notification
         {
             // Removes any earlier status toast so a new reminder replaces the old one instead of
             // stacking.
-            ToastNotificationManagerCompat.History.RemoveGroup(PopupToastType.Status.ToString());
+            ToastNotificationManagerCompat.History.RemoveGroup(PopupToastType.Update.ToString());
 
             var content = GetToastBuilderWithoutToastBodyAction();
-            content.AddArgument(_toastStatus, PopupToastType.Status);
+            content.AddArgument(_toastStatus, PopupToastType.Update);
 
             try
             {
-                // Only Manual and AutoDownload add text or buttons; any other setting yields a
+                // Only NotifyOnly and AutoUpdate add text or buttons; any other setting yields a
                 // toast with only the status argument and protocol activation.
-                if (deviceStatusToastMessage.SettingsCTA == UpdateBehavior.Manual)
+                if (deviceStatusToastMessage.SettingsCTA == UpdateBehavior.NotifyOnly)
                 {
                     content.AddToastInput(GetToastSelectionBox(Resources.PostponeUpdate))
                            .AddText(Resources.BriveriaDriverCommandNotification)
@@ -190,10 +190,10 @@ namespace DriverCommand.Models.Notification
                            .AddButton(
                                new ToastButton()
                                    .SetContent(Resources.ToastRemindMeInNHrs)
-                                   .AddArgument(_toastAction, ToastAction.Postpone)
+                                   .AddArgument(_toastAction, ToastAction.RemindLater)
                                    .SetBackgroundActivation());
                 }
-                else if (deviceStatusToastMessage.SettingsCTA == UpdateBehavior.AutoDownload)
+                else if (deviceStatusToastMessage.SettingsCTA == UpdateBehavior.AutoUpdate)
                 {
                     var snoozeSelectionBox = GetToastSelectionBox(Resources.ToastPostponeUpdateNHrs);
                     content.AddToastInput(snoozeSelectionBox);
@@ -213,7 +213,7 @@ namespace DriverCommand.Models.Notification
                            .AddButton(
                                new ToastButton()
                                    .SetContent(Resources.ToastRemindMeLater)
-                                   .AddArgument(_toastAction, ToastAction.Postpone)
+                                   .AddArgument(_toastAction, ToastAction.RemindLater)
                                    .SetBackgroundActivation());
                 }
             }
@@ -226,8 +226,8 @@ namespace DriverCommand.Models.Notification
 
             return new ToastNotification(content.GetXml())
             {
-                Tag = PopupToastType.Status.ToString(),
-                Group = PopupToastType.Status.ToString()
+                Tag = PopupToastType.Update.ToString(),
+                Group = PopupToastType.Update.ToString()
             };
         }
 
@@ -312,8 +312,8 @@ namespace DriverCommand.Models.Notification
             // numbers or the platform ignores them.
             toast.Data.SequenceNumber = 1;
             // A fixed tag and group let progress updates target this same toast.
-            toast.Tag = PopupToastType.Progress.ToString();
-            toast.Group = PopupToastType.Progress.ToString();
+            toast.Tag = PopupToastType.ShowPorgressBar.ToString();
+            toast.Group = PopupToastType.ShowPorgressBar.ToString();
 
             return toast;
         }
@@ -372,8 +372,8 @@ namespace DriverCommand.Models.Notification
 
             return new ToastNotification(content.GetXml())
             {
-                Tag = PopupToastType.Standard.ToString(),
-                Group = PopupToastType.Standard.ToString(),
+                Tag = PopupToastType.StandardMessage.ToString(),
+                Group = PopupToastType.StandardMessage.ToString(),
                 ExpiresOnReboot = toastMsg.ToastExpiresOnReboot,
             };
         }

@@ -47,9 +47,9 @@ namespace DriverCommand.Models.Notification
         {
             // The status argument and the primary action both carry the campaign page value so the
             // activation handler can route it.
-            return new ToastMessage(GetToastFeedbackTitle, GetToastFeedbackContent, GetToastFeedbackBtnPrimary, GetToastNoneText, true, SubdividingToastType.OpenFridayCampaignPage.ToString(), false)
+            return new ToastMessage(GetToastFeedbackTitle, GetToastFeedbackContent, GetToastFeedbackBtnPrimary, GetToastNoneText, true, SubdividingToastType.Feedback.ToString(), false)
             {
-                ToastActionPrimary = ToastAction.OpenFridayCampaignPage.ToString()
+                ToastActionPrimary = ToastAction.Feedback.ToString()
             };
         }
 
@@ -64,8 +64,8 @@ namespace DriverCommand.Models.Notification
             // and its body action is disabled.
             return new ToastMessage(GetToastRebootTitle, GetToasRebootContent, GetToastRebootBtnPrimary, GetToastRebootBtnSecondary, false, SubdividingToastType.Reboot.ToString(), true)
             {
-                ToastActionPrimary = ToastAction.ConfirmReboot.ToString(),
-                ToastActionSecondary = ToastAction.CancelReboot.ToString()
+                ToastActionPrimary = ToastAction.RebootAfterClear.ToString(),
+                ToastActionSecondary = ToastAction.RebootDirectly.ToString()
             };
         }
 

@@ -24,14 +24,14 @@ namespace DriverCommand.UI.Converters
                 status.Warning == WarningCTA.NoInternet ||
                 status.Warning == WarningCTA.ServerInterrupt ||
                 status.Warning == WarningCTA.ManualUpdateAvailable ||
-                status.Warning == WarningCTA.NoSupportWin10)
+                status.Warning == WarningCTA.NotSupportedWin10)
             {
                 return Visibility.Collapsed; // Cases where we should hide monitored status row.
             }
 
             // Every other frequency collapses the row as well.
             return
-                status.UpdateCheckFrequency == AutomaticCheckFrequency.Never ?
+                status.UpdateCheckFrequency == AutomaticCheckFrequency.Manual ?
                 Visibility.Visible : Visibility.Collapsed;
         }
 

@@ -74,7 +74,7 @@ namespace DriverCommand.Core.Kernel.Registry
             {
                 return realMode;
             }
-            if (Enum.TryParse(usedMode, out UpdateMode mode) && mode is not (UpdateMode.Debug or UpdateMode.Silent or UpdateMode.ReleaseVerification))
+            if (Enum.TryParse(usedMode, out UpdateMode mode) && mode is not (UpdateMode.debug or UpdateMode.silent or UpdateMode.releaseVerification))
             {
                 return mode;
             }

@@ -14,11 +14,11 @@ namespace DriverCommand.Core.Kernel.Update
         public static AppQueryUrl GetQuerier(UpdateMode mode)
         {
             if (mode is
-                UpdateMode.Debug or UpdateMode.Silent)
+                UpdateMode.debug or UpdateMode.silent)
             {
                 return Servers.TestServer;
             }
-            if (mode is UpdateMode.ReleaseVerification)
+            if (mode is UpdateMode.releaseVerification)
             {
                 return Servers.BriveriaProductionServerWithUniqueToken;
             }
@@ -33,7 +33,7 @@ namespace DriverCommand.Core.Kernel.Update
         public static DriverQueryUrl GetDriverQueriier(UpdateMode mode)
         {
             if (mode is
-                UpdateMode.Debug or UpdateMode.Silent)
+                UpdateMode.debug or UpdateMode.silent)
             {
                 return Servers.TestDriverServer;
             }
@@ -47,7 +47,7 @@ namespace DriverCommand.Core.Kernel.Update
         public static DriverQueryUrl GetFirmwareQueriier(UpdateMode mode)
         {
             if (mode is
-                UpdateMode.Debug or UpdateMode.Silent)
+                UpdateMode.debug or UpdateMode.silent)
             {
                 return Servers.TestFirmwareServer;
             }

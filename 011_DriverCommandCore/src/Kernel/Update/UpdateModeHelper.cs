@@ -12,15 +12,15 @@ namespace DriverCommand.Core.Kernel.Update
         internal static Dictionary<string, UpdateMode> EncryptedModeToRealModeMapping =>
             new()
             {
-                { _encryptedDebugModeValue, UpdateMode.Debug},
-                { _encryptedSilentModeValue, UpdateMode.Silent},
-                { _encryptedReleaseVerificationModeValue, UpdateMode.ReleaseVerification},
+                { _encryptedDebugModeValue, UpdateMode.debug},
+                { _encryptedSilentModeValue, UpdateMode.silent},
+                { _encryptedReleaseVerificationModeValue, UpdateMode.releaseVerification},
             };
         public static string GetChannelName(UpdateMode mode) =>
             mode is 
-                UpdateMode.Debug or 
-                UpdateMode.Silent or 
-                UpdateMode.ReleaseVerification
+                UpdateMode.debug or 
+                UpdateMode.silent or 
+                UpdateMode.releaseVerification
                     ? UpdateMode.ReleasePreview.ToString()
                     : UpdateMode.Release.ToString();
         public static UpdateMode DecrypMode(string encryptedMode)

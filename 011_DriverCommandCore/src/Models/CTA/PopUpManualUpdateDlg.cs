@@ -9,7 +9,7 @@ namespace DriverCommand.Core.Models.CTA
         public PopUpManualUpdateDlg(IMessenger messenger)
         {
             Messenger = messenger;
-            MessageActionType = MessageActionType.PopUpDriverUpdaterDialog;
+            MessageActionType = MessageActionType.PopUpManualUpdateDlg;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace DriverCommand.Core.Models.CTA
         public VisualizeApp(IMessenger messenger)
         {
             Messenger = messenger;
-            MessageActionType = MessageActionType.VisualizeDriverCommand;
+            MessageActionType = MessageActionType.VisualizeApp;
         }
     }
 }

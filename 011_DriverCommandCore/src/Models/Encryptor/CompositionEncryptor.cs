@@ -19,8 +19,8 @@ namespace DriverCommand.Core.Models.Encryptor
         public CompositionEncryptor(ILogger logger)
         {
             _logger = logger;
-            // Starts as RSAEncryptor until Sign or Verify picks a key.
-            _type = ITSettingType.RSAEncryptor;
+            // Starts as Import (the embedded public key) until Sign or Verify picks a key.
+            _type = ITSettingType.Import;
         }
 
         public ITSettingType Type => _type;
@@ -32,7 +32,7 @@ namespace DriverCommand.Core.Models.Encryptor
             if (_encryptor is null)
             {
                 _encryptor = new RSAKeyContainer(_keyContainerName);
-                _type = ITSettingType.RSAKeyContainer;
+                _type = ITSettingType.Customized;
             }
 
             _logger.Trace($"Try to sign text by {_encryptor.GetType()}");
@@ -49,7 +49,7 @@ namespace DriverCommand.Core.Models.Encryptor
             _encryptor = new RSAEncryptor(_xmlPublicKey);
             if (_encryptor.Verify(plainText, cipher))
             {
-                _type = ITSettingType.RSAEncryptor;
+                _type = ITSettingType.Import;
                 _logger.Debug("Verify RSAEncryptor successful.");
                 result = true;
             }
@@ -58,7 +58,7 @@ namespace DriverCommand.Core.Models.Encryptor
                 _encryptor = new RSAKeyContainer(_keyContainerName);
                 if (_encryptor.Verify(plainText, cipher))
                 {
-                    _type = ITSettingType.RSAKeyContainer;
+                    _type = ITSettingType.Customized;
                     _logger.Debug("Verify RSAKeyContainer successful.");
                     result = true;
                 }

@@ -49,9 +49,9 @@ namespace DriverCommand.Core.Models.Fake
 
                 kBDetailResponse.Name = kBDetailResponseString.Name;
                 kBDetailResponse.ArticleIDs = kBDetailResponseString.ArticleIDs;
-                // Case is ignored; an unknown or missing severity becomes Moderate and an unknown
+                // Case is ignored; an unknown or missing severity becomes Normal and an unknown
                 // category becomes Unknown, so bad data never throws here.
-                kBDetailResponse.Severity = GenericArgumentValidator<KBDownloadPriority>.CastToEnumWithDefault(kBDetailResponseString.Severity, KBDownloadPriority.Moderate, true);
+                kBDetailResponse.Severity = GenericArgumentValidator<KBDownloadPriority>.CastToEnumWithDefault(kBDetailResponseString.Severity, KBDownloadPriority.Normal, true);
                 kBDetailResponse.Category = GenericArgumentValidator<KBCategory>.CastToEnumWithDefault(kBDetailResponseString.Category, KBCategory.Unknown, true);
 
                 downloadKBs.Add(kBDetailResponse);

@@ -257,7 +257,7 @@ namespace DriverCommand.Core.Models.Notification
                     return;
                 // Marks the current version's feedback prompt as notified, only when a record
                 // exists and is still false; any file error is logged and skipped.
-                case ToastAction.NotifyFeedback:
+                case ToastAction.Feedback:
                     try
                     {
                         var currentVersion = AppParameter.AppVersion;
@@ -278,8 +278,8 @@ namespace DriverCommand.Core.Models.Notification
                         _logger.Warn(e, "Cannot update feedback status correctly");
                     }
                     break;
-                case ToastAction.ResumeLater:
-                case ToastAction.ResumeLaterWithTopMost:
+                case ToastAction.RemindLater:
+                case ToastAction.RemindLaterKeepProcess:
                     // The snooze input is read as whole hours; a value that does not parse
                     // schedules no resume task, but the pause and kill below still happen.
                     var snoozeTimeString = (string)userInput["snoozeTime"];
@@ -293,9 +293,9 @@ namespace DriverCommand.Core.Models.Notification
                         _logger.Warn("Cannot get snooze time correctly for user input: " + snoozeTimeString);
                     }
 
-                    // ResumeLaterWithTopMost only schedules the reminder; plain ResumeLater also
+                    // RemindLaterKeepProcess only schedules the reminder; plain RemindLater also
                     // pauses pending items and ends the process.
-                    if (toastAction == ToastAction.ResumeLater)
+                    if (toastAction == ToastAction.RemindLater)
                     {
                         Pause<UpdatableDriver>();
                         Pause<UpdatableWindowsKB>();

@@ -90,7 +90,7 @@ namespace DriverCommand.Core.Models.ServerCommunication
                 {
                     if (f.Filename.EndsWith(".exe"))
                     {
-                        var bios = (Id: f.Id, Severity: rootBIOSDetail.Severity, Filename: "BIOS Update for Windows", Link: f.Link, Category: DriverCategory.BIOS, Size: f.Size, Sumversion: 1, Version: rootBIOSDetail.Version);
+                        var bios = (Id: f.Id, Severity: rootBIOSDetail.Severity, Filename: "BIOS Update for Windows", Link: f.Link, Category: DriverCategory.Firmware, Size: f.Size, Sumversion: 1, Version: rootBIOSDetail.Version);
                         driver = new DriverDetailResponse
                         {
                             Id = bios.Id,
@@ -136,7 +136,7 @@ namespace DriverCommand.Core.Models.ServerCommunication
             request.AddParameter("model", allTypesQuery.model);
             foreach (var cate in allTypesQuery.category.OrEmptyIfNull())
             {
-                if (cate == DriverCategory.BIOS.ToString()) { continue; }
+                if (cate == DriverCategory.Firmware.ToString()) { continue; }
                 request.AddParameter("category", cate.Replace('_', ' '));
             }
 

@@ -118,7 +118,7 @@ namespace DriverCommand.Core.Models.Settings
                 // Dialogs are suppressed during initialization, for both success and failure.
                 if (isInitializing is false)
                 {
-                    this.ShowDialog(DialogMessageType.ImportSettingSuccess);
+                    this.ShowDialog(DialogMessageType.LoadITSettingSuccessfully);
                 }
             }
             catch (Exception ex)
@@ -130,7 +130,7 @@ namespace DriverCommand.Core.Models.Settings
 
                 if (isInitializing is false)
                 {
-                    this.ShowDialog(DialogMessageType.ImportITSettingFailed);
+                    this.ShowDialog(DialogMessageType.LoadInvalidITSetting);
                 }
             }
 

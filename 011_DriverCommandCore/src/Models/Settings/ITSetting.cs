@@ -83,7 +83,7 @@ namespace DriverCommand.Core.Models.Settings
             return new ITSetting()
             {
                 AutoCheckFrequency = AutomaticCheckFrequency.Daily,
-                UpdateBehavior = UpdateBehavior.Default,
+                UpdateBehavior = UpdateBehavior.AutoUpdate,
                 Severity = Enum.GetValues(typeof(DriverSeverity)).Cast<DriverSeverity>().ToList(),
                 Category = Enum.GetValues(typeof(DriverCategory)).Cast<DriverCategory>().ToList(),
                 WindowsKBSeverity = Enum.GetValues(typeof(KBDownloadPriority)).Cast<KBDownloadPriority>().ToList(),

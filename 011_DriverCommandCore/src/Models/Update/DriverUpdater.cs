@@ -34,10 +34,10 @@ namespace DriverCommand.Core.Models.Update
             if (!File.Exists(zipFilePath))
             {
                 _logger.Error("Cannot find the zip file: " + zipFilePath);
-                throw new UpdateFailException(UpdateErrorCode.FileNotExist);
+                throw new UpdateFailException(UpdateErrorCode.CannotFindFileSpecified);
             }
 
-            if (driver.Category == DriverCategory.BIOS)
+            if (driver.Category == DriverCategory.Firmware)
             {
                 batchFilePath = zipFilePath;
                 _connection.ConnectServiceAsync(ServiceType.BIOSLauncher);
@@ -53,18 +53,18 @@ namespace DriverCommand.Core.Models.Update
                 catch (Exception e)
                 {
                     _logger.Error(e, "Cannot unzup file correctly");
-                    throw new UpdateFailException(UpdateErrorCode.FileNotExist);
+                    throw new UpdateFailException(UpdateErrorCode.CannotFindFileSpecified);
                 }
             }
             if (!File.Exists(batchFilePath))
             {
                 _logger.Error("Cannot find the batch file to install driver: {}");
-                throw new UpdateFailException(UpdateErrorCode.FileIsMissing);
+                throw new UpdateFailException(UpdateErrorCode.CannotFindFileSpecified);
             }
 
             try
             {
-                if (driver.Category == DriverCategory.BIOS)
+                if (driver.Category == DriverCategory.Firmware)
                 {
                     _connection.ConnectServiceAsyncWithArgs(
                         ServiceType.OTAProcessLauncher, batchFilePath, "/verysilent /norestart").Wait();
@@ -78,7 +78,7 @@ namespace DriverCommand.Core.Models.Update
             catch (Exception e)
             {
                 _logger.Error(e, "Cannot update driver correctly.");
-                throw new UpdateFailException(UpdateErrorCode.Installation);
+                throw new UpdateFailException(UpdateErrorCode.UnableToUpdateDriver);
             }
         }
 

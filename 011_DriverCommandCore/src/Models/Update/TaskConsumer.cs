@@ -440,12 +440,12 @@ namespace DriverCommand.Core.Models.Update
                     }
                     else
                     {
-                        var errorCode = UpdateErrorCode.ValidateFail;
+                        var errorCode = UpdateErrorCode.DownloadedDataCorrupted;
                         updateTask.SetUpdateFailed(errorCode);
                         throw new UpdateFailException(errorCode);
                     }
                 }
-                else if (result != UpdateErrorCode.Cancel)
+                else if (result != UpdateErrorCode.Cancelled)
                 {
                     throw new UpdateFailException(result);
                 }
@@ -506,18 +506,18 @@ namespace DriverCommand.Core.Models.Update
             }
             catch (OperationCanceledException e)
             {
-                result = UpdateErrorCode.Cancel;
+                result = UpdateErrorCode.Cancelled;
                 updateTask.SetUpdateFailed(result);
                 _logger.Error(e, "User cancelled " + updateTask.Name + ".");
             }
             catch (WebException ex)
             {
-                // With no network any web error counts as Disconnect; with a network only a
-                // Timeout status is kept apart, and every other status also maps to Disconnect.
+                // With no network any web error counts as UnableToConnectToTheInternet; with a network only a
+                // ConnectionTimeOut status is kept apart, and every other status also maps to UnableToConnectToTheInternet.
                 if (!NetworkInterfaceHelper.IsNetworkAvailable())
-                    result = UpdateErrorCode.Disconnect;
+                    result = UpdateErrorCode.UnableToConnectToTheInternet;
                 else
-                    result = ex.Status == WebExceptionStatus.Timeout ? UpdateErrorCode.Timeout : UpdateErrorCode.Disconnect;
+                    result = ex.Status == WebExceptionStatus.Timeout ? UpdateErrorCode.ConnectionTimeOut : UpdateErrorCode.UnableToConnectToTheInternet;
                 updateTask.SetUpdateFailed(result);
                 _logger.Error(ex, $"Web Timeout, ErrorCode : {result}");
             }
@@ -656,7 +656,7 @@ namespace DriverCommand.Core.Models.Update
         private static void SetErrorCode(IUpdatable updateTask, Exception ex)
         {
             if (IOExceptionHelper.IsHardDiskFull(ex))
-                updateTask.SetUpdateFailed(UpdateErrorCode.HardDiskFull);
+                updateTask.SetUpdateFailed(UpdateErrorCode.InsufficientHardDriveSpace);
             else
                 updateTask.SetUpdateFailed(UpdateErrorCode.IOException);
         }

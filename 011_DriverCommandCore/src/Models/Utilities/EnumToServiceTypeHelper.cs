@@ -15,9 +15,9 @@ namespace DriverCommand.Core.Models.Utilities
             ServiceType checkIinterval = 0;
             if (automaticCheckFrequency == AutomaticCheckFrequency.EveryTwoHours)
                 checkIinterval = ServiceType.RunRssVersionCheckEveryTwoHours;
-            if (automaticCheckFrequency == AutomaticCheckFrequency.EveryDay)
+            if (automaticCheckFrequency == AutomaticCheckFrequency.Daily)
                 checkIinterval = ServiceType.RunRssVersionCheckEveryDay;
-            if (automaticCheckFrequency == AutomaticCheckFrequency.EveryWeek)
+            if (automaticCheckFrequency == AutomaticCheckFrequency.Weekly)
                 checkIinterval = ServiceType.RunRssVersionCheckEveryWeek;
 
             return checkIinterval;

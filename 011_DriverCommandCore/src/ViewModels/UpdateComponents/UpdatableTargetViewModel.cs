@@ -186,7 +186,7 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
                 DispatcherService.Dispatch(() => OnPropertyChanged(nameof(State)));
                 // KB updates and drivers are kept in separate repositories. Any type other than KB
                 // is stored as a driver.
-                if (Target.Type == UpdateComponentType.KB)
+                if (Target.Type == UpdateComponentType.WindowsKB)
                 {
                     UpdateRepositoryOfUpdatableTarget<UpdatableWindowsKB>(_updateState);
                 }
@@ -396,7 +396,7 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
                 // UpdatedTime being null to mean the row has not finished.
                 Target.UpdatedTime = Target.ProccessTime;
                 // A success clears any error code left over from an earlier failed attempt.
-                Target.ErrorCode = UpdateErrorCode.Unknown;
+                Target.ErrorCode = UpdateErrorCode.NoError;
                 Target.IsPause = default;
 
                 // Update state, update time end process time.
@@ -418,7 +418,7 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
         private void SetStateToIdleIfErrorCodeIsCancelled()
         {
             // User canceled updating.
-            if (ErrorCode == UpdateErrorCode.Canceled)
+            if (ErrorCode == UpdateErrorCode.Cancelled)
             {
                 // The backing field is set directly so this reset does not re-enter the State
                 // setter and trigger another repository write.
@@ -428,7 +428,7 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
                 // is then overridden.
                 Target.IsPause = IsPause;
                 Target.UpdatedTime = null;
-                Target.ErrorCode = UpdateErrorCode.Unknown;
+                Target.ErrorCode = UpdateErrorCode.NoError;
                 Logger.Trace("Reset the state and error code for " + Target.Name + ".");
             }
         }
@@ -478,7 +478,7 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
                 var findIdleDriverFromDb = drivers.SingleOrDefault(x =>
                 x.ID == Target.ID &&
                 x.State == UpdateState.Failed &&
-                x.ErrorCode != UpdateErrorCode.Canceled);
+                x.ErrorCode != UpdateErrorCode.Cancelled);
                 if (findIdleDriverFromDb != null)
                 {
                     Logger.Warn("Re-contruct the failed Target.");
@@ -517,7 +517,7 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
             // IsCanceled and ErrorCode are set before State, because the State setter reads
             // ErrorCode when it records the failure.
             IsCanceled = true;
-            ErrorCode = UpdateErrorCode.Canceled;
+            ErrorCode = UpdateErrorCode.Cancelled;
             State = UpdateState.Failed;
         }
 
@@ -529,9 +529,9 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
         {
             // This logs the previous ErrorCode, not the errorCode argument.
             Logger.Trace($"Set {Target.Type}-{Name} with error code {ErrorCode}");
-            // For any code other than Canceled, CancelDownload runs first. It sets ErrorCode to
-            // Canceled, and that is then overwritten with the given code below.
-            if (errorCode != UpdateErrorCode.Canceled)
+            // For any code other than Cancelled, CancelDownload runs first. It sets ErrorCode to
+            // Cancelled, and that is then overwritten with the given code below.
+            if (errorCode != UpdateErrorCode.Cancelled)
             {
                 CancelDownload();
             }

@@ -170,22 +170,22 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
                 _logger.Trace($"Ready to install {Target.Type}-{Name}");
                 // Blocks until the updater signals that installing may begin.
                 _windowsKBUpdater.CanUpdate.WaitOne();
-                this.State = UpdateState.Distributing;
+                this.State = UpdateState.Installing;
                 _windowsKBUpdater.Install(Name);
                 _logger.Trace($"Install {Name} completely.");
-                this.State = UpdateState.Done;
+                this.State = UpdateState.Finished;
             }
             catch (UpdateFailException)
             {
-                // Rethrown as is, so the error code and Stop state below are set only for other
+                // Rethrown as is, so the error code and Failed state below are set only for other
                 // exceptions.
                 throw;
             }
             catch (Exception e)
             {
-                this.ErrorCode = UpdateErrorCode.DistributeUpdateFail;
+                this.ErrorCode = UpdateErrorCode.UnableToUpdateWindowsKB;
                 _logger.Error(e, $"[WindowsKB Do Install]: {Name} errorCode is {this.ErrorCode}.");
-                this.State = UpdateState.Stop;
+                this.State = UpdateState.Failed;
                 throw;
             }
         }

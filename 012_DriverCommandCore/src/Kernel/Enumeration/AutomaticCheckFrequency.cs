@@ -13,5 +13,8 @@ public enum AutomaticCheckFrequency
 {
     Manual  = 0,
     Weekly  = 1,
-    Monthly = 2
+    Monthly = 2,
+    Daily   = 3,
+    EveryTwoHours = 4,
+    Automatically = 5
 }

@@ -22,6 +22,10 @@ namespace DriverCommand.Core.Kernel.Enumeration
         Graphics = 8,
         Chipset = 9,
         Networking = 10,
-        Firmware = 11
+        Firmware = 11,
+        System = 12,
+        Printer = 13,
+        MediaVideo = 14,
+        SecuritySmartCard = 15
     }
 }

@@ -13,6 +13,7 @@ namespace DriverCommand.Core.Kernel.Enumeration
         Idle = 0,
         Removing = 1,
         Finished = 2,
-        Failed = 3
+        Failed = 3,
+        Pending = 4
     }
 }

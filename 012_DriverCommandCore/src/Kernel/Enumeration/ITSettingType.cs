@@ -12,6 +12,7 @@ namespace DriverCommand.Core.Kernel.Enumeration
         /// The values are explicit, so serialized numbers stay fixed.
         /// </summary>
         Import     = 0,
-        Customized = 1
+        Customized = 1,
+        DCU        = 2
     }
 }

@@ -14,6 +14,7 @@ namespace DriverCommand.Core.Kernel.Enumeration
         HardwareNumber,
         OsVersion,
         Os,
-        Icon
+        Icon,
+        BIOSRelease
     }
 }

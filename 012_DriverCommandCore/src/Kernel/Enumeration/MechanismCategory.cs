@@ -10,6 +10,7 @@ namespace DriverCommand.Core.Kernel.Enumeration
         /// </summary>
         reg_key = 0,
         hw_id = 1,
-        inf = 2
+        inf = 2,
+        BIOS = 3
     }
 }

@@ -13,6 +13,16 @@ namespace DriverCommand.Core.Kernel.Enumeration
         IsFirstAppOpen = 5,
         AutoDealingUnfinished = 6,
         RequestReboot = 7,
-        SetFocus = 8
+        SetFocus = 8,
+        StopCountdown = 9,
+        Resume = 10,
+        PopUpTutorialDialog = 11,
+        ListViewFocusAcquired = 12,
+        FocusToResetScaleButton = 13,
+        APP_REDIRECT_TO_NEW_WINDOW_ONLY_FES = 14,
+        RemoveAdd = 15,
+        DownloadTab_ConfigVisibility = 16,
+        SendFocusToHeading = 17,
+        DriverUpdateCarouselAppear = 18
     }
 }

@@ -14,6 +14,8 @@ namespace DriverCommand.Core.Kernel.Enumeration
         Update              = 0,
         ShowPorgressBar     = 1,
         StandardMessage     = 2,
-        Resume              = 3
+        Resume              = 3,
+        ReadyToReboot       = 4,
+        TOAST_INSTALL       = 5
     }
 }

@@ -18,6 +18,14 @@ namespace DriverCommand.Core.Kernel.Enumeration
         Cancel = 6,
         VisualizeAutoBackgroundModeWhenErrorOccured = 7,
         Resume = 8,
-        RemindLaterKeepProcess = 9
+        RemindLaterKeepProcess = 9,
+        Unknow = 10,
+        VisualizeApp = 11,
+        PAUSE = 12,
+        Update = 13,
+        RETRY = 14,
+        Download = 15,
+        ManuallyResume = 16,
+        CloseApp = 17
     }
 }

@@ -16,5 +16,8 @@ public enum ToastGroupType
     InstallingToast = 2,
     ErrorToast = 3,
     RebootToast = 4,
-    InstallingGraphicsDriverToast = 5
+    InstallingGraphicsDriverToast = 5,
+    Updating = 6,
+    UpdatingDone = 7,
+    DriverDownloadCompleted = 8
 }

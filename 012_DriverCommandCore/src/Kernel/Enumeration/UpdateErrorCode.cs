@@ -11,7 +11,7 @@ namespace DriverCommand.Core.Kernel.Enumeration
     public enum UpdateErrorCode
     {
         /// <summary>
-        /// Values from 1 to 11 are sequential, not single bits, so combining them with | gives
+        /// Values from 1 to 19 are sequential, not single bits, so combining them with | gives
         /// numbers that collide with other codes. For example, 1 | 2 is 3, which is
         /// DownloadedDataCorrupted.
         /// </summary>
@@ -27,6 +27,14 @@ namespace DriverCommand.Core.Kernel.Enumeration
         UnableToUpdateWindowsKB = 9, //0x9
         Cancelled = 10, //0xA
         DuplicatedTask = 11, //0xB
+        IOException = 12, //0xC
+        Downloading = 13, //0xD
+        Executing = 14, //0xE
+        CheckSHA256 = 15, //0xF
+        NotSameSHA256 = 16, //0x10
+        Unzipping = 17, //0x11
+        WclZipDecodeFailed = 18, //0x12
+        Exception = 19, //0x13
 
         /// <summary>
         /// Codes from 0x100 up are kept apart from the download and install codes below 0x100.

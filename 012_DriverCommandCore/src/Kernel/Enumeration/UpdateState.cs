@@ -12,6 +12,18 @@ namespace DriverCommand.Core.Kernel.Enumeration
         Installing = 4,
         Finished = 5,
         Unfinished = 6,
-        Failed = 7
+        Failed = 7,
+        Updating = 8,
+        Waiting = 9,
+        Paused = 10,
+        NoVersion = 11,
+        Unavailable = 12,
+        Unsupported = 13,
+        Update_failed_restart_path_exist = 14,
+        Queueing = 15,
+        UpdatablePackage = 16,
+        CancellationRequest = 17,
+        DownloadBegin = 18,
+        UpdateEnd = 19
     }
 }

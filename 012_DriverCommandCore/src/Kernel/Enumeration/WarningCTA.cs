@@ -18,6 +18,26 @@ namespace DriverCommand.Core.Kernel.Enumeration
         RemoteCertificateInvalidBecauseTime = 10,
         NeedToRestart = 11,
         NotSupportedWin10 = 12,
-        InvalidFirmwareFormat = 13
+        InvalidFirmwareFormat = 13,
+        LOCATION_RESTRICT = 14,
+        DeviceModelUnsupported = 15,
+        ResolveServerAddressFail = 16,
+        ConnectSelfServerTimeout = 17,
+        Warning_CheckInternetState = 18,
+        Warning_CheckServerState = 19,
+        Warning_RetryDownload = 20,
+        Warning_CheckWindowsBITSService = 21,
+        Warning_RetryMount = 22,
+        Warning_RetryInstall = 23,
+        Warning_InvalidSeverConnection = 24,
+        EthernetCheck = 25,
+        NetWorkValidation = 26,
+        CloseSoftwareAndRelease = 27,
+        CloseSoftwareAndRelease_MultiTasker = 28,
+        StoreError = 29,
+        UpToDate = 30,
+        UnableToUpdateDriver = 31,
+        ServerInterrupt = 32,
+        ManualUpdateAvailable = 33
     }
 }

@@ -46,7 +46,7 @@ namespace DriverCommand.Core.Models.UpdateComponents.WindowsKB.Update
             catch (Exception e)
             {
                 _logger.Error(e, "Cannot download windowsKB correctly.");
-                throw new CustomException.UpdateFailException(Kernel.Enumeration.UpdateErrorCode.Installation);
+                throw new CustomException.UpdateFailException(Kernel.Enumeration.UpdateErrorCode.UnableToUpdateWindowsKB);
             }
         }
         public void Install(string windowsKBTitle)
@@ -64,7 +64,7 @@ namespace DriverCommand.Core.Models.UpdateComponents.WindowsKB.Update
             catch (Exception e)
             {
                 _logger.Error(e, "Cannot install windowsKB correctly.");
-                throw new CustomException.UpdateFailException(Kernel.Enumeration.UpdateErrorCode.Installation);
+                throw new CustomException.UpdateFailException(Kernel.Enumeration.UpdateErrorCode.UnableToUpdateWindowsKB);
             }
         }
 

@@ -1,5 +1,6 @@
 using DalneLia.Repository;
 using DriverCommand.Core.Models.Update;
+using IxmeNix.Kernel.WebAPI.V2;
 
 namespace DriverCommand.Core.Models.Repository
 {

@@ -3,6 +3,7 @@ namespace DriverCommand.Core.Models.Repository
     using DalneLia.Repository;
     using DriverCommand.Core.Models.Update;
     using DriverCommand.Core.Models.Utilities;
+    using IxmeNix.Kernel.WebAPI.V2;
 
     public class RepositoryParameter : IRepositoryParameter
     {

@@ -1,10 +1,15 @@
 using DalneLia.Security.Cryptography;
 using DriverCommand.Core.Models;
 using DriverCommand.Core.Models.Update;
+using IxmeNix.Kernel.WebAPI.V2;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.ChangeTracking;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using Newtonsoft.Json;
 using NLog;
 using System;
 using System.IO;
+using System.Linq.Expressions;
 
 namespace DriverCommand.Core.Models.Repository
 {
@@ -19,8 +24,9 @@ namespace DriverCommand.Core.Models.Repository
         public DriverCommandDBContext()
         {            
             var spath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            // Fixed path; the folder must exist before SQLite opens the file.
+            // Fixed path; the folder is created here because SQLite does not create it.
             DbPath = Path.Join(spath, "BRIVERIA", "DriverCommand", "drivercommand.db");
+            Directory.CreateDirectory(Path.GetDirectoryName(DbPath));
             var t = new RSAKeyContainer(_containerName);
             _rsaKeyForAES = t.PrivateKey;
         }
@@ -33,12 +39,28 @@ namespace DriverCommand.Core.Models.Repository
         public DbSet<SupportedDriver> SupportedDriver { get; set; }
         public DbSet<RSAKeyDetail> RSAKeyDetail { get; set; }
         /// <summary>
-        /// Typed as UpdatableDriver, not UpdatableHistory, so both sets map the same entity.
+        /// Flattened history rows of every target kind, in their own table.
         /// </summary>
-        public DbSet<UpdatableDriver> UpdatableHistory { get; set; }
+        public DbSet<UpdatableHistory> UpdatableHistory { get; set; }
 
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
            => optionsBuilder.UseSqlite($"Data Source={DbPath};");
+
+        /// <summary>
+        /// The targets' two [Key] attributes form a composite key, which needs HasKey; list
+        /// properties are stored as JSON text.
+        /// </summary>
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity<UpdatableDriver>().HasKey(x => new { x.AcceptedTime, x.ID });
+            modelBuilder.Entity<UpdatableWindowsKB>().HasKey(x => new { x.AcceptedTime, x.ID });
+            modelBuilder.Entity<UpdatableHistory>().HasKey(x => new { x.AcceptedTime, x.ID });
+            modelBuilder.Entity<SupportedDriver>(b =>
+            {
+                b.Property(x => x.Hw_id).HasJsonConversion();
+                b.Property(x => x.Inf).HasJsonConversion();
+            });
+        }
 
         /// <summary>
         /// Parses with the current culture and writes UTC as "yyyy-MM-dd HH:mm:ss"; a parse failure
@@ -94,6 +116,7 @@ namespace DriverCommand.Core.Models.Repository
             _containerName = keyVersion == 0 ? "DriverCommandContainer_" + Environment.UserName : $"DriverCommandContainer_{Environment.UserName}_k15drs4"; 
             var spath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             DbPath = Path.Join(spath, "BRIVERIA", "DriverCommand", "drivercommand.db");
+            Directory.CreateDirectory(Path.GetDirectoryName(DbPath));
             // The per-user container is opened from the machine key store.
             var t = new RSAKeyContainer(_containerName,System.Security.Cryptography.CspProviderFlags.UseMachineKeyStore);
             _rsaKeyForAES = t.PrivateKey;
@@ -107,6 +130,43 @@ namespace DriverCommand.Core.Models.Repository
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
            => optionsBuilder.UseSqlite($"Data Source={DbPath};");
 
+        /// <summary>
+        /// List and dictionary properties are stored as JSON text, as the model snapshot shows.
+        /// PackageSafe is loaded through its setter, which restores Package from the column.
+        /// </summary>
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity<DriverDetailResponse>(b =>
+            {
+                b.Property(x => x.Hw_id).HasJsonConversion();
+                b.Property(x => x.Inf).HasJsonConversion();
+            });
+            modelBuilder.Entity<ProfileDetail>(b =>
+            {
+                b.Property(x => x.Dependances).HasJsonConversion();
+                b.Property(x => x.For_groups).HasJsonConversion();
+                b.Property(x => x.PackageSafe).UsePropertyAccessMode(PropertyAccessMode.Property);
+            });
+        }
+
         private static readonly ILogger _logger = LogManager.GetCurrentClassLogger();
+    }
+
+    internal static class JsonConversionExtensions
+    {
+        /// <summary>
+        /// Stores the value as JSON text; changes are detected by comparing the JSON, so edits
+        /// inside a list or dictionary are saved too.
+        /// </summary>
+        public static PropertyBuilder<T> HasJsonConversion<T>(this PropertyBuilder<T> property)
+        {
+            Expression<Func<T, T, bool>> equals = (a, b) => JsonConvert.SerializeObject(a) == JsonConvert.SerializeObject(b);
+            Expression<Func<T, int>> hash = v => JsonConvert.SerializeObject(v).GetHashCode();
+            Expression<Func<T, T>> snapshot = v => JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(v));
+            return property.HasConversion(
+                v => JsonConvert.SerializeObject(v),
+                v => JsonConvert.DeserializeObject<T>(v),
+                new ValueComparer<T>(equals, hash, snapshot));
+        }
     }
 }

@@ -76,7 +76,7 @@ namespace DriverCommand.DAL.Migrations.DriverCommandDBContextByUserMigrations
 
             // App package details, stored in the AppDetailResponse table rather than one named
             // after the entity.
-            modelBuilder.Entity("DriverCommand.Core.Models.Update.ProfileDetail", b =>
+            modelBuilder.Entity("IxmeNix.Kernel.WebAPI.V2.ProfileDetail", b =>
             {
                 b.Property<int>("ID")
                     .ValueGeneratedOnAdd()
@@ -132,7 +132,8 @@ namespace DriverCommand.DAL.Migrations.DriverCommandDBContextByUserMigrations
                     .IsRequired()
                     .HasColumnType("TEXT");
 
-                b.Property<string>("Package")
+                b.Property<string>("PackageSafe")
+                    .HasColumnName("Package")
                     .HasColumnType("TEXT");
 
                 b.Property<string>("Parameters")

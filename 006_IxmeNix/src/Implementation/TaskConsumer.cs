@@ -222,8 +222,8 @@ namespace IxmeNix.Implementation
                 // result InstallDependeceFailed.
                 foreach (var prerequiiste in updateTask.Prerequisites)
                 {
-                    var updated = _repoUpdated.Read(x => x.ProductCode == prerequiiste.ProductCode && new Version(prerequiiste.Version) >= new Version(prerequiiste.Version));
-                    if (updated == null)
+                    var updated = _repoUpdated.Read(x => x.ProductCode == prerequiiste.ProductCode);
+                    if (updated == null || new Version(updated.LastUpdateVersion) < new Version(prerequiiste.Version))
                     {
                         _updateContext.ExecuteUpdating(prerequiiste, LocalFileCachePath);
                     }

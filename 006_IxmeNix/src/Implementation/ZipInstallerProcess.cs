@@ -1,5 +1,4 @@
 using DalneLia.CCSystem.Validator;
-using IxmeNix.Core.Log;
 using IxmeNix.Interface;
 using IxmeNix.Kernel;
 using NLog;

@@ -11,8 +11,6 @@ namespace IxmeNix.Kernel
         beta,
         debug,
         silent,
-        test,
-        Release,
-        ReleasePreview
+        test
     }
 }

@@ -10,10 +10,18 @@ namespace IxmeNix.Kernel
         APP = 50,
         Hotfix = 58,
         /// <summary>
-        /// The server's numbers for these are not known; negative values match no Profile.Category.
+        /// The default value: the app policy maker takes it as APP_With_NonStandardProduct, and its
+        /// generation date is kept under APP.
         /// </summary>
-        Unknown = -1,
+        Unknown = 0,
+        /// <summary>
+        /// No query names this; a negative value matches no Profile.Category.
+        /// </summary>
         OriginalAll = -2,
-        Self = -3,
+        /// <summary>
+        /// An app's query for its own updates: its profiles are of the APP category. Names declared
+        /// first win in ToString, so these aliases print as the names above.
+        /// </summary>
+        Self = 50,
     }
 }

@@ -1,5 +1,4 @@
 using DalneLia.Infrastructure;
-using IxmeNix.Core.Implementation;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Kernel.Parameter;
 using DriverCommand.Core.Models.Utilities;

@@ -1,4 +1,3 @@
-using IxmeNix.DAL.Dto;
 using DalneLia.Infrastructure;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models.Utilities;

@@ -1,4 +1,3 @@
-using IxmeNix.DAL.Dto;
 using DriverCommand.Core.Kernel.Enumeration;
 using DalneLia.Registry;
 using System;

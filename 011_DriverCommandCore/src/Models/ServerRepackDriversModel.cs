@@ -1,4 +1,3 @@
-using IxmeNix.DAL.Dto;
 using IxmeNix.Kernel;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models.Repository;

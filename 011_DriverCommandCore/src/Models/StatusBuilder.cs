@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using NLog;
 
-using IxmeNix.DAL.Dto;
 using DalneLia.Repository;
 using IxmeNix.Kernel;
 using Newtonsoft.Json;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using DalneLia.Service;
 using DalneLia.UI.Interface;
-using IxmeNix.DAL.Dto;
 using DalneLia.Registry;
 using DalneLia.IO;
 using DriverCommand.Core.Models.Repository;

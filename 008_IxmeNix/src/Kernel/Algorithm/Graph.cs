@@ -53,30 +53,29 @@ namespace IxmeNix.Kernel.Algorithm
         }
 
         /// <summary>
-        /// Each reachable vertex appears once. A child is pushed only when it is neither visited
-        /// nor pending. The returned stack yields the last visited vertex first and the root last.
+        /// Each reachable vertex appears once. A vertex is finished after all of its children, and
+        /// the returned stack yields the vertices in finishing order: every vertex comes after its
+        /// children, and the root last.
         /// </summary>
         public Stack<T> DFSTransverse(T rootVertex)
         {
-            Stack<T> resultQueue = new();
-            Stack<T> transverseQueue = new();
-            transverseQueue.Push(rootVertex);
-            while (transverseQueue.Count > 0)
+            var finished = new List<T>();
+            Finish(rootVertex, new HashSet<T>(), finished);
+            finished.Reverse();
+            return new Stack<T>(finished);
+        }
+
+        private void Finish(T vertex, HashSet<T> visited, List<T> finished)
+        {
+            if (!visited.Add(vertex)) return;
+            if (AdjacencyList.ContainsKey(vertex))
             {
-                T parentVertex = transverseQueue.Pop();
-                resultQueue.Push(parentVertex);
-                if (AdjacencyList.ContainsKey(parentVertex))
+                foreach (T childvertex in AdjacencyList[vertex])
                 {
-                    foreach (T childvertex in AdjacencyList[parentVertex])
-                    {
-                        if (!resultQueue.Contains(childvertex) && !transverseQueue.Contains(childvertex))
-                        {
-                            transverseQueue.Push(childvertex);
-                        }
-                    }
+                    Finish(childvertex, visited, finished);
                 }
             }
-            return resultQueue;
+            finished.Add(vertex);
         }
     }
 }

@@ -5,11 +5,11 @@ using DriverCommand.Core.Kernel.Update;
 using DriverCommand.Core.Models.ServerCommunication;
 using DalneLia.CCSystem.Validator;
 using DalneLia.Registry;
-using IxmeNix.DAL.Models;
 using IxmeNix.Parameter;
 using IxmeNix.Kernel;
 using QueryType = IxmeNix.Kernel.QueryType;
 using UpdateMode = IxmeNix.Kernel.UpdateMode;
+using AppParameter = DriverCommand.Core.Kernel.Parameter.AppParameter;
 
 namespace DriverCommand.Core.Kernel.Registry
 {

@@ -1,5 +1,4 @@
 using System;
-using IxmeNix.DAL.Models;
 using IxmeNix.Interface;
 using IxmeNix.Kernel;
 using DalneLia.Registry;
@@ -14,7 +13,7 @@ namespace DriverCommand.Core.Kernel.Registry
         private static readonly ILogger _logger = LogManager.GetCurrentClassLogger();
 
         private readonly IRegistry _registry;
-        private readonly UpdateMode _defaultMode = UpdateMode.Release;
+        private readonly UpdateMode _defaultMode = UpdateMode.stable;
 
         public DriverCommandRegistryPolicyDataSelector(IRegistry registry)
         {

@@ -140,13 +140,13 @@ namespace IxmeNix.Kernel.WebAPI.V2
         /// </summary>
         private static List<QueryPackageGroup> GetTargetGroupList(UpdateMode mode, QueryPackageGroup queryGroup)
         {
-            // Beta mode adds the Beta flag to the requested groups. For example, Hardware becomes
-            // HardwareBeta, which expands to Hardware and Beta.
+            // Beta mode adds the BetaUser flag to the requested groups. For example, Critical becomes
+            // CriticalAndBetaUser, which expands to Critical and BetaUser.
             var refinedGroup = queryGroup;
 
             if (mode == UpdateMode.beta)
             {
-                refinedGroup = queryGroup | QueryPackageGroup.Beta;
+                refinedGroup = queryGroup | QueryPackageGroup.BetaUser;
                 _logger.Trace($"Convert {queryGroup} to {refinedGroup} for beta user mode.");
             }
 
@@ -156,31 +156,31 @@ namespace IxmeNix.Kernel.WebAPI.V2
             // logged and then throws ArgumentException.
             switch (refinedGroup)
             {
-                case QueryPackageGroup.Hardware:
-                    outputList.Add(QueryPackageGroup.Hardware);
+                case QueryPackageGroup.Critical:
+                    outputList.Add(QueryPackageGroup.Critical);
                     break;
-                case QueryPackageGroup.Software:
-                    outputList.Add(QueryPackageGroup.Software);
+                case QueryPackageGroup.Optional:
+                    outputList.Add(QueryPackageGroup.Optional);
                     break;
-                case QueryPackageGroup.HardwareSoftware:
-                    outputList.Add(QueryPackageGroup.Hardware);
-                    outputList.Add(QueryPackageGroup.Software);
+                case QueryPackageGroup.Both:
+                    outputList.Add(QueryPackageGroup.Critical);
+                    outputList.Add(QueryPackageGroup.Optional);
                     break;
-                case QueryPackageGroup.Beta:
-                    outputList.Add(QueryPackageGroup.Beta);
+                case QueryPackageGroup.BetaUser:
+                    outputList.Add(QueryPackageGroup.BetaUser);
                     break;
-                case QueryPackageGroup.HardwareBeta:
-                    outputList.Add(QueryPackageGroup.Hardware);
-                    outputList.Add(QueryPackageGroup.Beta);
+                case QueryPackageGroup.CriticalAndBetaUser:
+                    outputList.Add(QueryPackageGroup.Critical);
+                    outputList.Add(QueryPackageGroup.BetaUser);
                     break;
-                case QueryPackageGroup.SoftwareBeta:
-                    outputList.Add(QueryPackageGroup.Software);
-                    outputList.Add(QueryPackageGroup.Beta);
+                case QueryPackageGroup.OptionalAndBetaUser:
+                    outputList.Add(QueryPackageGroup.Optional);
+                    outputList.Add(QueryPackageGroup.BetaUser);
                     break;
-                case QueryPackageGroup.HardwareSoftwareBeta:
-                    outputList.Add(QueryPackageGroup.Hardware);
-                    outputList.Add(QueryPackageGroup.Software);
-                    outputList.Add(QueryPackageGroup.Beta);
+                case QueryPackageGroup.All:
+                    outputList.Add(QueryPackageGroup.Critical);
+                    outputList.Add(QueryPackageGroup.Optional);
+                    outputList.Add(QueryPackageGroup.BetaUser);
                     break;
                 default:
                     var message = $"Doesn't define the group {refinedGroup}";

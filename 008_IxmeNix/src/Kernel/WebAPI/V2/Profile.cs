@@ -1,4 +1,3 @@
-using IxmeNix.Kernel.Utils;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations;
@@ -22,7 +21,12 @@ namespace IxmeNix.Kernel.WebAPI.V2
         private static readonly string _advancedParamPattern = @"^[A-Za-z0-9{}-]{38}(\s|$){1}([a-zA-Z]|$)";
         private string _advancedParam1;
 
+        /// <summary>
+        /// Written first in JSON, so that a copy made through JSON (ProfileDetail.GetProfiileDetail)
+        /// has its ID before the package and release note are prefixed with it.
+        /// </summary>
         [Key]
+        [JsonProperty(Order = -2)]
         public int ID { get; set; }
 
         [Required]

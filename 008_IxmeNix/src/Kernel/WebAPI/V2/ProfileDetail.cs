@@ -1,4 +1,3 @@
-using IxmeNix.Kernel.Utils;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

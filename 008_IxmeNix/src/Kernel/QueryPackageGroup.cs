@@ -5,7 +5,7 @@ using System.Text.Json.Serialization;
 
 #endregion
 
-namespace DriverCommand.Core.Kernel.Enumeration;
+namespace IxmeNix.Kernel;
 
 /// <summary>
 /// For loading "Optional" or "Critical/Optional" installation files from server

@@ -1,13 +1,16 @@
 using System.Collections.Generic;
-using IxmeNix.Kernel;
 
-namespace DriverCommand.Core.Kernel.Update
+namespace IxmeNix.Kernel
 {
     public static class UpdateModeHelper
     {
         private static readonly string _encryptedDebugModeValue = "U2FsdGVkX1+67oGW1AQ/duu7IhpLFoNXR4AuA4q6QCY=";
         private static readonly string _encryptedSilentModeValue = "U2FsdGVkX18n6iGF3NEAl7XYUt+taGZOZB2jUprd998=";
         private static readonly string _encryptedReleaseVerificationModeValue = "U2FsdGVkX1+8FcvFe/ndlI5R7P40AfIaP0LSVjBBlrPxyQop08sbdahsf89xwo/U";
+
+        // The server's channel names.
+        private static readonly string _releaseChannel = "Release";
+        private static readonly string _releasePreviewChannel = "ReleasePreview";
 
         internal static Dictionary<string, UpdateMode> EncryptedModeToRealModeMapping =>
             new()
@@ -21,8 +24,8 @@ namespace DriverCommand.Core.Kernel.Update
                 UpdateMode.debug or 
                 UpdateMode.silent or 
                 UpdateMode.releaseVerification
-                    ? UpdateMode.ReleasePreview.ToString()
-                    : UpdateMode.Release.ToString();
+                    ? _releasePreviewChannel
+                    : _releaseChannel;
         public static UpdateMode DecrypMode(string encryptedMode)
         {
             var realMode = UpdateMode.None;

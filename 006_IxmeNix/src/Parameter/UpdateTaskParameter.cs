@@ -1,0 +1,7 @@
+namespace IxmeNix.Parameter
+{
+    public static class UpdateTaskParameter
+    {
+        public static readonly string DescriptionKey = "Description";
+    }
+}

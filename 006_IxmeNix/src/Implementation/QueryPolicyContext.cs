@@ -1,3 +1,4 @@
+using DriverCommand.Core.Kernel.Enumeration;
 using System.Collections.Immutable;
 
 using NLog;

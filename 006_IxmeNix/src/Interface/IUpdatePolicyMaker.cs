@@ -1,3 +1,4 @@
+using DriverCommand.Core.Kernel.Enumeration;
 using IxmeNix.Kernel;
 using IxmeNix.Kernel.WebAPI.V2;
 using System.Collections.Immutable;

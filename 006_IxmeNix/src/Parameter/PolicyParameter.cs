@@ -1,3 +1,4 @@
+using DriverCommand.Core.Kernel.Enumeration;
 using IxmeNix.Kernel;
 
 namespace IxmeNix.Parameter

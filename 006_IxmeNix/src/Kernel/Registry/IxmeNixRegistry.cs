@@ -1,3 +1,4 @@
+using DriverCommand.Core.Kernel.Update;
 using IxmeNix.Kernel;
 using DalneLia;
 using DalneLia.CCSystem;

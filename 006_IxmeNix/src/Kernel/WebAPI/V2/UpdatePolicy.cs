@@ -1,3 +1,5 @@
+using DriverCommand.Core.Kernel.Update;
+using DriverCommand.Core.Kernel.Enumeration;
 using DalneLia.Collections;
 using DalneLia.Registry;
 using IxmeNix.Kernel;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
+using IxmeNix.Kernel;
 
-namespace IxmeNix.Kernel
+namespace DriverCommand.Core.Kernel.Update
 {
     public static class UpdateModeHelper
     {

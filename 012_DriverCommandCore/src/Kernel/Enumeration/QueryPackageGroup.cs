@@ -5,7 +5,7 @@ using System.Text.Json.Serialization;
 
 #endregion
 
-namespace IxmeNix.Kernel;
+namespace DriverCommand.Core.Kernel.Enumeration;
 
 /// <summary>
 /// For loading "Optional" or "Critical/Optional" installation files from server

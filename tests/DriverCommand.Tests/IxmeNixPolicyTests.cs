@@ -1,3 +1,4 @@
+using DriverCommand.Core.Kernel.Update;
 using System;
 using System.Collections.Immutable;
 using System.Linq;

@@ -1,7 +1,8 @@
 // Stands in for the maker's two web services: the driver repack server (tokens, latest drivers,
 // driver details, BIOS, model fields, feedback) and the app release server (tokens, update profiles),
 // plus the downloads they list. Every answer is computed from the request and data.json; the
-// packages are built at start and their hashes computed then.
+// packages are built at start and their hashes computed then. Release packages with install.bat and
+// uninstall.bat (as the updater's zip installer starts them) write them to run under cmd and sh alike.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -349,6 +350,8 @@ static byte[] Zip(Dictionary<string, string> entries)
         {
             var entry = archive.CreateEntry(path);
             entry.LastWriteTime = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero);
+            // rwxr-xr-x: unpacked off Windows, the scripts can be started as they are on Windows.
+            entry.ExternalAttributes = unchecked((int)0x81ED0000);
             using var writer = new StreamWriter(entry.Open());
             writer.Write(content);
         }

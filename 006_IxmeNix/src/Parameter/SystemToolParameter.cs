@@ -29,8 +29,9 @@ namespace IxmeNix.Parameter
         public static readonly string CacheTaskFilePath = Path.Combine(DataPath, "CacheTask.json");
 
         /// <summary>
-        /// HKEY_LOCAL_MACHINE, where IxmeNixRegistry keeps the updater's key.
+        /// HKEY_LOCAL_MACHINE, where IxmeNixRegistry keeps the updater's key and Windows Installer
+        /// lists the installed products; the program's start may hand in another registry.
         /// </summary>
-        public static IRegistry Registy { get; } = new LocalMachineRegistry();
+        public static IRegistry Registy { get; set; } = new LocalMachineRegistry();
     }
 }

@@ -9,6 +9,6 @@ namespace IxmeNix.Parameter
         /// Installed Windows Installer products, and the products registered under the updater's key.
         /// </summary>
         public static AppProductSearcher ProductSearcher =>
-            new AppProductSearcher(new MsiProductSearcher(), new BriveriaNonStandardMsiProductSearcher(SystemToolParameter.Registy, RepositoryParameter.RepositoryForUpdated));
+            new AppProductSearcher(new MsiProductSearcher(SystemToolParameter.Registy), new BriveriaNonStandardMsiProductSearcher(SystemToolParameter.Registy, RepositoryParameter.RepositoryForUpdated));
     }
 }

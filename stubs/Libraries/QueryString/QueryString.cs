@@ -1,7 +1,9 @@
 // Stands in for Microsoft.QueryStringDotNET (NuGet package not served here): the QueryString that the toast
-// activation code (006 ConsoleNotificationActivator, SelectionActionReceiverBase) parses its arguments with.
+// activation code (006 ConsoleNotificationActivator, SelectionActionReceiverBase) parses its arguments with,
+// and the toast contents (006 PostponeToastContent) build them with.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Microsoft.QueryStringDotNET
 {
@@ -34,5 +36,22 @@ namespace Microsoft.QueryStringDotNET
         public string this[string key] => _pairs.TryGetValue(key, out var value) ? value : null;
 
         public bool Contains(string key) => _pairs.ContainsKey(key);
+
+        /// <summary>
+        /// Adds or replaces a pair; returns this query string.
+        /// </summary>
+        public QueryString Add(string key, string value)
+        {
+            _pairs[key] = value;
+            return this;
+        }
+
+        /// <summary>
+        /// "key=value&amp;key2=value2", keys and values URL-encoded, so Parse gives the pairs back.
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Join("&", _pairs.Select(x => Uri.EscapeDataString(x.Key) + (x.Value == null ? "" : "=" + Uri.EscapeDataString(x.Value))));
+        }
     }
 }

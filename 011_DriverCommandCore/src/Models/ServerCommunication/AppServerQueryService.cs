@@ -1,3 +1,4 @@
+using IxmeNix.Interface;
 using IxmeNix.Kernel;
 using IxmeNix.Kernel.WebAPI.V2;
 using DriverCommand.Core.Models.Update;
@@ -7,14 +8,16 @@ using RestSharp;
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Net.Http;
 using System.Net.Http.Headers;
 
 namespace DriverCommand.Core.Models.ServerCommunication
 {
     /// <summary>
-    /// Provide an interface for get data from BRIVERIA Update servers
+    /// Provide an interface for get data from BRIVERIA Update servers; the update engine (IxmeNix)
+    /// queries the same server through IUpdateQuery.
     /// </summary>
-    public class AppServerQueryService : IAppUpdateQuery
+    public class AppServerQueryService : IAppUpdateQuery, IUpdateQuery
     {
         private static readonly ILogger _logger = LogManager.GetCurrentClassLogger();
         private readonly AppQueryUrl _updateQueryUrl;
@@ -43,6 +46,44 @@ namespace DriverCommand.Core.Models.ServerCommunication
         public ProfileDetail GetProfileDetail(Profile profile)
         {
             return ReAuthHelper.ReAuthExceutor(() => { return GetProfileDetailInner(profile.ID); }, GetAuthorization);
+        }
+
+        public ProfileDetail GetProfileDetail(int profileId)
+        {
+            return ReAuthHelper.ReAuthExceutor(() => { return GetProfileDetailInner(profileId); }, GetAuthorization);
+        }
+
+        /// <summary>
+        /// Nothing asks for descriptions, and the server's profile endpoints hold none apart from the
+        /// detail's DescriptionUrl.
+        /// </summary>
+        public DescriptionCollection GetDescriptions(DescriptionRequest description)
+        {
+            throw new NotSupportedException("The app release server has no description query.");
+        }
+
+        /// <summary>
+        /// Asks the server for a new token: Success when it gives one, otherwise why it could not.
+        /// </summary>
+        public ConnectionStatus CheckConnectionStatus()
+        {
+            try
+            {
+                GetAuthorization(true);
+                return ConnectionStatus.Success;
+            }
+            catch (QueryExeption e)
+            {
+                var httpError = e.InnerException?.InnerException as HttpRequestException;
+                _logger.Warn(e, "Cannot connect the app release server.");
+                return httpError?.HttpRequestError switch
+                {
+                    HttpRequestError.NameResolutionError => ConnectionStatus.CannotResolveServerAddress,
+                    HttpRequestError.SecureConnectionError => ConnectionStatus.CertificateIsInvalid,
+                    _ when httpError?.StatusCode == HttpStatusCode.NotFound => ConnectionStatus.NotFound,
+                    _ => ConnectionStatus.CannotConnectServer
+                };
+            }
         }
 
         #region -  Inner Functions  -

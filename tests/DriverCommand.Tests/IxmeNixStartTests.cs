@@ -1,0 +1,113 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using DalneLia.Environment;
+using DalneLia.Timers;
+using DriverCommand.Core.Kernel.Update;
+using DriverCommand.Core.Models.ServerCommunication;
+using IxmeNix.Kernel;
+using IxmeNix.Kernel.Registry;
+using IxmeNix.Parameter;
+using Stubs.Windows.Notification;
+using Stubs.Windows.Registry;
+using Xunit;
+
+namespace DriverCommand.Tests
+{
+    public class IxmeNixStartTests
+    {
+        // StubHelper: profile 600 (version 1.4.0) of stubs/WebServices/data.json.
+        private const string StubHelper = "{3C1D2E4F-0A1B-4C2D-9E3F-5A6B7C8D9E0F}";
+        private const int StubHelperProfile = 600;
+
+        [Fact]
+        public void ManualUpdate_InSilentMode_InstallsTheUpdateOfARegisteredProduct_ThenEnds()
+        {
+            var registry = new InMemoryRegistry();
+            // silent counts only in its encoded form
+            IxmeNixRegistry.SetValue(registry, IxmeNixRegistry.UpdateModeSymbol, UpdateModeHelper.EncryptedModeToRealModeMapping.Single(x => x.Value == UpdateMode.silent).Key);
+            foreach (var (name, value) in new[] { ("DisplayName", "StubHelper"), ("DisplayVersion", "1.0.0"), ("InstallDate", "20240101"), ("Publisher", "P") })
+            {
+                IxmeNixRegistry.SetValue(registry, name, value, StubHelper);
+            }
+            var environment = new ExitRecorder();
+            var machineRegistry = SystemToolParameter.Registy;
+            var port = FreePort();
+            IxmeNixTestData.DeleteFromDatabase(StubHelperProfile);
+            using var server = Process.Start(new ProcessStartInfo("dotnet", $"exec \"{Path.Combine(AppContext.BaseDirectory, "Stubs.WebServices.dll")}\" --urls http://127.0.0.1:{port}") { RedirectStandardOutput = true });
+            try
+            {
+                Assert.True(SpinWait.SpinUntil(() => IsListening(port), 30000));
+
+                var releaseServer = new AppQueryUrl($"http://127.0.0.1:{port}/developer/", "stub-release-token");
+                Assert.True(IxmeNix.Program.Start(new[] { "ManualUpdate" }, registry, new InMemoryToastNotifier(), releaseServer, environment, new TimerScheduler(TimeSpan.FromMilliseconds(200))));
+
+                Assert.True(environment.Exited.Wait(TimeSpan.FromSeconds(60)));
+                Assert.Equal(0, environment.ExitCode);
+                // downloaded, unpacked, and its install.bat run in the unpacked folder
+                Assert.True(File.Exists(Path.Combine(SystemToolParameter.DataPath, StubHelper, "1.4.0", StubHelper + "_1.4.0", "installed.txt")));
+                Assert.Equal(nameof(UpdateStatus.Finished), IxmeNixRegistry.GetValue(registry, UpdateStatusParameter.UpdateStatusKey, StubHelper));
+            }
+            finally
+            {
+                server.Kill();
+                SystemToolParameter.Registy = machineRegistry;
+                IxmeNixTestData.DeleteFromDatabase(StubHelperProfile);
+                if (Directory.Exists(Path.Combine(SystemToolParameter.DataPath, StubHelper)))
+                {
+                    Directory.Delete(Path.Combine(SystemToolParameter.DataPath, StubHelper), true);
+                }
+            }
+        }
+
+        [Fact]
+        public void Help_PrintsTheModes_AndExitsAtOnce()
+        {
+            using var process = Process.Start(new ProcessStartInfo("dotnet", $"exec \"{Path.Combine(AppContext.BaseDirectory, "IxmeNix.dll")}\" Help") { RedirectStandardOutput = true });
+            var output = process.StandardOutput.ReadToEnd();
+
+            Assert.True(process.WaitForExit(10000));
+            Assert.Equal(0, process.ExitCode);
+            Assert.All(Enum.GetNames<ExecuteMode>(), mode => Assert.Contains(mode, output));
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static bool IsListening(int port)
+        {
+            try
+            {
+                using var client = new TcpClient("127.0.0.1", port);
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        private sealed class ExitRecorder : IEnvironment
+        {
+            public ManualResetEventSlim Exited { get; } = new ManualResetEventSlim();
+
+            public int ExitCode { get; private set; } = -1;
+
+            public void Exit(int exitCode)
+            {
+                ExitCode = exitCode;
+                Exited.Set();
+            }
+        }
+    }
+}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using DalneLia.Environment;
+using DalneLia.Logging;
 using DalneLia.Registry;
 using DalneLia.Repository;
 using DalneLia.Timers;
@@ -39,6 +40,7 @@ namespace IxmeNix
         /// </summary>
         public static void Main(string[] args)
         {
+            CCEtwLoggingHelper.SetupLoggingConfiguration(AppParameter.AssemblyName, "");
             var onWindows = OperatingSystem.IsWindows();
             IRegistry registry = onWindows ? new LocalMachineRegistry() : new InMemoryRegistry();
             IToastNotifier notifier = onWindows ? UwpToastNotifier.Instance : new InMemoryToastNotifier();

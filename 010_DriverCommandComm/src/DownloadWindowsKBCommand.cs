@@ -136,9 +136,7 @@ namespace DriverCommand.Comm
 
         private static UpdateCollection FilterWindowsKB(UpdateCollection searchUpdateCollection, string windowsKB)
         {
-            var tempCollects = (UpdateCollection)
-                Activator.CreateInstance(Type.GetTypeFromCLSID(
-                    new Guid("13639463-00DB-4646-803D-528026140D88")));
+            var tempCollects = new UpdateCollection();
             foreach (IUpdate update in searchUpdateCollection)
             {
                 if (windowsKB == update.Title)

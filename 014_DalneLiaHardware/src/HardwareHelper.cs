@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text;
+using DalneLia.Hardware.Models;
 using NLog;
 
 namespace DalneLia.Hardware
@@ -131,6 +132,9 @@ namespace DalneLia.Hardware
         }
         private static HardwareHelper.DEVPROPKEY DEVPKEY_Device_DeviceDesc;
         private static HardwareHelper.DEVPROPKEY DEVPKEY_Device_HardwareIds;
+        // The driver properties share their own format GUID: 3 is the version, 5 the INF name.
+        private static readonly HardwareHelper.DEVPROPKEY DEVPKEY_Device_DriverVersion = new HardwareHelper.DEVPROPKEY { fmtid = new Guid("a8b865dd-2e3d-4094-ad97-e593a70c75d6"), pid = 3U };
+        private static readonly HardwareHelper.DEVPROPKEY DEVPKEY_Device_DriverInfPath = new HardwareHelper.DEVPROPKEY { fmtid = new Guid("a8b865dd-2e3d-4094-ad97-e593a70c75d6"), pid = 5U };
 
         #endregion
 
@@ -234,6 +238,70 @@ namespace DalneLia.Hardware
 
             SetupDiDestroyDeviceInfoList(ptr);
             return dictionary;
+        }
+
+        /// <summary>
+        /// Every present device with its hardware IDs, compatible IDs and driver (device
+        /// description, driver version, INF name in the driver store). A property the device lacks
+        /// reads as empty. The result is empty when the device list cannot be opened.
+        /// </summary>
+        public static List<Device> GetDevices()
+        {
+            _logger.Info("GetDevices start");
+            var devices = new List<Device>();
+            Guid guid = Guid.Empty;
+            IntPtr info = SetupDiGetClassDevsW(ref guid, null, IntPtr.Zero, (uint)(DIGCF.DIGCF_PRESENT | DIGCF.DIGCF_ALLCLASSES));
+            if (info.ToInt64() == -1L)
+            {
+                _logger.Trace("Get class device error.");
+                return devices;
+            }
+            const uint bufferSize = 8192;
+            IntPtr buffer = Marshal.AllocHGlobal((int)bufferSize);
+            SP_DEVINFO_DATA devdata = new SP_DEVINFO_DATA();
+            try
+            {
+                for (uint memberIndex = 0U; ; ++memberIndex)
+                {
+                    devdata.cbSize = (uint)Marshal.SizeOf(typeof(SP_DEVINFO_DATA));
+                    if (!SetupDiEnumDeviceInfo(info, memberIndex, out devdata))
+                    {
+                        break;
+                    }
+                    var driver = new Driver(ReadDeviceProperty(info, ref devdata, DEVPKEY_Device_DeviceDesc, buffer, bufferSize),
+                        ReadDeviceProperty(info, ref devdata, DEVPKEY_Device_DriverVersion, buffer, bufferSize),
+                        ReadDeviceProperty(info, ref devdata, DEVPKEY_Device_DriverInfPath, buffer, bufferSize));
+                    devices.Add(new Device(ReadMultiString(info, ref devdata, SPDRP_HARDWAREID, buffer, bufferSize),
+                        ReadMultiString(info, ref devdata, (uint)SetupDiGetDeviceRegistryProperty.SPDRP_COMPATIBLEIDS, buffer, bufferSize),
+                        driver));
+                }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+                SetupDiDestroyDeviceInfoList(info);
+            }
+            _logger.Trace($"GetDevices found {devices.Count} device(s).");
+            return devices;
+        }
+
+        private static string ReadDeviceProperty(IntPtr info, ref SP_DEVINFO_DATA devdata, DEVPROPKEY key, IntPtr buffer, uint bufferSize)
+        {
+            return SetupDiGetDevicePropertyW(info, ref devdata, ref key, out _, buffer, bufferSize, out _, 0)
+                ? Marshal.PtrToStringUni(buffer) : "";
+        }
+
+        /// <summary>
+        /// A REG_MULTI_SZ property: strings separated and ended by NUL characters.
+        /// </summary>
+        private static List<string> ReadMultiString(IntPtr info, ref SP_DEVINFO_DATA devdata, uint property, IntPtr buffer, uint bufferSize)
+        {
+            uint requiredSize = 0;
+            if (!SetupDiGetDeviceRegistryPropertyW(info, ref devdata, property, out _, buffer, bufferSize, ref requiredSize))
+            {
+                return new List<string>();
+            }
+            return new List<string>(Marshal.PtrToStringUni(buffer, (int)requiredSize / 2).Split('\0', StringSplitOptions.RemoveEmptyEntries));
         }
 
         #region 查询配置

@@ -17,6 +17,23 @@ namespace IxmeNix.Kernel
         RunRssVersionCheckEveryWeek,
         INF_DeviceList,
         INF_DeviceProblem,
-        UPDATE_REPOADB
+        UPDATE_REPOADB,
+
+        /// <summary>
+        /// The app's other service calls (IConnection); each names the service command that does
+        /// the work.
+        /// </summary>
+        INF_DriverList,
+        GetWindowsKBDetail,
+        DownloadWindowsKB,
+        InstallWindowsKB,
+        GetRemainingTime,
+        DeleteDriver,
+        RunOnceRestart,
+        UnzipOfflineDriver,
+        SetResumeUpdateScheduledTask,
+        RemoveResumeUpdateScheduledTask,
+        SetReCheckUnfinishedScheduledTask,
+        SetRedoScheduledTask
     }
 }

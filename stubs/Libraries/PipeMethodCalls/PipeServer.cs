@@ -4,6 +4,8 @@ using System;
 using System.IO.Pipes;
 using System.Linq;
 using System.Reflection;
+using System.Security.AccessControl;
+using System.Security.Principal;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -11,7 +13,8 @@ namespace PipeMethodCalls
 {
     /// <summary>
     /// Serves one client connection: each request names a method of <typeparamref name="THandling"/>, which is
-    /// invoked on the instance made by the factory once the client has connected.
+    /// invoked on the instance made by the factory once the client has connected. Several servers may wait on
+    /// one pipe name at once, so a service can take the next client while one call is still running.
     /// </summary>
     public class PipeServer<THandling> : IDisposable where THandling : class
     {
@@ -24,7 +27,18 @@ namespace PipeMethodCalls
         {
             _serializer = serializer;
             _handlerFactory = handlerFactory;
-            _stream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+            if (OperatingSystem.IsWindows())
+            {
+                // A pipe made by a service is read-only to users by default; signed-in users may call it.
+                var security = new PipeSecurity();
+                security.AddAccessRule(new PipeAccessRule(new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null), PipeAccessRights.ReadWrite, AccessControlType.Allow));
+                security.AddAccessRule(new PipeAccessRule(new SecurityIdentifier(WellKnownSidType.LocalSystemSid, null), PipeAccessRights.FullControl, AccessControlType.Allow));
+                _stream = NamedPipeServerStreamAcl.Create(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 0, 0, security);
+            }
+            else
+            {
+                _stream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+            }
         }
 
         public async Task WaitForConnectionAsync(CancellationToken cancellationToken = default)

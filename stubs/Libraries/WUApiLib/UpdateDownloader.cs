@@ -3,6 +3,7 @@
 // and that GetRemainingTimeCommand polls.
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace WUApiLib
@@ -71,6 +72,7 @@ namespace WUApiLib
                 {
                     foreach (var percent in ProgressSteps)
                     {
+                        Thread.Sleep(WindowsUpdateAgent.DownloadStepDelay);
                         if (job.AbortRequested)
                         {
                             break;

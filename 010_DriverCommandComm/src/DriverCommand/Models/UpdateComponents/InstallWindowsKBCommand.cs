@@ -41,9 +41,7 @@ namespace DriverCommand.Models.UpdateComponents
         private void EnableUpdateServices()
         {
 
-            WUApiLib.IAutomaticUpdates auService = (WUApiLib.AutomaticUpdates)
-            Activator.CreateInstance(Type.GetTypeFromCLSID(
-                new Guid("BFE18E9C-6D87-4450-B37C-E02F0B373803")));
+            WUApiLib.IAutomaticUpdates auService = new WUApiLib.AutomaticUpdates();
             if (!auService.ServiceEnabled)
             {
                 _logger.Info("Try to enable service now...");
@@ -92,9 +90,7 @@ namespace DriverCommand.Models.UpdateComponents
         {
 
             _logger.Trace("Install WindowsKB in filterWindowsKB");
-            var tempCollects = (WUApiLib.UpdateCollection)
-                Activator.CreateInstance(Type.GetTypeFromCLSID(
-                    new Guid("13639463-00DB-4646-803D-528026140D88")));
+            var tempCollects = new WUApiLib.UpdateCollection();
             foreach (WUApiLib.IUpdate update in searchUpdateCollection)
             {
                 if (windowsKB == update.Title)

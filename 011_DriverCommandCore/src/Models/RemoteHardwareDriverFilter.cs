@@ -77,7 +77,7 @@ namespace DriverCommand.Core.Models
 						{
 							_logger.Trace($"[Add] usb related driver: {x.DriverName}");
 
-							matchingDrivers.Add(new SupportedDriver(device: y, remoteResponse: x));
+							matchingDrivers.Add(new SupportedDriver(device: y, response: x));
 						}
 
 					}
@@ -106,7 +106,7 @@ namespace DriverCommand.Core.Models
 					{
 						_logger.Debug($"[Add] Update Hardware Driver if it exists");
 						matchingDrivers.Remove(driver);
-						matchingDrivers.Add(new SupportedDriver(device: device, remoteResponse: response));
+						matchingDrivers.Add(new SupportedDriver(device: device, response: response));
 					}
 					else
 					{
@@ -117,7 +117,7 @@ namespace DriverCommand.Core.Models
 				{
 					_logger.Debug($"[Add] Update Hardware Driver");
 
-					matchingDrivers.Add(new SupportedDriver(device: device, remoteResponse: response));
+					matchingDrivers.Add(new SupportedDriver(device: device, response: response));
 				}
 
 				// Returns true even when the existing match is kept, so the caller stops scanning

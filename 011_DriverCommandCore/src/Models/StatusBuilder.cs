@@ -10,6 +10,7 @@ using DriverCommand.Core.Models.Repository;
 using DriverCommand.Core.Models.Settings;
 using DriverCommand.Core.Models.UpdateComponents;
 using DriverCommand.Core.Models.Update;
+using DriverCommand.Core.Models.Utilities;
 
 namespace DriverCommand.Core.Models
 {

@@ -181,7 +181,7 @@ namespace DriverCommand.Core.ViewModels
                                     info.DriverName,
                                     driver.Category,
                                     MechanismCategory.inf,
-                                    args: FixState.Idle)
+                                    state: FixState.Idle)
                                 );
                                 _logger.Trace($"inf infPath: {info.PublishName}, driverName: {info.DriverName}.");
                             }
@@ -203,7 +203,7 @@ namespace DriverCommand.Core.ViewModels
                                     device.Driver.Name,
                                     driver.Category,
                                     MechanismCategory.hw_id,
-                                    args: FixState.Idle)
+                                    state: FixState.Idle)
                                 );
                                 _logger.Trace($"hw_id infPath: {device.Driver.InfPath}, driverName: {device.Driver.Name}.");
                             }

@@ -246,7 +246,7 @@ namespace DriverCommand.Core.ViewModels
         private ProfileDetail CheckIfDbHaveProFileDetail(Profile profile)
         {
             var profileDetail = new ProfileDetail();
-            DalneLia.Repository.IRepository<Models.Update.ProfileDetail> profileDetailRepository = null;
+            DalneLia.Repository.IRepository<ProfileDetail> profileDetailRepository = null;
             
             try
             {

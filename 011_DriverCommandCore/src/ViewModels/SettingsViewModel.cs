@@ -5,6 +5,7 @@ using DriverCommand.Core.Models;
 using DriverCommand.Core.Models.Settings;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using Newtonsoft.Json;
 using NLog;
 using System;

@@ -1,8 +1,7 @@
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Kernel.Parameter;
-using DriverCommand.Core.Loader.XmlDownloader;
 using DriverCommand.Core.Models.Update;
-using DriverCommand.Core.Services.Http;
+using IxmeNix.Kernel.WebAPI.V2;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using RestSharp;

@@ -160,7 +160,7 @@ namespace DriverCommand.Core.ViewModels
                     {
                         // Each history record is removed from its type-specific table, when
                         // present, and then from the history table itself.
-                        if (target.Type == UpdateComponents.UpdateComponentType.WindowsKB)
+                        if (target.Type == Models.UpdateComponents.UpdateComponentType.WindowsKB)
                         { 
                             if (_repository.GetUpdateRepository<UpdatableWindowsKB>().Exists(target as UpdatableWindowsKB))
                             {

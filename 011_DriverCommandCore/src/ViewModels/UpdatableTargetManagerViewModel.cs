@@ -1220,11 +1220,11 @@ namespace DriverCommand.Core.ViewModels
             avgSpeed = sumOfAvgSpeed / downloadingDriverCount;
 
             return new DownloadProgressData(
-                totalDownloadSizeOfDriver: sumOfTotalDownloadingFileSize,
-                overallRemainingSize: sumOfRemainingFileSize,
-                overallDownloadSpeed: avgSpeed,
-                downloadingAndReadyToDownloadDriverCount: downloadingAndReadyToDownloadCount,
-                downloadingDriverCount: downloadingDriverCount);
+                totalFileSize: sumOfTotalDownloadingFileSize,
+                fileSizeRemaining: sumOfRemainingFileSize,
+                downloadingSpeed: avgSpeed,
+                numOfTotalFiles: downloadingAndReadyToDownloadCount,
+                numOfDownloadingFiles: downloadingDriverCount);
         }
 
         private void AddDwnloadSize(double addedSize)

@@ -68,10 +68,10 @@ namespace DriverCommand.Core.ViewModels
                         _logger.Debug("Entering PAUSE section");
 
                         // Pause driver and KB downloads, then popup a dialog
-                        _driverSelectionVM.SwitchToCancellableTargets(pause: true);
+                        _driverSelectionVM.SwitchToCancellableTargets(needRegisterPropertyChangedEvent: true);
                         _driverSelectionVM.UpdatableDrivers.ForEach(x => x.Pause());
 
-                        _kbSelectionVM.SwitchToCancellableTargets(pause: true);
+                        _kbSelectionVM.SwitchToCancellableTargets(needRegisterPropertyChangedEvent: true);
                         _kbSelectionVM.UpdatableWindowsKBs.ForEach(x => x.Pause());
 
                         // Once any update has finished a reboot may be needed, so the dialog

@@ -9,13 +9,10 @@ using DriverCommand.Core.Models.Update;
 using DriverCommand.Core.Models.Encryptor;
 using DalneLia.Security.Cryptography;
 using DalneLia;
-using DriverCommand.Core.Models.Backup;
 using DriverCommand.Core.Kernel;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models.Settings;
 using CommunityToolkit.Mvvm.Messaging;
-using DriverCommand.Core.Models.Events;
-using DriverCommand.Core.Models.Resources;
 
 namespace DriverCommand.Core.Models.Notification
 {

@@ -3,7 +3,6 @@ using DalneLia;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models.Encryptor;
 using DalneLia.Security.Cryptography;
-using DriverCommand.Core.Models.Encryptor.Impl;
 using CommunityToolkit.Mvvm.ComponentModel;
 
 namespace DriverCommand.Core.Models.Notification

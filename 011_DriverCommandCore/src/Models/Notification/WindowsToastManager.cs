@@ -12,8 +12,8 @@ using System.Diagnostics;
 using System.Linq;
 using Windows.Foundation.Collections;
 using Windows.UI.Notifications;
-using FeedbackRecord = DriverCommand.Core.Models.History.FeedbackRecord;
-using JsonFileStream = DalneLia.IO.JsonFileStream<DriverCommand.Core.Models.History.FeedbackRecord>;
+using FeedbackRecord = DriverCommand.Core.Models.FeedbackRecord;
+using JsonFileStream = DalneLia.IO.JsonFileStream<DriverCommand.Core.Models.FeedbackRecord>;
 
 namespace DriverCommand.Core.Models.Notification
 {
@@ -311,13 +311,13 @@ namespace DriverCommand.Core.Models.Notification
         }
 
         /// <summary>
-        /// Pauses every item of type T whose State equals UpToDate and is not yet paused, saving
+        /// Pauses every item of type T whose State is Idle and is not yet paused, saving
         /// only the IsPause field.
         /// </summary>
         private void Pause<T>() where T : UpdatableTarget
         {
             _repo.GetUpdateRepository<T>().Read()
-                                          .Where(x => x.State == (int)UpdatableState.UpToDate && !x.IsPause)
+                                          .Where(x => x.State == UpdateState.Idle && !x.IsPause)
                                           .ToList()
                                           .GetTargets()
                                           ?.ForEach(x =>

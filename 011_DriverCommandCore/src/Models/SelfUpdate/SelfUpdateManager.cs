@@ -1,9 +1,7 @@
 using DalneLia.CCSystem.Path;
 using DalneLia.Registry;
-using DriverCommand.Core.Kernel.DataClass;
 using DriverCommand.Core.Kernel.Parameter;
 using DriverCommand.Core.Models.Notification;
-using DriverCommand.DAL.Domain.Enumeration;
 using DriverCommand.Models;
 
 namespace DriverCommand.Core.Models.SelfUpdate

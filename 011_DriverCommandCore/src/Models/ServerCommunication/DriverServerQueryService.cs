@@ -8,7 +8,7 @@ using IxmeNix.Kernel;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models.ServerCommunication;
 using DriverCommand.DAL;
-using DriverCommand.DAL.BIOSDetails;
+using static DriverCommand.DAL.BIOSDetails;
 using Newtonsoft.Json;
 using NLog;
 using RestSharp;

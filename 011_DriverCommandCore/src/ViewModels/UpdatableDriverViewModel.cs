@@ -79,10 +79,10 @@ namespace DriverCommand.Core.ViewModels
         public override bool IsPause => _downloader.IsPause;
         public override string Name => Driver.Name;
         /// <summary>
-        /// Lower category values give higher priority, e.g. category 0 gives 8 and category 7 gives
-        /// 1.
+        /// Lower category values give higher priority (a lower TaskConsumer queue): queue 0 is the
+        /// Windows KBs', so category 0 gives 1 and the last category gives the last queue.
         /// </summary>
-        public override int Priority => 7 - (int)Driver.Category + 1;
+        public override int Priority => (int)Driver.Category + 1;
         public override string ProductCode => Driver.ProductCode;
         public override double FileSize => Driver.FileSize;
         public override UpdatableTarget Target => Driver;

@@ -158,20 +158,22 @@ namespace DriverCommand.Core.ViewModels
                     // which InitializeHistoryList reports as an invalid database.
                     if (Convert.ToDateTime(target.UpdatedTime) < limitedTime)
                     {
-                        // Each history record is removed from its type-specific table, when
-                        // present, and then from the history table itself.
+                        // Each history record is removed from its type-specific table (the row with
+                        // the same keys), when present, and then from the history table itself.
                         if (target.Type == Models.UpdateComponents.UpdateComponentType.WindowsKB)
                         { 
-                            if (_repository.GetUpdateRepository<UpdatableWindowsKB>().Exists(target as UpdatableWindowsKB))
+                            var kb = _repository.GetUpdateRepository<UpdatableWindowsKB>().Read(x => x.AcceptedTime == target.AcceptedTime && x.ID == target.ID);
+                            if (kb != null)
                             {
-                                _repository.GetUpdateRepository<UpdatableWindowsKB>().Delete(target as UpdatableWindowsKB);
+                                _repository.GetUpdateRepository<UpdatableWindowsKB>().Delete(kb);
                             }
                         }
                         else
                         {
-                            if (_repository.GetUpdateRepository<UpdatableDriver>().Exists(target as UpdatableDriver))
+                            var driver = _repository.GetUpdateRepository<UpdatableDriver>().Read(x => x.AcceptedTime == target.AcceptedTime && x.ID == target.ID);
+                            if (driver != null)
                             {
-                                _repository.GetUpdateRepository<UpdatableDriver>().Delete(target as UpdatableDriver);
+                                _repository.GetUpdateRepository<UpdatableDriver>().Delete(driver);
                             }
                         }
                         _repository.GetRepositoryForUpdatableHistory().Delete(target as UpdatableHistory);

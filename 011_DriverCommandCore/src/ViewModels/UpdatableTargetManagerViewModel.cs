@@ -188,9 +188,8 @@ namespace DriverCommand.Core.ViewModels
             get => _updatableDrivers;
             set
             {
-                // UpdatableDriversSource is built from the field before SetProperty replaces it,
-                // so the source gets the list held before this assignment.
-                UpdatableDriversSource = new ObservableCollection<UpdatableDriverViewModel>(_updatableDrivers);
+                // UpdatableDriversSource is built from the list being assigned.
+                UpdatableDriversSource = new ObservableCollection<UpdatableDriverViewModel>(value);
                 SetProperty(ref _updatableDrivers, value);
             }
         }

@@ -48,11 +48,6 @@ namespace DriverCommand.Core.Models
 
         public override UpdateComponentType Type => UpdateComponentType.WindowsKB;
         public KBCategory Category { get; set; }
-        /// <summary>
-        /// Hides the base FileSize, so code that reads it through UpdatableTarget gets the base
-        /// value, not this one.
-        /// </summary>
-        public double FileSize { get; private set; }
         public override string CategoryName => Category.ToString().Replace('_', ' ');
 
         public override int CompareTo(UpdatableTarget other)

@@ -273,11 +273,7 @@ namespace DriverCommand.Core.Models.ServerCommunication
             request.AddParameter(_requestParamAppJsonKey, jsonFeedback, ParameterType.RequestBody);
 
             var response = client.Execute(request);
-            if (response.IsSuccessful)
-            {
-                client.ExecutePost(request);
-            }
-            else if (response.ErrorException as HttpRequestException is HttpRequestException hre)
+            if (response.ErrorException as HttpRequestException is HttpRequestException hre)
             {
                 throw hre;
             }

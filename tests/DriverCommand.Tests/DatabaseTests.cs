@@ -10,6 +10,7 @@ using Xunit;
 
 namespace DriverCommand.Tests
 {
+    [Collection("Database")]
     public class DatabaseTests
     {
         [Fact]

@@ -52,9 +52,9 @@ namespace DriverCommand.Core.Models
 
         public ConnectionStatus GetServerStatus()
         {
-            // No network counts as NotFound, the same as a thrown error, so callers cannot tell
-            // the two apart.
-            ConnectionStatus result = ConnectionStatus.NotFound;
+            // No network counts as CannotConnectNetwork (shown as NoInternet); a thrown error
+            // counts as NotFound.
+            ConnectionStatus result = ConnectionStatus.CannotConnectNetwork;
             try
             {
                 if (NetworkInterfaceHelper.IsNetworkAvailable())

@@ -563,8 +563,8 @@ namespace DriverCommand.Core.Models.Update
         {
             try
             {
-                // Created on the monitor thread, replacing the field instance, and disposed when
-                // the loop exits on cancellation.
+                // Created on the monitor thread, replacing the field instance; it is not disposed
+                // when the loop exits, so Dispose can still release it after joining the other thread.
                 _downloadSemaphore = new SemaphoreSlim(_maxDownloadTask);
 
                 while (true)
@@ -578,7 +578,6 @@ namespace DriverCommand.Core.Models.Update
                     // are empty.
                     Thread.Sleep(1);
                 }
-                _downloadSemaphore.Dispose();
             }
             catch (Exception e)
             {
@@ -601,7 +600,6 @@ namespace DriverCommand.Core.Models.Update
 
                     Thread.Sleep(1);
                 }
-                _installSemaphore.Dispose();
             }
             catch (Exception e)
             {

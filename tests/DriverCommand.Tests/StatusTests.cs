@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Abstractions;
+using System.Threading;
+using CommunityToolkit.Mvvm.Messaging;
+using DalneLia.IO;
+using DalneLia.Registry;
+using DalneLia.Service;
+using DalneLia.UI.Interface.Dialog;
+using DriverCommand.Core.Kernel.Enumeration;
+using DriverCommand.Core.Models;
+using DriverCommand.Core.Models.Encryptor;
+using DriverCommand.Core.Models.Notification;
+using DriverCommand.Core.Models.Repository;
+using DriverCommand.Core.Models.Settings;
+using DriverCommand.Core.Models.UpdateComponents;
+using DriverCommand.Core.Models.Utilities;
+using DriverCommand.Core.ViewModels;
+using IxmeNix.Kernel;
+using Microsoft.Data.Sqlite;
+using NLog;
+using Xunit;
+
+namespace DriverCommand.Tests
+{
+    [Collection("Database")]
+    public class StatusTests
+    {
+        /// <summary>The repack server as the checker sees it: its connection state and the drivers it offers.</summary>
+        private class Server : IUpdateCheckable
+        {
+            public ConnectionStatus Status;
+            public List<UpdatableDriver> Updates = new();
+            public ConnectionStatus GetServerStatus() => Status;
+            public IList<DriverDetailResponse> GetDriverDetailResponse() => new List<DriverDetailResponse> { Drivers.Response(41, DriverCategory.Audio) };
+            public IList<UpdatableDriver> GetUpdateTask(IList<DriverDetailResponse> responses) => Updates;
+            public IList<UpdatableDriver> GetUpdateTask() => Updates;
+            public void ReadITSettings(ITSetting settings) { }
+        }
+
+        [Theory]
+        [InlineData(ConnectionStatus.Success, 0, WarningCTA.AllRight, DeviceCTA.UpToDate, false)]
+        [InlineData(ConnectionStatus.Success, 1, WarningCTA.AllRight, DeviceCTA.AutoUpdate, true)]
+        [InlineData(ConnectionStatus.CannotConnectNetwork, 1, WarningCTA.NoInternet, DeviceCTA.UpToDate, false)]
+        [InlineData(ConnectionStatus.CannotConnectServer, 1, WarningCTA.InvalidServer, DeviceCTA.UpToDate, false)]
+        public void CheckingStatus_GivesTheWarningAndCallToAction(ConnectionStatus server, int updates, WarningCTA warning, DeviceCTA cta, bool autoUpdates)
+        {
+            var log = LogManager.CreateNullLogger();
+            var dispatcher = new SyncDispatcher();
+            var messenger = new WeakReferenceMessenger();
+            var actions = new List<MessageActionType>();
+            messenger.Register<MessageAction>(actions, (_, m) => actions.Add(m.Type));
+            var checker = new Server { Status = server };
+            if (updates > 0)
+                checker.Updates.Add(new UpdatableDriver(Drivers.Response(41, DriverCategory.Audio)));
+            var connection = Fake.Of<IConnection>((nameof(IConnection.CheckConnectess), _ => System.Threading.Tasks.Task.FromResult(true)));
+            var dialogs = Fake.Of<IDialogMessageService<DialogMessageType>>();
+            var machine = Fake.Of<IMachineInfo>();
+            var repository = new RepositoryParameter();
+            var startup = new StartupViewModel(log, new FileSystem(), messenger,
+                Fake.Of<IService>(("IsServiceInstalled", _ => true), ("IsServiceRunning", _ => true)), connection, Fake.Of<IFileStream<TutorialInfo>>());
+            startup.InitializeServiceStatus();
+            var systemInfo = new SystemInfoViewModel(new SystemInfoModel(machine, new List<IDriverFilter>(), null, log,
+                Fake.Of<IRepositoryParameter>(), Fake.Of<IRegistry>(), Fake.Of<IFileStream<DeviceInformation>>(), connection), dispatcher);
+            var status = new StatusViewModel(dialogs, checker, Fake.Of<IUpdateKBCheckable>(), Fake.Of<IToastManager>(),
+                new BehaviorConfig(new CompositionEncryptor(log), dialogs, log, new FileSystem(), connection), dispatcher, messenger,
+                Fake.Of<IToastNotificationFactory>(), Fake.Of<IToastTitleAndContent>(), new StatusRepositoryService(repository),
+                connection, repository, systemInfo, startup, machine, Fake.Of<IDriverRecord>(), new FileSystem())
+            { IsValidDatabase = true };
+            try
+            {
+                status.UpdateStatus(true);
+
+                Assert.True(SpinWait.SpinUntil(() => !status.IsChecking, 10000));
+                Assert.Equal(warning, status.Status.Warning);
+                Assert.Equal(cta, status.Status.UpdateCTA);
+                Assert.Equal(autoUpdates, actions.Contains(MessageActionType.AutoUpdate));
+            }
+            finally
+            {
+                SqliteConnection.ClearAllPools();
+                File.Delete(repository.DbContext.DbPath);
+            }
+        }
+    }
+}

@@ -8,7 +8,7 @@ using IxmeNix.Kernel;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models.ServerCommunication;
 using DriverCommand.DAL;
-using DriverCommand.DAL.BIOSDetails;
+using static DriverCommand.DAL.BIOSDetails;
 using Newtonsoft.Json;
 using NLog;
 using RestSharp;
@@ -273,11 +273,7 @@ namespace DriverCommand.Core.Models.ServerCommunication
             request.AddParameter(_requestParamAppJsonKey, jsonFeedback, ParameterType.RequestBody);
 
             var response = client.Execute(request);
-            if (response.IsSuccessful)
-            {
-                client.ExecutePost(request);
-            }
-            else if (response.ErrorException as HttpRequestException is HttpRequestException hre)
+            if (response.ErrorException as HttpRequestException is HttpRequestException hre)
             {
                 throw hre;
             }

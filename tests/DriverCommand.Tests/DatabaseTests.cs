@@ -10,7 +10,6 @@ using Xunit;
 
 namespace DriverCommand.Tests
 {
-    [Collection("Database")]
     public class DatabaseTests
     {
         [Fact]

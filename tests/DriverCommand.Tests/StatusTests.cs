@@ -24,7 +24,6 @@ using Xunit;
 
 namespace DriverCommand.Tests
 {
-    [Collection("Database")]
     public class StatusTests
     {
         /// <summary>The repack server as the checker sees it: its connection state and the drivers it offers.</summary>

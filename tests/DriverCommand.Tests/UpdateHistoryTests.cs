@@ -14,7 +14,6 @@ using Xunit;
 
 namespace DriverCommand.Tests
 {
-    [Collection("Database")]
     public class UpdateHistoryTests
     {
         [Fact]

@@ -2,7 +2,6 @@ using System;
 
 using DalneLia.UI.Interface.Dialog;
 
-using DriverCommand.Core.Extensions;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models;
 using DriverCommand.Core.Models.Update;

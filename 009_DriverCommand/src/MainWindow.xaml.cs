@@ -12,7 +12,6 @@ using DalneLia.UI.Interface.Dialog;
 using DalneLia.Win32;
 using DalneLia.Win32.WindowMessage;
 
-using DriverCommand.Core.Extensions;
 using DriverCommand.Core.Kernel;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Kernel.Parameter;
@@ -36,7 +35,6 @@ using Microsoft.UI.Xaml.Navigation;
 
 using NLog;
 
-using WindowsAppUILibrary.CCWinRT;
 using WindowsAppUILibrary.Dialog;
 
 using WinUIEx;

@@ -43,6 +43,8 @@ using CommunityToolkit.Mvvm.Messaging;
 using DriverCommand.Comm;
 using DriverCommand.Core.Models.Utilities;
 using System.Collections.Generic;
+using ITaskConsumer = DriverCommand.Core.Models.Update.ITaskConsumer;
+using TaskConsumer = DriverCommand.Core.Models.Update.TaskConsumer;
 
 namespace DriverCommand.ViewModels
 {
@@ -64,8 +66,8 @@ namespace DriverCommand.ViewModels
         /// user would pass null.
         /// </summary>
         private static readonly NLog.ILogger _logger = LogManager.GetCurrentClassLogger();
-        private static readonly LocalMachineRegistry localMachineRegistry = new LocalMachineRegistry();
-        private static readonly DriverCommandRegistryPolicyDataSelector registryPolicyDataSelector = new DriverCommandRegistryPolicyDataSelector(new CurrentUserRegistry());
+        private static readonly IRegistry localMachineRegistry = PlatformServices.LocalMachineRegistry ?? new LocalMachineRegistry();
+        private static readonly DriverCommandRegistryPolicyDataSelector registryPolicyDataSelector = new DriverCommandRegistryPolicyDataSelector(PlatformServices.CurrentUserRegistry ?? new CurrentUserRegistry());
         /// <summary>
         /// The update mode is read once, when the type initialises. The driver, firmware and app
         /// query URLs keep that choice for the life of the process, so a later policy change takes
@@ -74,7 +76,7 @@ namespace DriverCommand.ViewModels
         private static readonly DriverQueryUrl driverQueryUrl = QueryUrlFactory.GetDriverQueriier(registryPolicyDataSelector.GetUpdateMode());
         private static readonly DriverQueryUrl firmwareQueryUrl = QueryUrlFactory.GetFirmwareQueriier(registryPolicyDataSelector.GetUpdateMode());
         private static readonly DriverServerQueryService serverQueryService = new DriverServerQueryService(driverQueryUrl, firmwareQueryUrl);
-        private static readonly Infrastructure infrastructure = new Infrastructure();
+        private static readonly IInfrastructure infrastructure = PlatformServices.Infrastructure ?? new Infrastructure();
         private static readonly RepositoryParameter repository = new RepositoryParameter();
         private static readonly WinNTRegistry winNTRegistry = new WinNTRegistry(localMachineRegistry);
         private static readonly Downloader downloader = new Downloader();
@@ -174,16 +176,17 @@ namespace DriverCommand.ViewModels
             // names gives 5.
             int numberOfDriverCategory = 1 + Enum.GetNames(typeof(DriverCategory)).Length;
             IDriverRecord driverRecord = new DriverRecord(methodCalledNamedpipedController); ;
-            IMessenger messengerInstance = new WeakReferenceMessenger();
-            IDispatcherService dispatcherInstance = new DispatcherService();
-            // TaskConsumer receives the messenger and dispatcher created just above, not the
-            // instances the container resolves for IMessenger and IDispatcherService.
+            IMessenger messengerInstance = WeakReferenceMessenger.Default;
+            IDispatcherService dispatcherInstance = PlatformServices.Dispatcher ?? new DispatcherService();
+            // TaskConsumer sends on the messenger MainWindow listens on (closing the no-button
+            // dialog), and shares the dispatcher the container hands out.
             ITaskConsumer tasksAccessor = new TaskConsumer(numberOfDriverCategory, driverRecord, messengerInstance, dispatcherInstance);
 
             IDeleteTaskConsumer deleteTasksAccessor = new DeleteTaskConsumer();
 
-            MsiProductSearcher msiProductSearcher = new MsiProductSearcher();
-            AppProductSearcher appProductSearcher = new AppProductSearcher(msiProductSearcher, msiProductSearcher);
+            MsiProductSearcher msiProductSearcher = new MsiProductSearcher(localMachineRegistry);
+            AppProductSearcher appProductSearcher = new AppProductSearcher(msiProductSearcher,
+                new BriveriaNonStandardMsiProductSearcher(localMachineRegistry, IxmeNix.Parameter.RepositoryParameter.RepositoryForUpdated));
             ServiceCollection serviceCollection = new();
             var appQueryUrl = QueryUrlFactory.GetQuerier(registryPolicyDataSelector.GetUpdateMode());
             // Instances passed to AddSingleton are returned as-is and are not disposed by the
@@ -202,7 +205,7 @@ namespace DriverCommand.ViewModels
                 .AddSingleton<IUpdateDataSelector, PreferVersionHigherThanLocalCriticalProfileSelector>()
                 .AddSingleton<IProfileSelector, ProfileSelector>()
                 .AddSingleton<IMessenger>(WeakReferenceMessenger.Default)
-                .AddSingleton<IDispatcherService, DispatcherService>()
+                .AddSingleton<IDispatcherService>(dispatcherInstance)
                 .AddSingleton<IFileSystemManager, FileSystemManager>()
                 .AddSingleton<IFileSystem>(fileSystem)
                 .AddSingleton<ITaskConsumer>(tasksAccessor)
@@ -262,6 +265,11 @@ namespace DriverCommand.ViewModels
                 .AddSingleton<FixDriversViewModel>()
                 .AddSingleton<IDriverFilter, RemoteHardwareDriverFilter>()
                 .AddSingleton<IStatusRepositoryService, StatusRepositoryService>();
+            // Stand-ins handed in through PlatformServices replace the Windows classes above (the
+            // last registration wins).
+            if (PlatformServices.ToastManager != null) serviceCollection.AddSingleton(PlatformServices.ToastManager);
+            if (PlatformServices.TrayIcon != null) serviceCollection.AddSingleton(PlatformServices.TrayIcon);
+            if (PlatformServices.Service != null) serviceCollection.AddSingleton(PlatformServices.Service);
             // The provider is built once, from this static state. Every ViewModelLocator
             // constructed shares the static fields, but each gets its own provider and therefore
             // its own singletons.

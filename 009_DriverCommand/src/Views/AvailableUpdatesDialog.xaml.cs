@@ -5,7 +5,7 @@ using System.Linq;
 using DriverCommand.Core.ViewModels;
 using DriverCommand.Core.ViewModels.UpdateComponents;
 using DriverCommand.ViewModels;
-using DriverCommand.UI;
+using LocalizationStrings = DriverCommand.UI.LocalizationStrings;
 using DriverCommand.UI.Utilities;
 using WindowsAppUILibrary.Dialog;
 

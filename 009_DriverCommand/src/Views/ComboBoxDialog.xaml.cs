@@ -1,6 +1,6 @@
 using DalneLia.UI.Interface.Dialog;
 
-using DriverCommand.UI;
+using LocalizationStrings = DriverCommand.UI.LocalizationStrings;
 using DriverCommand.UI.Utilities;
 using WindowsAppUILibrary.Dialog;
 using Microsoft.UI.Xaml;

@@ -1,3 +1,4 @@
+using System;
 using DriverCommand.Core.Kernel.Enumeration;
 using DriverCommand.Core.Models;
 using DriverCommand.UI.Utilities;

@@ -15,7 +15,6 @@ using Microsoft.UI.Xaml.Input;
 using Windows.System;
 
 using WindowsAppUILibrary.Dialog;
-using WindowsAppUILibrary.Extension;
 
 namespace DriverCommand.Views
 {

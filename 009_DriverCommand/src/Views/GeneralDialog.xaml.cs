@@ -2,7 +2,7 @@ using System;
 
 using DalneLia.UI.Interface.Dialog;
 
-using DriverCommand.UI;
+using LocalizationStrings = DriverCommand.UI.LocalizationStrings;
 using DriverCommand.UI.Utilities;
 
 using Microsoft.UI;

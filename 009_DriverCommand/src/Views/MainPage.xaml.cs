@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using DriverCommand.Core.Kernel.Enumeration;
-using DriverCommand.Core.Kernel.Exception;
 using DriverCommand.Core.Models;
 using DriverCommand.Core.Models.Notification;
 using DriverCommand.Core.Models.Utilities;
 using DriverCommand.Core.ViewModels;
-using DriverCommand.Models.Drivers.Composition;
-using DriverCommand.Services;
 using DriverCommand.UI.Utilities;
 using DriverCommand.ViewModels;
 using DriverCommand.views;
@@ -29,7 +26,6 @@ using DalneLia.UI.Interface;
 using DalneLia.UI.Interface.Dialog;
 using DriverCommand.UI.LocalizationStrings;
 using Microsoft.Toolkit.Uwp.Notifications;
-using DriverCommand.Core.Kernel.Implement;
 
 namespace DriverCommand.Views
 {
@@ -448,7 +444,7 @@ namespace DriverCommand.Views
         {
             // Only IsDownloading changes refresh the button, but the caption and checked state
             // come from IsUpdating.
-            if (e.PropertyName == nameof(UpdatableDataViewModel.IsDownloading))
+            if (e.PropertyName == nameof(UpdatableTargetManagerViewModel.IsDownloading))
             {
                 this.UpdateAllButton.IsChecked = _viewModelLocator.UpdatableDataPresentaion.IsUpdating;
                 this.UpdateAllButton.Content = _viewModelLocator.UpdatableDataPresentaion.IsUpdating ?

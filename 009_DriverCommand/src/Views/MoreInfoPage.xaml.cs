@@ -1,7 +1,6 @@
 #nullable enable
 
 using System;
-using DriverCommand.Native.Services.Shell;
 using System.Linq;
 using System.Numerics;
 using Windows.System;

@@ -1,7 +1,6 @@
 #nullable enable
 
 using System;
-using DriverCommand.Native.Services.Shell;
 using Microsoft.UI.Input;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;

@@ -29,14 +29,10 @@ namespace IxmeNix
     /// </summary>
     public static class Program
     {
-        public static readonly string ReleaseHostVariable = "IXMENIX_RELEASE_HOST";
-        public static readonly string ReleaseTokenVariable = "IXMENIX_RELEASE_TOKEN";
-
         private static readonly ILogger _logger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
-        /// On Windows the machine's registry and toasts; elsewhere the stand-ins from stubs/. The
-        /// release server named by the environment, else the one of the update mode.
+        /// On Windows the machine's registry and toasts; elsewhere the stand-ins from stubs/.
         /// </summary>
         public static void Main(string[] args)
         {
@@ -44,10 +40,8 @@ namespace IxmeNix
             var onWindows = OperatingSystem.IsWindows();
             IRegistry registry = onWindows ? new LocalMachineRegistry() : new InMemoryRegistry();
             IToastNotifier notifier = onWindows ? UwpToastNotifier.Instance : new InMemoryToastNotifier();
-            var host = System.Environment.GetEnvironmentVariable(ReleaseHostVariable);
-            var releaseServer = string.IsNullOrEmpty(host) ? null : new AppQueryUrl(host, System.Environment.GetEnvironmentVariable(ReleaseTokenVariable));
 
-            if (Start(args, registry, notifier, releaseServer, new ProcessEnvironment(), new TimerScheduler(TimeSpan.FromSeconds(10))))
+            if (Start(args, registry, notifier, new ProcessEnvironment(), new TimerScheduler(TimeSpan.FromSeconds(10))))
             {
                 // The terminator ends the process.
                 Thread.Sleep(Timeout.Infinite);
@@ -57,10 +51,10 @@ namespace IxmeNix
         /// <summary>
         /// Help prints the modes and returns false. Otherwise the engine is composed and started, and
         /// true returned: the terminator calls environment.Exit once the tasks are done, or after
-        /// some alarms of the scheduler with none to do. A null release server is chosen by the
-        /// update mode.
+        /// some alarms of the scheduler with none to do. The release server is the one of the
+        /// update mode (QueryUrlFactory, which also reads the server host setting).
         /// </summary>
-        public static bool Start(string[] args, IRegistry registry, IToastNotifier notifier, AppQueryUrl releaseServer, IEnvironment environment, IScheduler scheduler)
+        public static bool Start(string[] args, IRegistry registry, IToastNotifier notifier, IEnvironment environment, IScheduler scheduler)
         {
             var mode = ReadMode(args);
             if (mode == ExecuteMode.Help)
@@ -72,7 +66,7 @@ namespace IxmeNix
             _logger.Info($"Start in {mode} mode.");
             SystemToolParameter.Registy = registry;
             IxmeNixRegistry.RepairRegistryPath(registry);
-            var query = new AppServerQueryService(releaseServer ?? QueryUrlFactory.GetQuerier(new RegistryPolicyDataSelector(registry).GetUpdateMode()));
+            var query = new AppServerQueryService(QueryUrlFactory.GetQuerier(new RegistryPolicyDataSelector(registry).GetUpdateMode()));
             var repository = new UpdateRepository(new EFGenericRepository<ProfileDetail>(new IxmeNixDbContext()), RepositoryParameter.RepositoryForUpdated);
             var database = new UpdateDatabase(new RegistrySatatusReader(registry), new RegistryStatusWriter(registry), repository);
 
@@ -140,7 +134,7 @@ namespace IxmeNix
             Console.WriteLine("  ManualUpdate    check for updates when due; in silent mode install them");
             Console.WriteLine("  ToastActivated  answer a clicked toast (Windows starts the program so)");
             Console.WriteLine("  Help            show this help and exit");
-            Console.WriteLine($"The app release server: {ReleaseHostVariable} (ending in /developer/) and {ReleaseTokenVariable}; by default the server of the update mode.");
+            Console.WriteLine($"The app release server is the one of the update mode; {QueryUrlFactory.ServerHostVariable} (e.g. http://127.0.0.1:5080) moves it to another machine.");
         }
 
         private static void Consume(TaskConsumer consumer, List<UpdateTask> tasks)

@@ -158,8 +158,8 @@ app.MapGet("/ccdr/models/{name}/{field}/", (HttpRequest r, string name, string f
     return Results.Json(new Dictionary<string, string> { [field] = value.Replace("{base}", Base(r)) });
 }).AddEndpointFilter(Require(repackTokens, "Bearer"));
 
-// The client posts feedback to a fixed host's /ccdc/app-nps/; the same machine sending the same
-// feedback again is refused with 429.
+// The client posts feedback to /ccdc/app-nps/ of a host of its own, which the server host setting
+// moves here too; the same machine sending the same feedback again is refused with 429.
 app.MapPost("/ccdc/app-nps/", async (HttpRequest r) =>
 {
     var body = await ReadObject(r);

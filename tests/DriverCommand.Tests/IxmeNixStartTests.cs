@@ -2,13 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using DalneLia.Environment;
 using DalneLia.Timers;
 using DriverCommand.Core.Kernel.Update;
-using DriverCommand.Core.Models.ServerCommunication;
 using IxmeNix.Kernel;
 using IxmeNix.Kernel.Registry;
 using IxmeNix.Parameter;
@@ -18,7 +15,7 @@ using Xunit;
 
 namespace DriverCommand.Tests
 {
-    public class IxmeNixStartTests
+    public class IxmeNixStartTests : IClassFixture<StandInServer>
     {
         // StubHelper: profile 600 (version 1.4.0) of stubs/WebServices/data.json.
         private const string StubHelper = "{3C1D2E4F-0A1B-4C2D-9E3F-5A6B7C8D9E0F}";
@@ -36,15 +33,11 @@ namespace DriverCommand.Tests
             }
             var environment = new ExitRecorder();
             var machineRegistry = SystemToolParameter.Registy;
-            var port = FreePort();
             IxmeNixTestData.DeleteFromDatabase(StubHelperProfile);
-            using var server = Process.Start(new ProcessStartInfo("dotnet", $"exec \"{Path.Combine(AppContext.BaseDirectory, "Stubs.WebServices.dll")}\" --urls http://127.0.0.1:{port}") { RedirectStandardOutput = true });
             try
             {
-                Assert.True(SpinWait.SpinUntil(() => IsListening(port), 30000));
-
-                var releaseServer = new AppQueryUrl($"http://127.0.0.1:{port}/developer/", "stub-release-token");
-                Assert.True(IxmeNix.Program.Start(new[] { "ManualUpdate" }, registry, new InMemoryToastNotifier(), releaseServer, environment, new TimerScheduler(TimeSpan.FromMilliseconds(200))));
+                // the release server of the silent mode, on the stand-in the class fixture runs
+                Assert.True(IxmeNix.Program.Start(new[] { "ManualUpdate" }, registry, new InMemoryToastNotifier(), environment, new TimerScheduler(TimeSpan.FromMilliseconds(200))));
 
                 Assert.True(environment.Exited.Wait(TimeSpan.FromSeconds(60)));
                 Assert.Equal(0, environment.ExitCode);
@@ -54,7 +47,6 @@ namespace DriverCommand.Tests
             }
             finally
             {
-                server.Kill();
                 SystemToolParameter.Registy = machineRegistry;
                 IxmeNixTestData.DeleteFromDatabase(StubHelperProfile);
                 if (Directory.Exists(Path.Combine(SystemToolParameter.DataPath, StubHelper)))
@@ -73,28 +65,6 @@ namespace DriverCommand.Tests
             Assert.True(process.WaitForExit(10000));
             Assert.Equal(0, process.ExitCode);
             Assert.All(Enum.GetNames<ExecuteMode>(), mode => Assert.Contains(mode, output));
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private static bool IsListening(int port)
-        {
-            try
-            {
-                using var client = new TcpClient("127.0.0.1", port);
-                return true;
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
         }
 
         private sealed class ExitRecorder : IEnvironment

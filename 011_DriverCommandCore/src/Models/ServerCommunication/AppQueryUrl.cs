@@ -1,4 +1,5 @@
 using System.IO;
+using DriverCommand.Core.Kernel.Update;
 
 namespace DriverCommand.Core.Models.ServerCommunication
 {
@@ -9,11 +10,11 @@ namespace DriverCommand.Core.Models.ServerCommunication
     
         /// <summary>
         /// The host must end with a path separator, or Path.Combine would join the segments to it
-        /// without one.
+        /// without one. The server host setting (QueryUrlFactory) moves it to another machine.
         /// </summary>
         public AppQueryUrl(string host, string token)
         {
-            Host = host;
+            Host = QueryUrlFactory.OnServerHost(host);
             Token = token;
         }
 

@@ -1,4 +1,5 @@
 using DalneLia.Hardware;
+using DriverCommand.Core.Kernel.Update;
 using DriverCommand.Core.Models.Utilities;
 using System.IO;
 
@@ -17,16 +18,16 @@ namespace DriverCommand.Core.Models.ServerCommunication
         private string BIOSDetails { get; } = "bios/by-model/";
        
 
-        public DriverQueryUrl(string host, Authentication authentication) { Host = host; Authentication = authentication; }
+        public DriverQueryUrl(string host, Authentication authentication) { Host = QueryUrlFactory.OnServerHost(host); Authentication = authentication; }
 
         public string GetLatestDriversUrl { get { return Path.Combine(Host, LatestDrivers); } }
         public string GetDriverDetailsUrl { get { return Path.Combine(Host, DriverDetails); } }
         public string GetTokenUrl { get { return Path.Combine(Host, Token); } }
         public string GetDeviceIconUrl { get { return Path.Combine(Host, DeviceIcon); } }
         /// <summary>
-        /// This URL ignores Host, so it stays the same whatever host is configured.
+        /// This URL ignores Host; only the server host setting (QueryUrlFactory) moves it.
         /// </summary>
-        public string GetUploadFeedbackUrl { get { return "https://" + "commercialservice.example/ccdc/" + "app-nps/"; } }
+        public string GetUploadFeedbackUrl { get { return QueryUrlFactory.OnServerHost("https://" + "commercialservice.example/ccdc/" + "app-nps/"); } }
         public string GetLatestBIOSFromModelUrl { get { return Path.Combine(Host, BIOSDetails); } }
 
         private string Host { get; set; }

@@ -132,7 +132,8 @@ namespace DriverCommand.Core.Models.Repository
 
         /// <summary>
         /// List and dictionary properties are stored as JSON text, as the model snapshot shows.
-        /// PackageSafe is loaded through its setter, which restores Package from the column.
+        /// PackageSafe is loaded through its setter, which restores Package from the column; so is
+        /// Link, whose setter parses the name, version and SHA-256 of a cached driver.
         /// </summary>
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
@@ -140,6 +141,7 @@ namespace DriverCommand.Core.Models.Repository
             {
                 b.Property(x => x.Hw_id).HasJsonConversion();
                 b.Property(x => x.Inf).HasJsonConversion();
+                b.Property(x => x.Link).UsePropertyAccessMode(PropertyAccessMode.Property);
             });
             modelBuilder.Entity<ProfileDetail>(b =>
             {

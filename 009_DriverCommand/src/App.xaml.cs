@@ -1,10 +1,21 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+
+using DriverCommand.Core.Kernel.Enumeration;
+using DriverCommand.Core.Kernel.Parameter;
+using DriverCommand.Core.Models.Notification;
+using DriverCommand.UI.Utilities;
+
 using Microsoft.UI.Xaml;
 
 namespace DriverCommand
 {
     /// <summary>
     /// The app's start: App.xaml holds the WinUI control resources and the "Locator" resource
-    /// (ViewModelLocator, which builds every service and view model); the launch opens MainWindow.
+    /// (ViewModelLocator, which builds every service and view model). The launch hands over to a
+    /// running app hidden in the tray, shows the feedback toasts, then opens DialogWindow when a
+    /// self-update is found and MainWindow otherwise.
     /// </summary>
     public partial class App : Application
     {
@@ -13,9 +24,36 @@ namespace DriverCommand
             InitializeComponent();
         }
 
-        protected override void OnLaunched(LaunchActivatedEventArgs args)
+        protected override async void OnLaunched(LaunchActivatedEventArgs args)
         {
-            new MainWindow().Activate();
+            var locator = ViewModelLocatorHelper.GetViewModelLocator();
+            var selfUpdate = locator.SelfUpdatePresentation;
+            var query = Task.Run(() => selfUpdate.QuerySelfUpdateFromServer.Execute(null));
+
+            // A running app hidden in the tray serves the visualizing pipe: connecting brings it
+            // back, and this start ends.
+            if (await Task.Run(() => NamedPipeConnectionHelper.TryConnectNamedPipe(AppParameter.PipeNameForVisualizing)))
+            {
+                Exit();
+                return;
+            }
+
+            ToastHelper.ShowFeedbackToastWhenFirstOpen(locator.ToastManager, locator.ToastFactory, locator.ToastTitleAndContent);
+            // The app is started once with this argument after the reboot that ends its first update.
+            if (Environment.GetCommandLineArgs().Contains(ArgumentParameter.ArgForFeedbackAfterReboot))
+            {
+                ToastHelper.ShowFeedbackToastWhenCompleteFirstUpdatePorcess(locator.ToastManager, locator.ToastFactory, locator.ToastTitleAndContent);
+            }
+
+            await query;
+            if (selfUpdate.Type == SelfUpdateType.NoUpdate)
+            {
+                new MainWindow().Activate();
+            }
+            else
+            {
+                new DialogWindow().Activate();
+            }
         }
     }
 }

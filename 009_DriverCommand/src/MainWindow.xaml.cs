@@ -135,14 +135,41 @@ namespace DriverCommand
             throw new Exception("Failed to load Page " + e.SourcePageType.FullName);
         }
 
-        private void NavView_Loaded(object sender, RoutedEventArgs e)
+        private async void NavView_Loaded(object sender, RoutedEventArgs e)
         {
+            // The start-up checks run while LoadingPage is shown; an unsupported device gets
+            // UnSupportPage only.
+            ContentFrame.Navigate(typeof(LoadingPage));
+            var startup = _viewModelLocator.StartupPresentation;
+            var isSupported = await System.Threading.Tasks.Task.Run(() =>
+            {
+                startup.InitializeServiceStatus();
+                return startup.CheckIsBRIVERIAProduct();
+            });
+            if (!isSupported)
+            {
+                NavView.IsPaneVisible = false;
+                ContentFrame.Navigate(typeof(UnSupportPage));
+                return;
+            }
+
             // Subscribed here rather than in the constructor so the first navigation below already
             // updates the selection and back button.
             ContentFrame.Navigated += On_Navigated;
 
             NavView.SelectedItem = NavView.MenuItems[0];
             NavView_Navigate("home", new EntranceNavigationTransitionInfo());
+
+            // The first status check: settings read, the history database checked, then the
+            // check that starts automatic updates.
+            _viewModelLocator.SettingsPresentaion.InitializeSettings();
+            var history = _viewModelLocator.UpdatableHistoryPresentation;
+            history.InitializeHistoryList();
+            _viewModelLocator.StatusPresentation.IsValidDatabase = history.IsValidDatabase;
+            _viewModelLocator.StatusPresentation.UpdateStatus(true);
+
+            // MainPage, shown above, pops up the tutorial on a first open.
+            startup.CheckIsAppOpened();
         }
 
         private void NavView_ItemInvoked(NavigationView sender, NavigationViewItemInvokedEventArgs args)
@@ -396,6 +423,9 @@ namespace DriverCommand
                     break;
                 case MessageActionType.SetFocus:
                     SetFocus();
+                    break;
+                case MessageActionType.VisualizeApp:
+                    VisualizeAppFromHiding();
                     break;
                 default:
                     break;

@@ -3,10 +3,11 @@ namespace DriverCommand.UI.LocalizationStrings {
     
     
     public static class Resources {
-        private static Windows.ApplicationModel.Resources.ResourceLoader _resourceLoader;
+        private static Microsoft.Windows.ApplicationModel.Resources.ResourceLoader _resourceLoader;
 
         static Resources() {
-            _resourceLoader = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse("Resources");
+            // MRT Core reads the "Resources" map of the app's resources.pri, as an unpackaged app needs.
+            _resourceLoader = new Microsoft.Windows.ApplicationModel.Resources.ResourceLoader();
 
         }
 

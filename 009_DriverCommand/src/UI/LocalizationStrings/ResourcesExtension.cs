@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using Microsoft.UI.Xaml.Markup;
 using Microsoft.UI.Xaml.Data;
-using Windows.ApplicationModel.Resources;
+using Microsoft.Windows.ApplicationModel.Resources;
 
 namespace DriverCommand.UI.LocalizationStrings
 {
@@ -21,9 +21,9 @@ namespace DriverCommand.UI.LocalizationStrings
 
         static ResourcesExtension()
         {
-            // View-independent loader, so lookups do not depend on which window or thread the
-            // markup is parsed for.
-            _resourceLoader = ResourceLoader.GetForViewIndependentUse(@"Resources");
+            // MRT Core's loader of the "Resources" map in the app's resources.pri: the app is
+            // unpackaged, and lookups do not depend on which window or thread the markup is parsed for.
+            _resourceLoader = new ResourceLoader();
         }
         /// <summary>
         /// Each name (other than __Undefined) is passed as text to ResourceLoader.GetString, so

@@ -32,7 +32,8 @@ namespace DriverCommand.UI.Utilities
         /// The process tries to connect to the specified NamedPipe.
         /// </summary>
         /// <param name="pipeName">Connected NamedPipe name</param>
-        public static void TryConnectNamedPipe(string pipeName)
+        /// <returns>Whether a server of the pipe answered.</returns>
+        public static bool TryConnectNamedPipe(string pipeName)
         {
             try
             {
@@ -44,6 +45,7 @@ namespace DriverCommand.UI.Utilities
                 // to the caller.
                 clientStream.Connect(timeout: 5000);
                 _logger.Info("[TryConnectNamedPipe] " + pipeName + " Connection successful");
+                return true;
             }
             catch (TimeoutException e)
             {
@@ -53,6 +55,7 @@ namespace DriverCommand.UI.Utilities
             {
                 _logger.Error("[TryConnectNamedPipe] Exception occurred when trying to connect namedpipe " + pipeName + ": " + e.Message);
             }
+            return false;
         }
 
         private static void WaitForSomething(

@@ -236,6 +236,9 @@ namespace DriverCommand.Core.ViewModels
                 File.WriteAllText(AppParameter.FixedDriversPath, json);
                 FixDriversList?.ForEach(x => { x.UninstallDrivers(); });
 
+                // A new list, so a view bound to FixDriversList shows the added items.
+                FixDriversList = new List<FixDriversItemViewModel>(FixDriversList);
+                OnPropertyChanged(nameof(FixDriversList));
                 IsFixing = true;
                 OnPropertyChanged(nameof(IsFixing));
                 OnPropertyChanged(nameof(SelectFixDriversType));

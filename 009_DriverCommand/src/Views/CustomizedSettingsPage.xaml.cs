@@ -33,7 +33,15 @@ namespace DriverCommand.Views
 
         private void ApplyButton_Click(object sender, RoutedEventArgs e)
         {
-            ShowSuccessHintAnimation(SuccessHintBoreder);
+            // The setting is saved, and the success hint played, only when SaveSetting can run: at
+            // least one category and severity, and for a weekly or monthly check a day or date and
+            // a time.
+            var saveSetting = _viewModelLocator.CustomizedSettingPresentaion.SaveSetting;
+            if (saveSetting.CanExecute(null))
+            {
+                saveSetting.Execute(null);
+                ShowSuccessHintAnimation(SuccessHintBoreder);
+            }
         }
 
         private async void DownloadPathButton_Click(object sender, RoutedEventArgs e)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 using DalneLia.UI;
 using DalneLia.UI.Interface.Dialog;
@@ -10,6 +11,7 @@ using Microsoft.UI.Input;
 using Microsoft.UI.Text;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
+using Microsoft.UI.Xaml.Controls.Primitives;
 using Microsoft.UI.Xaml.Input;
 
 using Windows.System;
@@ -38,6 +40,19 @@ namespace DriverCommand.Views
         protected override void SetMessenger()
         {
             Messenger = ViewModelLocatorHelper.GetViewModelLocator().Messsenger;
+        }
+
+        /// <summary>
+        /// A score button sets the rating to its number and stays the only one checked.
+        /// </summary>
+        private void ScoreToggleButton_Click(object sender, RoutedEventArgs e)
+        {
+            var scoreButton = (ToggleButton)sender;
+            foreach (var button in ((Panel)scoreButton.Parent).Children.OfType<ToggleButton>())
+            {
+                button.IsChecked = button == scoreButton;
+            }
+            ViewModelLocatorHelper.GetViewModelLocator().FeedbackPresentation.Rating = int.Parse((string)scoreButton.Content);
         }
 
         private void ScoreToggleButton_PreviewKeyDown(object sender, KeyRoutedEventArgs e)

@@ -3,6 +3,7 @@
 using System;
 using System.Linq;
 using System.Numerics;
+using System.Threading.Tasks;
 using Windows.System;
 using Windows.UI.Core;
 using Microsoft.UI.Input;
@@ -10,6 +11,7 @@ using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Media;
+using Microsoft.UI.Xaml.Navigation;
 using DriverCommand.ViewModels;
 using DriverCommand.UI.Utilities;
 using Microsoft.UI.Xaml.Media.Animation;
@@ -44,6 +46,16 @@ namespace DriverCommand.Views
             this.DriverListGrid.Translation += new Vector3(0, 0, 8);
 
             this._messenger = _viewModelLocator.Messsenger;
+        }
+
+        /// <summary>
+        /// The information is read again on each visit, off the UI thread: reading the devices
+        /// waits on the service. The view model raises its change on the dispatcher.
+        /// </summary>
+        protected override void OnNavigatedTo(NavigationEventArgs e)
+        {
+            _ = Task.Run(() => _viewModelLocator.SystemInfoPresentation.RefreshInformation());
+            base.OnNavigatedTo(e);
         }
 
         /// <summary>

@@ -24,14 +24,16 @@ namespace DriverCommand.Views
         {
             this.InitializeComponent();
 
-            // A forced update cannot be postponed, so the cancel button offers quitting instead of
-            // updating later.
+            // A forced update has its own title and cannot be postponed, so the cancel button offers
+            // quitting instead of updating later.
             if (this._viewModelLocator.SelfUpdatePresentation.Type == SelfUpdateType.Critical)
             {
+                this.Title.Text = UI.LocalizationStrings.Resources.DialogForceUpdateTitle;
                 this.CancelButton.Content = UI.LocalizationStrings.Resources.Quit;
             }
             else
             {
+                this.Title.Text = UI.LocalizationStrings.Resources.DialogNewVesionAvailable;
                 this.CancelButton.Content = UI.LocalizationStrings.Resources.DialogUpdateLater;
             }
         }

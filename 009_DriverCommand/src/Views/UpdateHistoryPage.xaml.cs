@@ -25,6 +25,9 @@ namespace DriverCommand.Views
 
         public UpdateHistoryPage()
         {
+            // The history is read before InitializeComponent, so the list's binding takes it: the
+            // view model raises no change for HistoryList. A new page is built on each visit.
+            _viewModelLocator.UpdatableHistoryPresentation.InitializeHistoryList();
             InitializeComponent();
             _viewModelLocator = ViewModelLocatorHelper.GetViewModelLocator();
             _messenger = _viewModelLocator.Messsenger;

@@ -10,7 +10,7 @@ namespace DriverCommand.UI.Converters
     /// Turns a frequency, behavior or day number into its localized label, chosen by the parameter
     /// "Frequency", "UpdateBehavior" or "Day".
     /// </summary>
-    class CustomizedSettingsToViewConverter : IValueConverter
+    public class CustomizedSettingsToViewConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, string language)
         {

@@ -42,12 +42,12 @@ namespace DriverCommand
                 if (dlgMsg.Token == "AvailableUpdatesDialog")
                 {
                     _logger.Trace("[HandleShowingDialog] ************ AvailableUpdatesDialog (PauseResumeButton_Click) ************");
-                    AvailableUpdatesDialog dlg = new(dlgMsg);
+                    AvailableUpdatesDialog dlg = new(dlgMsg, false);
                     dlg.SetParent(Content.XamlRoot);
 
-                    // Secondary cancels the selected targets. Downloads resume whatever the
-                    // result, since the dialog is reached from a pause.
-                    if (await dlg.ShowDialogAsync() == ContentDialogResult.Secondary)
+                    // The cancelling dialog pauses the targets; its primary button cancels the
+                    // selected ones. Downloads resume whatever the result.
+                    if (await dlg.ShowDialogAsync() == ContentDialogResult.Primary)
                     {
                         System.Collections.Generic.List<UpdatableTargetViewModel> tempTargetsList = new();
                         tempTargetsList.AddRange(dlg.SelectedWindowsKBs.GetTargets<UpdatableWindowsKBViewModel>());

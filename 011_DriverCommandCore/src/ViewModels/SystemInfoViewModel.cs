@@ -41,13 +41,11 @@ namespace DriverCommand.Core.ViewModels
             }
 
             Information = _systemInfo.GetSystemInformation(driverResponses);
-            LastUpdateTime = DateTime.Now;
             // Information is replaced first, then the change notice is dispatched, so the view
             // reads the new value.
             _dispatcherController.Dispatch(() =>
             {
                 OnPropertyChanged("Information");
-                OnPropertyChanged(nameof(LastUpdateTime));
             });
         }
     }

@@ -7,9 +7,10 @@ using System.IO;
 namespace DriverCommand.Comm
 {
     /// <summary>
-    /// Installs the app's new version: the lock file exists while the installer runs, then the
-    /// checker (the restarter) is started and the lock removed, so the checker starts the app once
-    /// the update is done. The result is the installer's exit code.
+    /// Installs the app's new version: the lock file exists while the installer runs, and the
+    /// checker (the restarter), started before it, waits for the lock to go and then starts the
+    /// app. The lock is removed once the installer has exited. The result is the installer's exit
+    /// code.
     /// </summary>
     class SelfUpdateCommand : IServicCommand
     {
@@ -34,10 +35,6 @@ namespace DriverCommand.Comm
             File.WriteAllText(_lockFilePath, "");
             try
             {
-                var startInfo = CommonProcessStartInfo.GetRedirectAdminProcessWithSilentMode(_installerPath, _argument, Path.GetDirectoryName(_installerPath));
-                int result = new DotNetProcess().StartProcess(startInfo, out var output);
-                _logger.Info($"Self-update installer exited with {result}: {output}");
-
                 if (File.Exists(_checkerPath))
                 {
                     Process.Start(new ProcessStartInfo(_checkerPath) { WorkingDirectory = Path.GetDirectoryName(_checkerPath), UseShellExecute = false });
@@ -46,6 +43,10 @@ namespace DriverCommand.Comm
                 {
                     _logger.Warn("Cannot find the self-update checker: " + _checkerPath);
                 }
+
+                var startInfo = CommonProcessStartInfo.GetRedirectAdminProcessWithSilentMode(_installerPath, _argument, Path.GetDirectoryName(_installerPath));
+                int result = new DotNetProcess().StartProcess(startInfo, out var output);
+                _logger.Info($"Self-update installer exited with {result}: {output}");
                 return result.ToString();
             }
             finally

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
@@ -6,6 +7,7 @@ using System.Threading.Tasks;
 using DalneLia.Security.Cryptography;
 using DriverCommand.Comm;
 using DriverCommand.Comm.Service;
+using DriverCommand.Core.Kernel.Parameter;
 using IxmeNix.Interface;
 using IxmeNix.Kernel;
 using NLog;
@@ -72,6 +74,34 @@ namespace DriverCommand.Tests
             _connection.InstallWindowsKB(title);
             Assert.True(expected[0].IsInstalled);
             expected[0].IsInstalled = expected[0].IsDownloaded = false;
+        }
+
+        [Fact]
+        public async Task SelfUpdate_StartsTheRestarterWhileTheLockExists_WhichStartsTheAppOnceTheInstallerIsDone()
+        {
+            // off Windows the restarter finds the app ("C:\Program Files/...") in its working folder, the checker's
+            var workDir = Directory.CreateTempSubdirectory().FullName;
+            var started = Path.Combine(workDir, "started");
+            string Script(string path, string body)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllText(path, "#!/bin/sh\n" + body + "\n");
+                File.SetUnixFileMode(path, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+                return path;
+            }
+            Script(Path.Combine(workDir, PathParameter.AppAssemblyFullPath), $"touch '{started}'");
+            var checker = Script(Path.Combine(workDir, PathParameter.SelfUpdateCheckerName), $"exec dotnet exec '{Path.Combine(AppContext.BaseDirectory, "NimbleUpdater.Restarter.dll")}'");
+            var installer = Script(Path.Combine(workDir, "SelfUpdater.sh"), "sleep 4");
+            try
+            {
+                Assert.Equal("0", await _connection.ConnectServiceAsyncWithArgs(ServiceType.SelfUpdate, installer, "", PathParameter.SelfUpdateLockFullPath, checker));
+                Assert.True(SpinWait.SpinUntil(() => File.Exists(started), 10000));
+            }
+            finally
+            {
+                File.Delete(PathParameter.SelfUpdateLockFullPath);
+                Directory.Delete(workDir, true);
+            }
         }
 
         [Fact]

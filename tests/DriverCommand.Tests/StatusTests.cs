@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Abstractions;
+using System.Linq;
+using System.Net.Http;
 using System.Threading;
 using CommunityToolkit.Mvvm.Messaging;
 using DalneLia.IO;
@@ -32,7 +34,9 @@ namespace DriverCommand.Tests
             public ConnectionStatus Status;
             public List<UpdatableDriver> Updates = new();
             public ConnectionStatus GetServerStatus() => Status;
-            public IList<DriverDetailResponse> GetDriverDetailResponse() => new List<DriverDetailResponse> { Drivers.Response(41, DriverCategory.Audio) };
+            // as the checker's fetch, it fails without a connection
+            public IList<DriverDetailResponse> GetDriverDetailResponse() => Status == ConnectionStatus.Success
+                ? new List<DriverDetailResponse> { Drivers.Response(41, DriverCategory.Audio) } : throw new HttpRequestException();
             public IList<UpdatableDriver> GetUpdateTask(IList<DriverDetailResponse> responses) => Updates;
             public IList<UpdatableDriver> GetUpdateTask() => Updates;
             public void ReadITSettings(ITSetting settings) { }
@@ -41,7 +45,7 @@ namespace DriverCommand.Tests
         [Theory]
         [InlineData(ConnectionStatus.Success, 0, WarningCTA.AllRight, DeviceCTA.UpToDate, false)]
         [InlineData(ConnectionStatus.Success, 1, WarningCTA.AllRight, DeviceCTA.AutoUpdate, true)]
-        [InlineData(ConnectionStatus.CannotConnectNetwork, 1, WarningCTA.NoInternet, DeviceCTA.UpToDate, false)]
+        [InlineData(ConnectionStatus.CannotConnectNetwork, 0, WarningCTA.NoInternet, DeviceCTA.UpToDate, false)]
         [InlineData(ConnectionStatus.CannotConnectServer, 1, WarningCTA.InvalidServer, DeviceCTA.UpToDate, false)]
         public void CheckingStatus_GivesTheWarningAndCallToAction(ConnectionStatus server, int updates, WarningCTA warning, DeviceCTA cta, bool autoUpdates)
         {
@@ -55,7 +59,8 @@ namespace DriverCommand.Tests
                 checker.Updates.Add(new UpdatableDriver(Drivers.Response(41, DriverCategory.Audio)));
             var connection = Fake.Of<IConnection>((nameof(IConnection.CheckConnectess), _ => System.Threading.Tasks.Task.FromResult(true)));
             var dialogs = Fake.Of<IDialogMessageService<DialogMessageType>>();
-            var machine = Fake.Of<IMachineInfo>();
+            // a model the app has not seen yet, with a network adapter lacking its driver
+            var machine = Fake.Of<IMachineInfo>((nameof(IMachineInfo.GetProblemDeviceList), _ => new Dictionary<string, int> { ["Wi-Fi"] = 28 }));
             var repository = new RepositoryParameter();
             var startup = new StartupViewModel(log, new FileSystem(), messenger,
                 Fake.Of<IService>(("IsServiceInstalled", _ => true), ("IsServiceRunning", _ => true)), connection, Fake.Of<IFileStream<TutorialInfo>>());
@@ -75,6 +80,8 @@ namespace DriverCommand.Tests
                 Assert.Equal(warning, status.Status.Warning);
                 Assert.Equal(cta, status.Status.UpdateCTA);
                 Assert.Equal(autoUpdates, actions.Contains(MessageActionType.AutoUpdate));
+                // with no internet the network driver shipped with the app is installed
+                Assert.Equal(warning == WarningCTA.NoInternet, Fake.CallsOf(connection).Any(c => c.Name == nameof(IConnection.UnzipOfflineDriver)));
             }
             finally
             {

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using CommunityToolkit.Mvvm.Messaging;
 using DalneLia.Infrastructure;
@@ -15,6 +18,7 @@ using DriverCommand.Core.Models.Encryptor;
 using DriverCommand.Core.Models.Repository;
 using DriverCommand.Core.Models.Settings;
 using DriverCommand.Core.Models.Utilities;
+using DriverCommand.Core.ViewModels;
 using DriverCommand.Core.ViewModels.UpdateComponents;
 using DriverCommand.ViewModels;
 using IxmeNix.Interface;
@@ -151,6 +155,49 @@ namespace DriverCommand.Tests
             finally
             {
                 drivers.Delete(drivers.Read(x => x.ID == 52));
+            }
+        }
+
+        [Fact]
+        public void PauseResume_PausesADownloadingDriver_AndAsksWhenToContinue()
+        {
+            var locator = Shared.Value;
+            var repository = (IRepositoryParameter)locator.Services.GetService(typeof(IRepositoryParameter));
+            // a download server that never answers keeps the driver downloading
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            var response = Drivers.Response(53, DriverCategory.Networking);
+            response.Link = $"http://127.0.0.1:{((IPEndPoint)server.LocalEndpoint).Port}/{response.Link}";
+            repository.GetRepositoryForDetailResponse().Create(response);
+            var driver = new UpdatableDriverViewModel(locator.TaskConsumer, locator.Dispatcher, new UpdatableDriver(response), DeviceCTA.Update,
+                repository, locator.Logger, Toasts, locator.ToastFactory, locator.ToastTitleAndContent, locator.ServiceConnector);
+            var manager = locator.UpdatableDataPresentaion;
+            var drivers = manager.UpdatableDrivers;
+            // the app's texts (the dialogs') load on Windows only
+            var dialogs = Fake.Of<IDialogMessageService<DialogMessageType>>((nameof(IDialogMessageService<DialogMessageType>.CreateDialogMessage), _ => new DialogMessage("", "", "")));
+            var pauseResume = new UpdatingStatusViewModel(dialogs, locator.Dispatcher, locator.Logger, locator.StatusPresentation,
+                locator.DriverSelectionPresentation, locator.WindowsKBSelectionPresentation, manager).PauseResume;
+            var status = locator.StatusPresentation;
+            status.UpdateStatus();
+            Assert.True(SpinWait.SpinUntil(() => !status.IsChecking, 10000));
+            manager.UpdatableDrivers = new List<UpdatableDriverViewModel> { driver };
+            try
+            {
+                manager.UpdateAllTargets();
+                Assert.True(SpinWait.SpinUntil(() => driver.State == UpdateState.Downloading && manager.IsUpdating, 10000));
+
+                pauseResume.Execute(null);
+
+                Assert.True(driver.IsPause);
+                Assert.Contains(Fake.CallsOf(dialogs), c => c.Name == "ShowMessage" && ((DialogMessage)c.Args[0]).Token == "CancelUpdateAndSelectWhenToContinue");
+            }
+            finally
+            {
+                driver.Cancel.Execute(null);
+                SpinWait.SpinUntil(() => !manager.IsUpdating, 10000);
+                manager.UpdatableDrivers = drivers;
+                repository.GetRepositoryForDetailResponse().Delete(response);
+                server.Stop();
             }
         }
 

@@ -118,7 +118,7 @@ namespace DriverCommand.Tests
             var registry = new InMemoryRegistry();
             registry.SetValue(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", "CurrentBuildNumber", "22631");
             var wmi = Fake.Of<IInfrastructure>((nameof(IInfrastructure.GetDevicePrimaryModelName), _ => "TestBook14"),
-                (nameof(IInfrastructure.GetDeviceSecondModelName), _ => "TestBook 14 G1"), (nameof(IInfrastructure.GetBiosInformation), _ => "SN-0042"));
+                (nameof(IInfrastructure.GetDeviceSecondModelName), _ => "TestBook 14 G1"), (nameof(IInfrastructure.GetBiosInformation), a => (string)a[0] == "SMBIOSBIOSVersion" ? "TB14.305" : "SN-0042"));
             _machine = new MachineInfoModel(new WinNTRegistry(registry), _query, wmi, new Downloader(), new FileSystem(), Fake.Of<IConnection>());
         }
 
@@ -133,16 +133,18 @@ namespace DriverCommand.Tests
             history.Read().Where(x => x.ID == 102 || x.ID == 104).ToList().ForEach(history.Delete);
         }
 
-        private IList<DriverDetailResponse> CheckForDrivers()
+        private DriverChecker Checker(params IDriverFilter[] filters)
         {
-            var checker = new DriverChecker(new ServerRepackDriversModel(_query, _machine, _log, _repository), new List<IDriverFilter>(), _query, _machine, QueryUrlFactory.GetDriverQueriier(UpdateMode.debug));
+            var checker = new DriverChecker(new ServerRepackDriversModel(_query, _machine, _log, _repository), filters, _query, _machine, QueryUrlFactory.GetDriverQueriier(UpdateMode.debug));
             checker.ReadITSettings(new ITSetting
             {
                 Category = Enum.GetValues<DriverCategory>(),
                 Severity = new[] { DriverSeverity.HIGH, DriverSeverity.MEDIUM },
             });
-            return checker.GetDriverDetailResponse();
+            return checker;
         }
+
+        private IList<DriverDetailResponse> CheckForDrivers() => Checker().GetDriverDetailResponse();
 
         [Fact]
         public void CheckingForDrivers_GivesTheModelsLatestDriversOfTheSeveritiesAsked_WithDetails_AndItsLatestBios()
@@ -155,6 +157,15 @@ namespace DriverCommand.Tests
             Assert.Equal(new[] { "HDAUDIO\\FUNC_01&VEN_10EC&DEV_0295" }, audio.Hw_id["Windows 11 (64-bit)"]);
             var bios = found.Single(x => x.Id == 902);
             Assert.Equal(("310", DriverCategory.Firmware, DriverSeverity.MEDIUM), (bios.Version, bios.Category, bios.Severity));
+        }
+
+        [Fact]
+        public void TheServersLatestBios_IsOffered_AboveTheMachinesBios()
+        {
+            // the machine runs BIOS 305, the server's latest is 310
+            var checker = Checker(new RemoteHardwareDriverFilter(_machine));
+
+            Assert.Contains(checker.GetUpdateTask(checker.GetDriverDetailResponse()), x => x.ID == 902);
         }
 
         [Fact]

@@ -75,6 +75,9 @@ namespace DriverCommand.Core.Models
 
         public bool IsUpdatingGraphicsDriver { get; set; }
 
+        /// <summary>Set by the target manager while drivers or KBs download or install.</summary>
+        public bool IsUpdating { get; set; }
+
         /// <summary>
         /// Only the first matching condition is returned, so the order of these checks sets the
         /// warning's priority.
@@ -96,7 +99,7 @@ namespace DriverCommand.Core.Models
                     return WarningCTA.UpdateError;
                 if (Connectness == ConnectionStatus.CannotConnectNetwork)
                     return WarningCTA.NoInternet;
-                if (Connectness == ConnectionStatus.CannotConnectServer)
+                if (Connectness == ConnectionStatus.CannotConnectServer || Connectness == ConnectionStatus.Offline)
                     return WarningCTA.InvalidServer;
                 if (IsSupportedModel == false)
                     return WarningCTA.DeviceModelUnsupported;
@@ -113,13 +116,15 @@ namespace DriverCommand.Core.Models
         public UpdateBehavior SettingsCTA { get; set; }
 
         /// <summary>
-        /// A pending recovery check outranks everything; in automatic mode only drivers, not KBs,
-        /// decide UpdateAvailable.
+        /// Updating outranks everything, then a pending recovery check; in automatic mode only
+        /// drivers, not KBs, decide UpdateAvailable.
         /// </summary>
         public DeviceCTA UpdateCTA
         {
             get
             {
+                if (IsUpdating)
+                    return DeviceCTA.Updating;
                 if (NeedCheckingUnfinishedUpdateStatus)
                     return DeviceCTA.RecoverCheck;
                 if (UpdateCheckFrequency == AutomaticCheckFrequency.Automatically)

@@ -29,7 +29,7 @@ namespace DriverCommand.Core.Models
 		}
 
 		/// <summary>
-		/// Only Hardware-mechanism packages are considered; each yields at most one match, and
+		/// Only hardware-ID and BIOS packages are considered; each yields at most one match, and
 		/// duplicate hardware IDs keep the highest version.
 		/// </summary>
 		public IList<SupportedDriver> FilterSupportedDriver(IList<DriverDetailResponse> repackResponses)
@@ -134,7 +134,7 @@ namespace DriverCommand.Core.Models
 
 		private IEnumerable<DriverDetailResponse> SeizeServerHardwareList(IList<DriverDetailResponse> repackResponses)
 		{
-			return repackResponses.Where(x => x.Mechanism == MechanismCategory.hw_id);
+			return repackResponses.Where(x => x.Mechanism == MechanismCategory.hw_id || x.Mechanism == MechanismCategory.BIOS);
 		}
 
 		/// <summary>

@@ -205,9 +205,13 @@ namespace DriverCommand.Core.Models
                 }
                 else
                 {
-                    // Any other failure is treated as lost connectivity and leaves an empty driver
-                    // list, so later steps can enumerate it.
-                    Content.Connectness = ConnectionStatus.Offline;
+                    // Any other failure after a successful connection check means the server did
+                    // not answer (Offline); a failure the check already found (no network, no
+                    // server) is kept. The driver list is left empty, so later steps can enumerate it.
+                    if (IsConnected())
+                    {
+                        Content.Connectness = ConnectionStatus.Offline;
+                    }
                     Content.DriverResponses = new List<DriverDetailResponse>();
                     _logger.Trace($"Set connection status to {Content.Connectness}.");
                 }

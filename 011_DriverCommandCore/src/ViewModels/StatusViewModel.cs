@@ -144,10 +144,10 @@ namespace DriverCommand.Core.ViewModels
             get => _isPause;
             set
             {
-                // Pause can only change while the device is in AutoUpdate or AUTO_PAUSE. Any
-                // other state only logs a warning and leaves _isPause untouched.
+                // Pause can only change while the device is updating or in AutoUpdate or
+                // AUTO_PAUSE. Any other state only logs a warning and leaves _isPause untouched.
                 var ctaAction = Status.UpdateCTA;
-                if (ctaAction == DeviceCTA.AutoUpdate || ctaAction == DeviceCTA.AUTO_PAUSE)
+                if (ctaAction == DeviceCTA.Updating || ctaAction == DeviceCTA.AutoUpdate || ctaAction == DeviceCTA.AUTO_PAUSE)
                 {
                     _isPause = value;
                     OnPropertyChanged(nameof(IsPause));

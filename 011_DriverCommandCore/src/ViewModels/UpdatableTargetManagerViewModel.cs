@@ -172,7 +172,13 @@ namespace DriverCommand.Core.ViewModels
         public bool IsUpdating
         {
             get => _isUpdating;
-            set => SetProperty(ref _isUpdating, value);
+            set
+            {
+                SetProperty(ref _isUpdating, value);
+                // The status says Updating while the task consumer has work, so pause can act.
+                if (_statusVM.Status != null)
+                    _statusVM.Status.IsUpdating = value;
+            }
         }
 
         public bool IsDownloading

@@ -13,9 +13,10 @@ namespace DriverCommand
 {
     /// <summary>
     /// The app's start: App.xaml holds the WinUI control resources and the "Locator" resource
-    /// (ViewModelLocator, which builds every service and view model). The launch hands over to a
-    /// running app hidden in the tray, shows the feedback toasts, then opens DialogWindow when a
-    /// self-update is found and MainWindow otherwise.
+    /// (ViewModelLocator, which builds every service and view model). The launch reads the
+    /// background-mode arguments, hands over to a running app hidden in the tray, shows the
+    /// feedback toasts, then opens DialogWindow when a self-update is found and MainWindow
+    /// otherwise, hidden in background mode.
     /// </summary>
     public partial class App : Application
     {
@@ -27,6 +28,12 @@ namespace DriverCommand
         protected override async void OnLaunched(LaunchActivatedEventArgs args)
         {
             var locator = ViewModelLocatorHelper.GetViewModelLocator();
+            // The service's scheduled tasks start the app in background mode: -a for the automatic
+            // check, -au for resuming paused or unfinished updates only.
+            var arguments = Environment.GetCommandLineArgs();
+            var status = locator.StatusPresentation;
+            status.IsCheckUnfinishedTaskOnly = arguments.Contains(ArgumentParameter.ArgForBackgroundModeWithCheckingUpdateStatus);
+            status.IsBackgroundMode = status.IsCheckUnfinishedTaskOnly || arguments.Contains(ArgumentParameter.ArgForBackgroundMode);
             var selfUpdate = locator.SelfUpdatePresentation;
             var query = Task.Run(() => selfUpdate.QuerySelfUpdateFromServer.Execute(null));
 
@@ -40,7 +47,7 @@ namespace DriverCommand
 
             ToastHelper.ShowFeedbackToastWhenFirstOpen(locator.ToastManager, locator.ToastFactory, locator.ToastTitleAndContent);
             // The app is started once with this argument after the reboot that ends its first update.
-            if (Environment.GetCommandLineArgs().Contains(ArgumentParameter.ArgForFeedbackAfterReboot))
+            if (arguments.Contains(ArgumentParameter.ArgForFeedbackAfterReboot))
             {
                 ToastHelper.ShowFeedbackToastWhenCompleteFirstUpdatePorcess(locator.ToastManager, locator.ToastFactory, locator.ToastTitleAndContent);
             }
@@ -48,7 +55,12 @@ namespace DriverCommand
             await query;
             if (selfUpdate.Type == SelfUpdateType.NoUpdate)
             {
-                new MainWindow().Activate();
+                var window = new MainWindow();
+                window.Activate();
+                if (status.IsBackgroundMode)
+                {
+                    window.StartInBackground();
+                }
             }
             else
             {

@@ -59,6 +59,7 @@ namespace DriverCommand
         private readonly IToastNotificationFactory _toastNotificationFactory;
         private ContentDialogBase _currentDlg;
         private bool _isTabStop = true;
+        private bool _isStarted;
 
         /// <summary>
         /// Maps each NavigationView item Tag to its page type; tags must match the Tag values in
@@ -135,8 +136,25 @@ namespace DriverCommand
             throw new Exception("Failed to load Page " + e.SourcePageType.FullName);
         }
 
+        /// <summary>
+        /// A start in background mode (by a scheduled task): the window is hidden at once, as
+        /// the closing path hides it, and the start-up checks and the first status check run.
+        /// </summary>
+        public void StartInBackground()
+        {
+            HideToBackground();
+            NavView_Loaded(this, null);
+        }
+
         private async void NavView_Loaded(object sender, RoutedEventArgs e)
         {
+            // Runs once: a start in background mode has already run it when the window is shown.
+            if (_isStarted)
+            {
+                return;
+            }
+            _isStarted = true;
+
             // The start-up checks run while LoadingPage is shown; an unsupported device gets
             // UnSupportPage only.
             ContentFrame.Navigate(typeof(LoadingPage));
@@ -281,39 +299,8 @@ namespace DriverCommand
                             {
                                 _logger.Info("User is trying to close the app when the installation is still going on. The app will run in background mode.");
 
-                                this.Hide();
-                                _viewModelLocator.StatusPresentation.IsBackgroundMode = true;
                                 _viewModelLocator.StatusPresentation.TheMomentWhenUISwitchToBackground = true;
-
-                                #region Tray Icon
-                                // The tray icon is only set up when switching to background mode;
-                                // a left click asks the running instance to show itself through
-                                // the named pipe.
-                                _trayIcon.IconFile = Path.Combine(AppParameter.AppLocation, @"UI\Assets\AppIcon.ico");
-                                _trayIcon.ToolTip = $"BRIVERIA Driver Command\n{Resources.DownloadingInBackground}";
-                                _trayIcon.LeftClick = () =>
-                                {
-                                    try
-                                    {
-                                        NamedPipeConnectionHelper.TryConnectNamedPipe(AppParameter.PipeNameForVisualizing);
-                                        _viewModelLocator.StatusPresentation.IsBackgroundMode = false;
-                                    }
-                                    catch (Exception ex)
-                                    {
-                                        _logger.Warn("Visualize by tray icon failed: " + ex.Message);
-                                    }
-                                    finally
-                                    {
-                                        // The tray icon is hidden even if the pipe connection
-                                        // fails, so a failed click cannot leave a stale icon.
-                                        _trayIcon.HideTrayIcon();
-                                    }
-                                };
-                                _trayIcon.ShowTrayIcon();
-                                #endregion
-
-                                // Use named pipe to catch visualizing command from other processes.
-                                NamedPipeConnectionHelper.WaitForVisualize(VisualizeAppFromHiding);
+                                HideToBackground();
                             }
                         }
                     };
@@ -352,6 +339,42 @@ namespace DriverCommand
             {
                 _logger.Error(ex, "Cannot check status in closing process correctly");
             }
+        }
+
+        private void HideToBackground()
+        {
+            this.Hide();
+            _viewModelLocator.StatusPresentation.IsBackgroundMode = true;
+
+            #region Tray Icon
+            // The tray icon is only set up when switching to background mode;
+            // a left click asks the running instance to show itself through
+            // the named pipe.
+            _trayIcon.IconFile = Path.Combine(AppParameter.AppLocation, @"UI\Assets\AppIcon.ico");
+            _trayIcon.ToolTip = $"BRIVERIA Driver Command\n{Resources.DownloadingInBackground}";
+            _trayIcon.LeftClick = () =>
+            {
+                try
+                {
+                    NamedPipeConnectionHelper.TryConnectNamedPipe(AppParameter.PipeNameForVisualizing);
+                    _viewModelLocator.StatusPresentation.IsBackgroundMode = false;
+                }
+                catch (Exception ex)
+                {
+                    _logger.Warn("Visualize by tray icon failed: " + ex.Message);
+                }
+                finally
+                {
+                    // The tray icon is hidden even if the pipe connection
+                    // fails, so a failed click cannot leave a stale icon.
+                    _trayIcon.HideTrayIcon();
+                }
+            };
+            _trayIcon.ShowTrayIcon();
+            #endregion
+
+            // Use named pipe to catch visualizing command from other processes.
+            NamedPipeConnectionHelper.WaitForVisualize(VisualizeAppFromHiding);
         }
 
         private void EnqueueDialogMessage(DialogMessage dlgMsg)

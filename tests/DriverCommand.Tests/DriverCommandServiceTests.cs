@@ -90,7 +90,7 @@ namespace DriverCommand.Tests
                 return path;
             }
             Script(Path.Combine(workDir, PathParameter.AppAssemblyFullPath), $"touch '{started}'");
-            var checker = Script(Path.Combine(workDir, PathParameter.SelfUpdateCheckerName), $"exec dotnet exec '{Path.Combine(AppContext.BaseDirectory, "NimbleUpdater.Restarter.dll")}'");
+            var checker = Script(Path.Combine(workDir, PathParameter.SelfUpdateCheckerName), $"exec dotnet exec '{Path.Combine(AppContext.BaseDirectory, Path.ChangeExtension(PathParameter.SelfUpdateCheckerName, "dll"))}'");
             var installer = Script(Path.Combine(workDir, "SelfUpdater.sh"), "sleep 4");
             try
             {

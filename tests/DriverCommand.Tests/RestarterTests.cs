@@ -24,7 +24,7 @@ namespace DriverCommand.Tests
             var lockPath = PathParameter.SelfUpdateLockFullPath;
             Directory.CreateDirectory(Path.GetDirectoryName(lockPath));
             File.WriteAllText(lockPath, "");
-            var restarter = Path.Combine(AppContext.BaseDirectory, "NimbleUpdater.Restarter.dll");
+            var restarter = Path.Combine(AppContext.BaseDirectory, Path.ChangeExtension(PathParameter.SelfUpdateCheckerName, "dll"));
             using var process = Process.Start(new ProcessStartInfo("dotnet", $"exec \"{restarter}\"") { WorkingDirectory = workDir });
             try
             {

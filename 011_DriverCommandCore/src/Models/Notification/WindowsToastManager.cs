@@ -229,6 +229,8 @@ namespace DriverCommand.Core.Models.Notification
                 if (CheckCurrentProcessWasToastActivated() && _isFirstActivatedToast)
                 {
                     ToastActivatedAction = toastAction;
+                    // The feedback toast started the app: the home page opens the feedback dialog.
+                    FeedbackToastActivatedHelper.WasFeedbackToastActivated = toastAction == ToastAction.Feedback;
                     _isFirstActivatedToast = false;
                 }
 

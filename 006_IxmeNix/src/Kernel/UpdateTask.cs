@@ -227,8 +227,8 @@ namespace IxmeNix.Kernel
                    Command == task.Command &&
                    ProductCode == task.ProductCode &&
                    DownloadUrl == task.DownloadUrl &&
-                   !DependencesId.Except(task.DependencesId).Any() &&
-                   !task.DependencesId.Except(DependencesId).Any() &&
+                   !(DependencesId ?? Enumerable.Empty<int>()).Except(task.DependencesId ?? Enumerable.Empty<int>()).Any() &&
+                   !(task.DependencesId ?? Enumerable.Empty<int>()).Except(DependencesId ?? Enumerable.Empty<int>()).Any() &&
                    Priority == task.Priority &&
                    TaskID == task.TaskID;
         }

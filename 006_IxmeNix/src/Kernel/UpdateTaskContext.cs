@@ -46,15 +46,16 @@ namespace IxmeNix.Kernel
         private void InitializeTaskExecutor(UpdateTask task)
         {
             _updateTaskExecutor = _executorFactory.GeneateUpateExecutor(task);
+            _closeCommandGenerator = null;
             
             // Only normal, non-hotfix updates of other software get a close command. For
             // self-updates and hotfixes the generator stays unset, and Preprocessing skips it.
             if (!task.IsSelfUpdate
                  && ((ProfileDetail)task.Profile).IsHotfix == false)
             {
-                // The executor and generator are fields, and for a self-update or hotfix the
-                // generator is not cleared. A later call on the same instance could therefore
-                // reuse the previous generator.
+                // The executor and generator are fields. The generator is cleared above, so a
+                // later self-update or hotfix on the same instance does not reuse the previous
+                // generator.
                 _closeCommandGenerator = PreprocessCloserForTest ?? 
                                                     TaskConsumerParameter.CloseCommandGenerator;
             }

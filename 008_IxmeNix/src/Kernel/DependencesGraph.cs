@@ -24,10 +24,11 @@ namespace IxmeNix.Kernel
         {
             _root = detail.ID;
             Queue<int> vertices = new Queue<int>();
+            HashSet<int> visited = new HashSet<int> { _root };
             vertices.Enqueue(_root);
             // Breadth-first expansion. Every prerequisite is enqueued so that its own
             // prerequisites get edges too. A prerequisite reached by several paths is expanded
-            // once per path.
+            // only once.
             while (vertices.Count > 0)
             {
                 var parentVertex = vertices.Dequeue();
@@ -35,7 +36,8 @@ namespace IxmeNix.Kernel
                 {
                     int childVertex = p.Prerequisite_Profile;
                     AddEdge(parentVertex, childVertex);
-                    vertices.Enqueue(childVertex);
+                    if (visited.Add(childVertex))
+                        vertices.Enqueue(childVertex);
                 }
             }
         }

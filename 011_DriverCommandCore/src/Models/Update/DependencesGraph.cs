@@ -22,6 +22,7 @@ namespace DriverCommand.Core.Models.Update
         {
             _root = detail.ID;
             var queue = new Queue<int>();
+            var visited = new HashSet<int> { _root };
             queue.Enqueue(_root);
             while (queue.Count > 0)
             {
@@ -30,7 +31,8 @@ namespace DriverCommand.Core.Models.Update
                 {
                     var childVertex = child.Prerequisite_Profile;
                     AddEdge(parentVertex, childVertex);
-                    queue.Enqueue(childVertex);
+                    if (visited.Add(childVertex))
+                        queue.Enqueue(childVertex);
                 }
             }
         }

@@ -25,13 +25,14 @@ namespace DriverCommand.Core.Models.Update
         }
 
         /// <summary>
-        /// Breadth-first walk over the listed dependences. A cycle keeps enqueuing without end, and
-        /// a shared prerequisite is enqueued once per path.
+        /// Breadth-first walk over the listed dependences. Each prerequisite is enqueued only once,
+        /// so a cycle ends and a shared prerequisite is expanded once.
         /// </summary>
         private void _BuildGraph(ProfileDetail detail)
         {
             _root = detail.ID;
             Queue<int> queue = new();
+            HashSet<int> visited = new() { _root };
             queue.Enqueue(_root);
             while (queue.Count > 0)
             {
@@ -41,7 +42,8 @@ namespace DriverCommand.Core.Models.Update
                 {
                     var dv = e.Prerequisite_Profile;
                     AddEdge(parentVertex, dv);
-                    queue.Enqueue(dv);
+                    if (visited.Add(dv))
+                        queue.Enqueue(dv);
                 }
             }
         }

@@ -293,7 +293,7 @@ namespace DriverCommand.Models.Notification
                 // remaining over total, for example 30 of 120 gives 0.75. If TotalFileSize is zero
                 // while bytes remain, the result is not a finite number.
                 var fileSizeProgress = (downloadProgressData.FileSizeRemaining == 0) ? 1d : (1d - downloadProgressData.FileSizeRemaining / downloadProgressData.TotalFileSize);
-                toast.Data.Values["progressValue"] = fileSizeProgress.ToString();
+                toast.Data.Values["progressValue"] = fileSizeProgress.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
             }
 
             var format = $"{ReadableStringFormatter.FormatReadableTimeString(downloadProgressData.RemainingDownloadingTime):0}";

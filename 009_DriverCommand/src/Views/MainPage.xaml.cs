@@ -47,6 +47,7 @@ namespace DriverCommand.Views
         private readonly StatusViewModel _statusVM = _viewModelLocator.StatusPresentation;
 
         private static bool _isPause;
+        private static MainPage _handlerPage;
 
         public MainPage()
         {
@@ -60,8 +61,15 @@ namespace DriverCommand.Views
             _logger.Debug("MainPage register messenger action.");
             _toastNotificationFactory = _viewModelLocator.ToastFactory;
             _toastManager = _viewModelLocator.ToastManager;
-            // The handler is attached at construction and has no matching detach here, so it lives
-            // as long as the toast manager keeps it.
+            // Each new page takes the toast, status and message handlers over from the page built
+            // before it, so only one page handles them, whichever page is on screen.
+            if (_handlerPage != null)
+            {
+                _toastManager.OnActivated -= _handlerPage.OnToastActivated;
+                _viewModelLocator.UpdatableDataPresentaion.PropertyChanged -= _handlerPage.HandleIsDownloadingPropertyChange;
+                _messenger.Unregister<MessageAction>(_handlerPage);
+            }
+            _handlerPage = this;
             _toastManager.OnActivated += OnToastActivated;
             _dialogService = _viewModelLocator.DialogService;
 

@@ -78,11 +78,12 @@ namespace DriverCommand.Views
             {
                 try
                 {
-                    // Build the temp folder path and check the access control of the picked folder.
-                    _ = Path.Combine(pickedFolders.Path, AppParameter.DownloadDriverTempFolder);
+                    // Create the temp folder in the picked folder and check the folder's access control.
+                    Directory.CreateDirectory(Path.Combine(pickedFolders.Path, AppParameter.DownloadDriverTempFolder));
                     _ = HasWriteAccessToFolder(pickedFolders.Path);
                     // The path is handed to the view model only when the calls above complete
-                    // without throwing. Any exception skips the change and is only logged.
+                    // without throwing, so a folder the user cannot write to is not taken. Any
+                    // exception skips the change and is only logged.
                     _viewModelLocator.SettingsPresentaion.ChangeDownloadRootPath.Execute(pickedFolders.Path);
                 }
                 catch (Exception ex)

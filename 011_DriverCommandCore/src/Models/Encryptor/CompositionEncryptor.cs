@@ -27,9 +27,9 @@ namespace DriverCommand.Core.Models.Encryptor
 
         public string Sign(string plainText)
         {
-            // The container signer is created lazily on the first Sign; once set, later signs
-            // reuse whatever Verify last left in _encryptor.
-            if (_encryptor is null)
+            // The container signer is created lazily on Sign whenever _encryptor does not
+            // already hold the key container.
+            if (!(_encryptor is RSAKeyContainer))
             {
                 _encryptor = new RSAKeyContainer(_keyContainerName);
                 _type = ITSettingType.Customized;

@@ -116,7 +116,7 @@ namespace DriverCommand.Core.Models.ServerCommunication
                 policyResponse = JsonConvert.DeserializeObject<PolicyResponse>(response.Content);
 
             }
-            catch (Exception e)
+            catch (Exception e) when (!(e is HttpRequestException { StatusCode: HttpStatusCode.Unauthorized }))
             {
                 _logger.Error($"[GetPolicyResponseInner] Exception occurred while querying PolicyResponse. Exception: {e.Message}");
             }
@@ -148,7 +148,7 @@ namespace DriverCommand.Core.Models.ServerCommunication
                 profileDetail = JsonConvert.DeserializeObject<ProfileDetail>(response.Content);
 
             }
-            catch (Exception e)
+            catch (Exception e) when (!(e is HttpRequestException { StatusCode: HttpStatusCode.Unauthorized }))
             {
                 _logger.Error($"[GetProfileDetailInner] Exception occurred while querying DriverCommand.Core.Models.Update.ProfileDetail. Exception: {e.Message}");
             }

@@ -99,15 +99,15 @@ namespace DriverCommand.Core.Models.Settings
         {
             if(obj is ITSetting itSetting)
             {
-                // The lists are compared by reference through the default comparer, so two
-                // settings loaded separately with equal contents are not equal.
+                // The lists are compared by their contents, so two settings loaded separately
+                // with equal contents are equal.
                 return
                     this.AutoCheckFrequency == itSetting.AutoCheckFrequency &&
                     this.UpdateBehavior == itSetting.UpdateBehavior &&
-                    EqualityComparer<IList<DriverSeverity>>.Default.Equals(Severity, itSetting.Severity) &&
-                    EqualityComparer<IList<DriverCategory>>.Default.Equals(Category, itSetting.Category) &&
-                    EqualityComparer<IList<KBDownloadPriority>>.Default.Equals(WindowsKBSeverity, itSetting.WindowsKBSeverity) &&
-                    EqualityComparer<IList<KBCategory>>.Default.Equals(WindowsKBCategory, itSetting.WindowsKBCategory) &&
+                    ListEquals(Severity, itSetting.Severity) &&
+                    ListEquals(Category, itSetting.Category) &&
+                    ListEquals(WindowsKBSeverity, itSetting.WindowsKBSeverity) &&
+                    ListEquals(WindowsKBCategory, itSetting.WindowsKBCategory) &&
                     this.Day == itSetting.Day &&
                     this.Time == itSetting.Time &&
                     this.ServiceType == itSetting.ServiceType &&
@@ -117,6 +117,16 @@ namespace DriverCommand.Core.Models.Settings
             }
 
             return false;
+        }
+
+        private static bool ListEquals<T>(IList<T> first, IList<T> second)
+        {
+            if (ReferenceEquals(first, second))
+            {
+                return true;
+            }
+
+            return first != null && second != null && first.SequenceEqual(second);
         }
 
         public override string ToString()

@@ -80,9 +80,9 @@ namespace DriverCommand.Core.ViewModels
             {
                 _autoCheckFrequency = value;
                 OnPropertyChanged(nameof(AutoCheckFrequency));
-                // Raising a change for SaveSetting tells bound views to query the command again;
+                // Notifying SaveSetting's can-execute change tells bound views to query the command again;
                 // anything that affects CanExecuteSaveSetting should raise it.
-                OnPropertyChanged(nameof(SaveSetting));
+                SaveSetting?.NotifyCanExecuteChanged();
             }
         }
 
@@ -115,7 +115,7 @@ namespace DriverCommand.Core.ViewModels
             {
                 _customDayItem = value;
                 OnPropertyChanged(nameof(CustomDayItem));
-                OnPropertyChanged(nameof(SaveSetting));
+                SaveSetting?.NotifyCanExecuteChanged();
             }
         }
 
@@ -129,7 +129,7 @@ namespace DriverCommand.Core.ViewModels
             {
                 _customDateItem = value;
                 OnPropertyChanged(nameof(CustomDateItem));
-                OnPropertyChanged(nameof(SaveSetting));
+                SaveSetting?.NotifyCanExecuteChanged();
             }
         }
 
@@ -143,7 +143,7 @@ namespace DriverCommand.Core.ViewModels
             {
                 _customTimeSpan = value;
                 OnPropertyChanged(nameof(CustomTime));
-                OnPropertyChanged(nameof(SaveSetting));
+                SaveSetting?.NotifyCanExecuteChanged();
             }
         }
 
@@ -475,7 +475,7 @@ namespace DriverCommand.Core.ViewModels
             OnPropertyChanged(nameof(CustomSeveritys));
             OnPropertyChanged(nameof(IsAllItemsSelected));
             ArrangeProperties();
-            OnPropertyChanged(nameof(SaveSetting));
+            SaveSetting?.NotifyCanExecuteChanged();
         }
 
         private void ArrangeDayAndTime()

@@ -31,6 +31,7 @@ namespace DriverCommand.Core.Models
         {
             List<SupportedDriver> supportedDrivers = new List<SupportedDriver>();
             List<DriverInformation> localDriver = _connection.LocalInfInfo;
+            if (localDriver == null) return supportedDrivers;
             List<string> localDriverNames = localDriver.Select(inf => inf.DriverName).ToList();
             foreach (DriverDetailResponse response in SeizeServerInfSoftwareList(
                          repackResponses))

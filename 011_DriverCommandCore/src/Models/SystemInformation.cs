@@ -217,7 +217,7 @@ namespace DriverCommand.Core.Models
                     else
                     {
                         List<DriverInformation> driverInfInfo = _connection.LocalInfInfo;
-                        List<string> realDriverName = driverInfInfo.Select(inf => inf.DriverName).ToList();
+                        List<string> realDriverName = driverInfInfo?.Select(inf => inf.DriverName).ToList() ?? new List<string>();
                         // Names are compared without case here, yet the Find below compares
                         // exactly, so the two can disagree on case.
                         var realInfDriverName = realDriverName.Intersect(supportedDriver.Inf, StringComparer.OrdinalIgnoreCase);

@@ -153,8 +153,8 @@ namespace DriverCommand.Core.ViewModels
             try
             {
                 var infInfo = _connection.LocalInfInfo;
-                // A null list is only logged; the InfSupported branch below then throws on infInfo
-                // and the catch logs the failure.
+                // A null list is only logged; the InfSupported branch below then finds no installed
+                // driver for any INF name.
                 if(infInfo == null)
                 {
                     _logger.Trace("ExecuteFixDrivers is null");
@@ -172,7 +172,7 @@ namespace DriverCommand.Core.ViewModels
                         for (var j = 0; j < driver.Inf.Count(); j++)
                         {
                             var info = infInfo
-                                .FirstOrDefault(x => x.DriverName.Equals(driver.Inf[j],
+                                ?.FirstOrDefault(x => x.DriverName.Equals(driver.Inf[j],
                                     StringComparison.OrdinalIgnoreCase));
                             if (info != null && IsOemInfFormat(info.PublishName))
                             {

@@ -116,13 +116,11 @@ namespace DriverCommand.Core.ViewModels
 
             // A device-management file in the settings folder takes priority over the last saved
             // settings, and the result is not prompted to the user.
+            AppSetting = _appSettingsService.ReadLastSettings();
+
             if (_fileSystem.File.Exists(_mdmSettingPath))
             {
                 TryToChangeITSettings(_mdmSettingPath, true);
-            }
-            else
-            {
-                AppSetting = _appSettingsService.ReadLastSettings();
             }
 
             NotifySettingsChanged();

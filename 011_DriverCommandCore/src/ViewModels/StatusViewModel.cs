@@ -506,7 +506,7 @@ namespace DriverCommand.Core.ViewModels
             // follow-up actions. The order matters: unfinished tasks are scheduled and hinted
             // first, then targets are announced, then auto update runs, and the process exits last
             // if nothing is updatable.
-            _dispatcher.Dispatch(() =>
+            _dispatcher.Dispatch(async () =>
             {
                 _logger.Info("Assign status with dispatcher for non toast activated mode.");
                 Status = statusBuilder.Content;
@@ -517,7 +517,7 @@ namespace DriverCommand.Core.ViewModels
                 }
 
                 NotifyWhenHasUpdatableTarget();
-                AutoUpdateIfNeeded();
+                await AutoUpdateIfNeeded();
                 ExitWhenEmptyUpdatableTargetInBackgroundMode();
             });
         }
@@ -664,7 +664,7 @@ namespace DriverCommand.Core.ViewModels
             }
         }
 
-        private async void AutoUpdateIfNeeded()
+        private async Task AutoUpdateIfNeeded()
         {
             _logger.Debug(
                 $"Do autoUpdate in backgroundMode is: {IsBackgroundMode} when Warning message is {Status.Warning} and status's action is {Status.UpdateCTA}.");
@@ -767,14 +767,15 @@ namespace DriverCommand.Core.ViewModels
                                 _installQueue = updatableDrivers.Count;
                                 _driverrecord.FirstTimeRecordDriver(true);
                                 _logger.Debug("Try to install offline drivers if it exists.");
+                                var installTasks = new List<Task>();
                                 foreach (var updatableDriver in updatableDrivers)
                                 {
                                     _logger.Trace("Install offline driver name: " + updatableDriver.Name + " ,version: " + updatableDriver.Version + " ,path: " + updatableDriver.InstallBatchFilePath);
-                                    // The returned task is not awaited, so all installs are
-                                    // started one after another without waiting for each to
-                                    // finish.
-                                    RunInstallAndThenDoSomethingAsync(updatableDriver);
+                                    // All installs are started one after another without
+                                    // waiting for each to finish, then awaited together.
+                                    installTasks.Add(RunInstallAndThenDoSomethingAsync(updatableDriver));
                                 }
+                                await Task.WhenAll(installTasks);
                             }
                         }
                     }
@@ -792,7 +793,14 @@ namespace DriverCommand.Core.ViewModels
             // as a full path.
             var programFileInstallPath = System.IO.Path.Combine(AppParameter.UnzipDest, updatableDriver.InstallBatchFilePath);
             _logger.Trace("programFileInstallPath: " + programFileInstallPath);
-            await _connector.ConnectServiceAsyncWithArgs(ServiceType.UPDATE_REPOADB, new string[] { System.IO.Path.GetFullPath(programFileInstallPath), "" });
+            try
+            {
+                await _connector.ConnectServiceAsyncWithArgs(ServiceType.UPDATE_REPOADB, new string[] { System.IO.Path.GetFullPath(programFileInstallPath), "" });
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e, "Install offline driver fail: " + updatableDriver.Name);
+            }
             // The completion that brings the count to 0 writes the installed marker and closes the
             // progress dialog.
             _installQueue--;

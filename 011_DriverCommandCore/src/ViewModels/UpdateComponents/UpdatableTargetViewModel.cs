@@ -369,6 +369,9 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
                 // failure back into Idle, which also skips the history entry below.
                 SetStateToIdleIfErrorCodeIsCancelled();
 
+                // Update state, process time, error code and pause flag.
+                repo.Update((T)Target, x => x.State, x => x.ProccessTime, x => x.ErrorCode, x => x.UpdatedTime, x => x.IsPause);
+
                 // Add into history record.
                 if (Target.State == UpdateState.Failed)
                 {

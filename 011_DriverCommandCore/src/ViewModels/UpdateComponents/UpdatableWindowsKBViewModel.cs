@@ -36,6 +36,8 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
         /// time.
         /// </summary>
         private object _progressLock = new();
+        private readonly object _completionLock = new();
+        private bool _downloadCompleted;
         private DownloadRemainingInfos _downloadInfo;
         private Timer _downloadProgressQueryingTimer;
 
@@ -115,7 +117,16 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
             get { return _progress; }
             // Routed through the dispatcher because the setter is also reached from the timer's
             // thread-pool callback.
-            private set { DispatcherService.Dispatch(() => this.SetProperty(ref _progress, value)); }
+            private set
+            {
+                DispatcherService.Dispatch(() =>
+                {
+                    lock (_completionLock)
+                    {
+                        if (!_downloadCompleted) this.SetProperty(ref _progress, value);
+                    }
+                });
+            }
         }
 
         public override double DownloadAverageSpeed => _downloadAverageSpeed;
@@ -138,6 +149,7 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
         public void Download()
         {
             _logger.Trace($"Ready to download {Target.Type}-{Name}");
+            lock (_completionLock) { _downloadCompleted = false; }
             try
             {
                 if (_downloadProgressQueryingTimer == null)
@@ -157,7 +169,11 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
 
             // Written to the field directly, so no change notification is raised; Validate reads
             // this value.
-            _progress = 100;
+            lock (_completionLock)
+            {
+                _downloadCompleted = true;
+                _progress = 100;
+            }
         }
 
         [ExcludeFromCodeCoverage]
@@ -234,6 +250,7 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
 
         protected override void ExecuteUpdate()
         {
+            lock (_completionLock) { _downloadCompleted = false; }
             this.DownloadProgress = 0;
             // Pause is sent before StartUpdating and Enqueue so a target marked paused is queued
             // already paused.

@@ -35,10 +35,10 @@ namespace DriverCommand.Core.Models
                 var str = temp.First();
                 var length = str.Length;
                 int id;
-                int l = 2;
+                int l = str.StartsWith("KB", StringComparison.OrdinalIgnoreCase) ? 2 : 0;
 
-                // Drops the first two characters, e.g. "KB5001234" gives ID 5001234; if parsing
-                // fails ID stays 0.
+                // Drops a leading "KB" if present, e.g. "KB5001234" or "5001234" gives ID 5001234;
+                // if parsing fails ID stays 0.
                 if(int.TryParse(str.Substring(l,length-0-l),out id))
                 {
                     ID = id;

@@ -734,6 +734,8 @@ namespace abscs
 		{
 			String buf = "";
 			int res = GetBiosSettingBufferedString(2, filter, password, ref buf);
+			if (buf == null)
+				return res;
 			var splited_buf = buf.Split(new[] { "\n" }, StringSplitOptions.None);
 			for (int i = 0; i < splited_buf.Length; ++i)
 			{
@@ -759,6 +761,8 @@ namespace abscs
 			String current_setting = String.Format("\"@current\" : \"{0}\"", setting);
 			String buf = "";
 			int res = GetBiosSettingBufferedString(2, filter, password, ref buf);
+			if (buf == null)
+				return res;
 
 			var splited_buf = buf.Split(new[] { "\n" }, StringSplitOptions.None);
 			for (int i = 0; i < splited_buf.Length; ++i)
@@ -785,6 +789,8 @@ namespace abscs
 		{
 			String buf = "";
 			int res = MdmGetBiosSettingBufferedString(2, filter, ref buf);
+			if (buf == null)
+				return res;
 			var splited_buf = buf.Split(new[] { "\n" }, StringSplitOptions.None);
 			for (int i = 0; i < splited_buf.Length; ++i)
 			{
@@ -809,6 +815,8 @@ namespace abscs
 			String current_setting = String.Format("\"@current\" : \"{0}\"", setting);
 			String buf = "";
 			int res = MdmGetBiosSettingBufferedString(2, filter, ref buf);
+			if (buf == null)
+				return res;
 
 			var splited_buf = buf.Split(new[] { "\n" }, StringSplitOptions.None);
 			for (int i = 0; i < splited_buf.Length; ++i)

@@ -37,7 +37,7 @@ namespace DalneLia.IO
                 foreach (var entry in archive.Entries)
                 {
                     // Get path in archive to file
-                    if (entry.FullName.StartsWith(comparePath.Replace("\\", "/")))
+                    if (entry.FullName.StartsWith(comparePath.Replace("\\", "/").TrimEnd('/') + "/"))
                     {
                         var directoryPath = Path.GetDirectoryName(entry.FullName).Replace(comparePath, "");
                         var zipEntryFileFullName = entry.FullName.Replace("/", "\\");

@@ -14,7 +14,7 @@ namespace DalneLia.IO
         {
             var serializer = new XmlSerializer(typeof(T));
             T result;
-            using (var reader = new FileStream(filePath, FileMode.Open))
+            using (var reader = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 result = (T)serializer.Deserialize(reader);
             }

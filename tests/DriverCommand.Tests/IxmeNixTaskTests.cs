@@ -57,6 +57,17 @@ namespace DriverCommand.Tests
         }
 
         [Fact]
+        public async Task DependancesId_EndsOnACycle()
+        {
+            var (id, prerequisite) = (IxmeNixTestData.NewProfileId(), IxmeNixTestData.NewProfileId());
+            var detail = IxmeNixTestData.Detail(id, IxmeNixTestData.NewProductCode(), "1.0.0");
+            detail.Dependances = new Collection<Dependence> { Edge(id, prerequisite), Edge(prerequisite, id) };
+
+            // a TimeoutException if reading it never ends
+            Assert.Equal(new[] { prerequisite }, await Task.Run(() => detail.DependancesId).WaitAsync(TimeSpan.FromSeconds(5)));
+        }
+
+        [Fact]
         public void Consumer_InstallsByPriority_AndOnlyUnpacksTheUpdatersOwnPackage()
         {
             using var server = new PackageServer();

@@ -68,7 +68,7 @@ namespace DriverCommand.Tests
         }
 
         [Fact]
-        public void Consumer_InstallsByPriority_AndOnlyUnpacksTheUpdatersOwnPackage()
+        public void Consumer_InstallsByPriority_AndOnlyUnpacksTheUpdatersOwnPackage_WithoutClosingIt()
         {
             using var server = new PackageServer();
             var log = Path.GetTempFileName();
@@ -76,12 +76,17 @@ namespace DriverCommand.Tests
                 .Select(x => server.NewTask(x.Item1, x.Item2, $"echo {x.Item1} >> {log}"))
                 .Append(server.NewTask("self", PackagePriority.Critical, $"echo self >> {log}", PolicyParameter.UpdaterGuid))
                 .ToList();
+            var closer = new CloseCommandGenerator();
+            var closed = new List<string>();
+            closer.Invoked += task => closed.Add(task.SoftwareName);
 
-            var results = RunConsumer(tasks);
+            var results = RunConsumer(tasks, closer);
 
             Assert.Equal(new[] { "critical", "self", "optional", "lowest" }, results.Select(x => x.Task.SoftwareName));
             Assert.All(results, x => Assert.Equal(UpdateResult.Success, x.Result));
             Assert.Equal(new[] { "critical", "optional", "lowest" }, File.ReadAllLines(log));
+            // the self-update runs on the same context right after a task that was closed
+            Assert.Equal(new[] { "critical", "optional", "lowest" }, closed);
         }
 
         [Fact]
@@ -141,10 +146,11 @@ namespace DriverCommand.Tests
             return new UpdateDatabase(new RegistrySatatusReader(registry), new RegistryStatusWriter(registry), repository);
         }
 
-        private static List<(UpdateTask Task, UpdateResult Result)> RunConsumer(IList<UpdateTask> tasks)
+        private static List<(UpdateTask Task, UpdateResult Result)> RunConsumer(IList<UpdateTask> tasks, ICloseCommandGenerator closer = null)
         {
             var logger = LogManager.GetCurrentClassLogger();
-            var consumer = new TaskConsumer(new UpdateTaskContext(logger, new UpdateExecutorFactory()), RepositoryParameter.RepositoryForUpdated, logger);
+            var context = new UpdateTaskContext(logger, new UpdateExecutorFactory()) { PreprocessCloserForTest = closer };
+            var consumer = new TaskConsumer(context, RepositoryParameter.RepositoryForUpdated, logger);
             var results = new List<(UpdateTask, UpdateResult)>();
             using var allDone = new CountdownEvent(tasks.Count);
             consumer.UpdateDone += (task, result) =>

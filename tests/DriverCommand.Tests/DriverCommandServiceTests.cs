@@ -8,6 +8,7 @@ using DalneLia.Security.Cryptography;
 using DriverCommand.Comm;
 using DriverCommand.Comm.Service;
 using DriverCommand.Core.Kernel.Parameter;
+using DriverCommand.Core.Models;
 using IxmeNix.Interface;
 using IxmeNix.Kernel;
 using NLog;
@@ -56,6 +57,8 @@ namespace DriverCommand.Tests
             Assert.NotEmpty(expected);
             Assert.Equal(expected.Select(u => u.Title), kbs.Select(kb => kb.Name));
             Assert.Equal((double)expected[0].MaxDownloadSize, kbs[0].FileSize);
+            // its ID is the article ID, as the KB checker builds the update target
+            Assert.Equal(int.Parse(expected[0].KBArticleIDs[0]), new UpdatableWindowsKB(kbs[0]).ID);
 
             var title = expected[0].Title;
             Assert.Null(_connection.GetRemainingTime(title));

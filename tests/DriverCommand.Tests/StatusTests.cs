@@ -11,6 +11,7 @@ using DalneLia.Registry;
 using DalneLia.Service;
 using DalneLia.UI.Interface.Dialog;
 using DriverCommand.Core.Kernel.Enumeration;
+using DriverCommand.Core.Kernel.Parameter;
 using DriverCommand.Core.Models;
 using DriverCommand.Core.Models.Encryptor;
 using DriverCommand.Core.Models.Notification;
@@ -46,6 +47,7 @@ namespace DriverCommand.Tests
         [InlineData(ConnectionStatus.Success, 0, WarningCTA.AllRight, DeviceCTA.UpToDate, false)]
         [InlineData(ConnectionStatus.Success, 1, WarningCTA.AllRight, DeviceCTA.AutoUpdate, true)]
         [InlineData(ConnectionStatus.CannotConnectNetwork, 0, WarningCTA.NoInternet, DeviceCTA.UpToDate, false)]
+        [InlineData(ConnectionStatus.CannotConnectNetwork, 1, WarningCTA.NoInternet, DeviceCTA.UpToDate, false)]
         [InlineData(ConnectionStatus.CannotConnectServer, 1, WarningCTA.InvalidServer, DeviceCTA.UpToDate, false)]
         public void CheckingStatus_GivesTheWarningAndCallToAction(ConnectionStatus server, int updates, WarningCTA warning, DeviceCTA cta, bool autoUpdates)
         {
@@ -54,10 +56,15 @@ namespace DriverCommand.Tests
             var messenger = new WeakReferenceMessenger();
             var actions = new List<MessageActionType>();
             messenger.Register<MessageAction>(actions, (_, m) => actions.Add(m.Type));
+            var dialogMessages = new List<string>();
+            messenger.Register<string[]>(dialogMessages, (_, m) => dialogMessages.Add(m[0]));
             var checker = new Server { Status = server };
             if (updates > 0)
                 checker.Updates.Add(new UpdatableDriver(Drivers.Response(41, DriverCategory.Audio)));
-            var connection = Fake.Of<IConnection>((nameof(IConnection.CheckConnectess), _ => System.Threading.Tasks.Task.FromResult(true)));
+            var connection = Fake.Of<IConnection>((nameof(IConnection.CheckConnectess), _ => System.Threading.Tasks.Task.FromResult(true)),
+                // the service fails to install an offline driver
+                (nameof(IConnection.ConnectServiceAsyncWithArgs), a => (ServiceType)a[0] == ServiceType.UPDATE_REPOADB
+                    ? System.Threading.Tasks.Task.FromException<string>(new IOException()) : System.Threading.Tasks.Task.FromResult<string>(null)));
             var dialogs = Fake.Of<IDialogMessageService<DialogMessageType>>();
             // a model the app has not seen yet, with a network adapter lacking its driver
             var machine = Fake.Of<IMachineInfo>((nameof(IMachineInfo.GetProblemDeviceList), _ => new Dictionary<string, int> { ["Wi-Fi"] = 28 }));
@@ -82,11 +89,15 @@ namespace DriverCommand.Tests
                 Assert.Equal(autoUpdates, actions.Contains(MessageActionType.AutoUpdate));
                 // with no internet the network driver shipped with the app is installed
                 Assert.Equal(warning == WarningCTA.NoInternet, Fake.CallsOf(connection).Any(c => c.Name == nameof(IConnection.UnzipOfflineDriver)));
+                // and its installing dialog closes even when an offline install fails
+                Assert.Equal(warning == WarningCTA.NoInternet && updates > 0, dialogMessages.Contains("CloseNoButtonDialog"));
             }
             finally
             {
                 SqliteConnection.ClearAllPools();
                 File.Delete(repository.DbContext.DbPath);
+                if (warning == WarningCTA.NoInternet)
+                    File.Delete(AppParameter.OfflineInstalledPath);
             }
         }
     }

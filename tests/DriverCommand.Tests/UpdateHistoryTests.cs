@@ -54,5 +54,32 @@ namespace DriverCommand.Tests
                 File.Delete(dbPath);
             }
         }
+
+        [Fact]
+        public void FailedUpdate_IsStoredAsFailed()
+        {
+            var repository = new RepositoryParameter();
+            var dbPath = repository.DbContext.DbPath;
+            try
+            {
+                // a stored driver starts updating, then the update fails
+                var driver = new UpdatableDriverViewModel(Fake.Of<ITaskConsumer>(), new SyncDispatcher(),
+                    new UpdatableDriver(Drivers.Response(33, DriverCategory.Audio)), DeviceCTA.Update, repository,
+                    LogManager.CreateNullLogger(), Fake.Of<IToastManager>(), Fake.Of<IToastNotificationFactory>(),
+                    Fake.Of<IToastTitleAndContent>(), Fake.Of<IConnection>());
+                driver.State = UpdateState.Idle;
+                driver.State = UpdateState.Updating;
+                driver.SetUpdateFailed(UpdateErrorCode.UnableToConnectToTheInternet);
+
+                var stored = repository.GetUpdateRepository<UpdatableDriver>().Read(x => x.ID == 33);
+                Assert.Equal(UpdateState.Failed, stored.State);
+                Assert.Equal(UpdateErrorCode.UnableToConnectToTheInternet, stored.ErrorCode);
+            }
+            finally
+            {
+                SqliteConnection.ClearAllPools();
+                File.Delete(dbPath);
+            }
+        }
     }
 }

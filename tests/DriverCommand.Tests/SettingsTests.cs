@@ -36,7 +36,10 @@ namespace DriverCommand.Tests
         {
             Directory.Delete(_dir, true);
             if (Directory.Exists(PathParameter.ITSettingsFolderPath))
+            {
                 File.Delete(Path.Combine(PathParameter.ITSettingsFolderPath, "policy.config"));
+                File.Delete(Path.Combine(PathParameter.ITSettingsFolderPath, PathParameter.MobileDeviceManagementFileName));
+            }
             File.Delete(Path.Combine(PathParameter.AppProgramDataPath, "appSettings.json"));
         }
 
@@ -60,6 +63,21 @@ namespace DriverCommand.Tests
             Assert.Equal(_dir, loaded.DownloadRootPath);
             Assert.True(loaded.KeepDriverFileOrNot);
             Assert.Equal(UpdateBehavior.NotifyOnly, loaded.UpdateBehaviorSettings.UpdateBehavior);
+        }
+
+        [Fact]
+        public void SavedSettings_AreKept_WhenADeviceManagementPolicyIsFoundAtStart()
+        {
+            NewSettingService().SyncCurentSettings(new AppSettings { DownloadRootPath = _dir, KeepDriverFileOrNot = true });
+            var settings = NewSettingsViewModel();
+            File.Copy(_policyPath, Path.Combine(PathParameter.ITSettingsFolderPath, PathParameter.MobileDeviceManagementFileName), true);
+
+            settings.InitializeSettings();
+
+            Assert.Equal(AutomaticCheckFrequency.Weekly, settings.AppSetting.UpdateBehaviorSettings.AutoCheckFrequency);
+            Assert.Equal(_dir, settings.AppSetting.DownloadRootPath);
+            Assert.True(settings.AppSetting.KeepDriverFileOrNot);
+            Assert.Equal(_dir, NewSettingService().ReadLastSettings().DownloadRootPath);
         }
 
         [Fact]

@@ -65,7 +65,7 @@ namespace DriverCommand.Core.Models
 
         public bool InsufficientHardDriveSpaceBeforeDownload { get; set; }
 
-        public bool IsInvalidDatabase { get; set; }
+        public bool IsValidDatabase { get; set; }
 
         public bool IsLocalTime { get; set; }
 
@@ -86,8 +86,7 @@ namespace DriverCommand.Core.Models
         {
             get
             {
-                // InvalidDatabase is returned when IsInvalidDatabase is false.
-                if (IsInvalidDatabase == false)
+                if (IsValidDatabase == false)
                     return WarningCTA.InvalidDatabase;
                 if (IsLocalServiceWorkCorrectly == false)
                     return WarningCTA.InvalidLocalService;

@@ -179,8 +179,7 @@ namespace DriverCommand.Core.Models
 
         public StatusBuilder SetIsValidDatadaseStatus(bool isValid)
         {
-            // The value is stored as given in IsInvalidDatabase, despite the method's name.
-            Content.IsInvalidDatabase = isValid;
+            Content.IsValidDatabase = isValid;
             return this;
         }
 

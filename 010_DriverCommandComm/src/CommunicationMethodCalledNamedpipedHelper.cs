@@ -16,7 +16,7 @@ namespace DriverCommand.Comm
     {
         private static ILogger _logger = LogManager.GetCurrentClassLogger();
         /// <summary>
-        /// Connect and invoke share this one budget, measured from before signing.
+        /// The budget for signing and connecting; the invoke itself is not cut off.
         /// </summary>
         public static int TimeoutSecond { get; set; } = 30;
 

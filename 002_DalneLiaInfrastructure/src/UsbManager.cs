@@ -162,7 +162,7 @@ namespace DalneLia.Infrastructure {
                         // Drives without any logical disk produce no entry.
                         foreach (var item in LogicalDiskDic)
                         {
-                            UsbData usbData = new UsbData(Convert.ToUInt32(item.Key.ToString()), modelName, Convert.ToUInt64(deviceSize), item.Value, interfaceType);
+                            UsbData usbData = new UsbData(Convert.ToUInt32(item.Key), modelName, Convert.ToUInt64(deviceSize), item.Value, interfaceType);
                             deviceList.Add(usbData);
                         }
                     }

@@ -159,7 +159,7 @@ namespace IxmeNix.Implementation
         /// </summary>
         internal void DequeueThenExecuteTask()
         {
-            var dequeuedTask = null as UpdateTask;
+            UpdateTask dequeuedTask = null;
             lock (_queueLock)
             {
                 dequeuedTask = DequeueTask();

@@ -51,7 +51,7 @@ namespace IxmeNix.Kernel
             // Only normal, non-hotfix updates of other software get a close command. For
             // self-updates and hotfixes the generator stays unset, and Preprocessing skips it.
             if (!task.IsSelfUpdate
-                 && ((ProfileDetail)task.Profile).IsHotfix == false)
+                 && task.Profile.IsHotfix == false)
             {
                 // The executor and generator are fields. The generator is cleared above, so a
                 // later self-update or hotfix on the same instance does not reuse the previous

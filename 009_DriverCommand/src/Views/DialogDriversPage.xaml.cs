@@ -20,17 +20,17 @@ namespace DriverCommand.Views
         /// </summary>
         private void Expander_Expanding(Expander sender, ExpanderExpandingEventArgs args)
         {
-            if (((Expander)sender).Name == "UrgentExpander")
+            if (sender.Name == "UrgentExpander")
             {
                 RecommendExpander.IsExpanded = false;
                 OptionalExpander.IsExpanded = false;
             }
-            else if (((Expander)sender).Name == "RecommendExpander")
+            else if (sender.Name == "RecommendExpander")
             {
                 UrgentExpander.IsExpanded = false;
                 OptionalExpander.IsExpanded = false;
             }
-            else if (((Expander)sender).Name == "OptionalExpander")
+            else if (sender.Name == "OptionalExpander")
             {
                 UrgentExpander.IsExpanded = false;
                 RecommendExpander.IsExpanded = false;

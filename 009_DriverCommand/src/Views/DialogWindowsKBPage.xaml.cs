@@ -20,25 +20,25 @@ namespace DriverCommand.Views
         /// </summary>
         private void Expander_Expanding(Expander sender, ExpanderExpandingEventArgs args)
         {
-            if (((Expander)sender).Name == "ExtraHighExpander")
+            if (sender.Name == "ExtraHighExpander")
             {
                 HighExpander.IsExpanded = false;
                 NormalExpander.IsExpanded = false;
                 LowExpander.IsExpanded = false;
             }
-            else if (((Expander)sender).Name == "HighExpander")
+            else if (sender.Name == "HighExpander")
             {
                 ExtraHighExpander.IsExpanded = false;
                 NormalExpander.IsExpanded = false;
                 LowExpander.IsExpanded = false;
             }
-            else if (((Expander)sender).Name == "NormalExpander")
+            else if (sender.Name == "NormalExpander")
             {
                 ExtraHighExpander.IsExpanded = false;
                 HighExpander.IsExpanded = false;
                 LowExpander.IsExpanded = false;
             }
-            else if (((Expander)sender).Name == "LowExpander")
+            else if (sender.Name == "LowExpander")
             {
                 ExtraHighExpander.IsExpanded = false;
                 HighExpander.IsExpanded = false;

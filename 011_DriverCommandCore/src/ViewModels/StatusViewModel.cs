@@ -834,7 +834,7 @@ namespace DriverCommand.Core.ViewModels
         private List<UpdatableDriver> GetOfflineDrivers()
         {
             _logger.Info("Get Offline Drivers from config");
-            return _updateChecker.GetUpdateTask().Cast<UpdatableDriver>().ToList();
+            return _updateChecker.GetUpdateTask().ToList();
         }
 
         private bool CheckIsNetworkDriverInstalled()

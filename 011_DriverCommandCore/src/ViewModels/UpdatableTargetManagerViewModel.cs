@@ -823,7 +823,7 @@ namespace DriverCommand.Core.ViewModels
                     // System.Version parsing throws on strings such as "1" or non-numeric text.
                     // The exception is caught by RefreshUpdatableTargets.
                     var existedIndex = UpdatableDrivers.FindIndex(x =>
-                         x.Name == ((UpdatableTarget)driver).Name && new Version(x.Version) < new Version(((UpdatableTarget)driver).Version));
+                         x.Name == driver.Name && new Version(x.Version) < new Version(driver.Version));
 
                     if (existedIndex != -1)
                     {
@@ -892,7 +892,7 @@ namespace DriverCommand.Core.ViewModels
                 else
                 {
                     var existedIndex = UpdatableDrivers.FindIndex(x =>
-                        x.Name == ((UpdatableTarget)driver).Name && new Version(x.Version) < new Version(((UpdatableTarget)driver).Version));
+                        x.Name == driver.Name && new Version(x.Version) < new Version(driver.Version));
 
                     if (existedIndex != -1)
                     {
@@ -904,7 +904,7 @@ namespace DriverCommand.Core.ViewModels
                             existedDriver.Cancel.Execute(null);
 
                         var driverVM = new UpdatableDriverViewModel(_taskConsumer, _dispatcher, driver, status.UpdateCTA, _repo, _logger, _toastManager, _toastNotificationFactory, _toastTitleAndContent, _connection);
-                        _logger.Trace("Latest time is " + ((UpdatableTarget)driverVM.Driver).AcceptedTime);
+                        _logger.Trace("Latest time is " + driverVM.Driver.AcceptedTime);
                         newNotifiedDrivers.Add(driverVM);
                         sameNameWithHigherVersionDrivers.Add(driverVM);
 

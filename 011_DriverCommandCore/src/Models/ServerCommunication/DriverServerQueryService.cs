@@ -148,7 +148,7 @@ namespace DriverCommand.Core.Models.ServerCommunication
             client.Authenticator = new JwtAuthenticator(ProfileToken);
             var response = client.Execute(request);
 
-            if (response.ErrorException as HttpRequestException is HttpRequestException hre)
+            if (response.ErrorException is HttpRequestException hre)
             {
                 throw hre;
             }
@@ -175,7 +175,7 @@ namespace DriverCommand.Core.Models.ServerCommunication
             client.Authenticator = new JwtAuthenticator(ProfileToken);
             var response = client.Execute(request);
 
-            if (response.ErrorException as HttpRequestException is HttpRequestException hre)
+            if (response.ErrorException is HttpRequestException hre)
             {
                 throw hre;
             }
@@ -198,7 +198,7 @@ namespace DriverCommand.Core.Models.ServerCommunication
             client.Authenticator = new JwtAuthenticator(ProfileToken);
             var response = client.Execute(request);
 
-            if (response.ErrorException as HttpRequestException is HttpRequestException hre)
+            if (response.ErrorException is HttpRequestException hre)
             {
                 throw hre;
             }
@@ -273,7 +273,7 @@ namespace DriverCommand.Core.Models.ServerCommunication
             request.AddParameter(_requestParamAppJsonKey, jsonFeedback, ParameterType.RequestBody);
 
             var response = client.Execute(request);
-            if (response.ErrorException as HttpRequestException is HttpRequestException hre)
+            if (response.ErrorException is HttpRequestException hre)
             {
                 throw hre;
             }

@@ -22,10 +22,9 @@ namespace DriverCommand
     {
         private void ControlNoButtonDialog(string dialogStatus, string content)
         {
-            var messageAction = dialogStatus;
             // The first element is compared against the enum name; any other status hides the
             // overlay.
-            if (messageAction == DialogMessageType.ShowNoButtonDialog.ToString())
+            if (dialogStatus == DialogMessageType.ShowNoButtonDialog.ToString())
             {
                 switch (content)
                 {

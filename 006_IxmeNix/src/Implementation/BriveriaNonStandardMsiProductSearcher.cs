@@ -29,9 +29,7 @@ namespace IxmeNix.Implementation
         public List<string> GetProducts()
         {
             var all = IxmeNixRegistry.GetSubKeyNames(_registry);
-            var ret = all.Where(x => Regex.IsMatch(x, PolicyParameter.ProductCodeRegex)).ToList();
-
-            return ret;
+            return all.Where(x => Regex.IsMatch(x, PolicyParameter.ProductCodeRegex)).ToList();
         }
 
         public UpdateRequest GetUpdateRequest(string productId)

@@ -23,8 +23,7 @@ namespace DriverCommand.Views
         {
             get
             {
-                var selectedIndex = TimeSelection.SelectedIndex;
-                int selectedOffset = selectedIndex switch
+                return TimeSelection.SelectedIndex switch
                 {
                     0 => 1,
                     1 => 2,
@@ -32,8 +31,6 @@ namespace DriverCommand.Views
                     3 => 8,
                     _ => -1
                 };
-
-                return selectedOffset;
             }
         }
 

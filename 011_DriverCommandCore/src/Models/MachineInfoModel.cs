@@ -150,8 +150,7 @@ namespace DriverCommand.Core.Models
                     var response = await _connection.ConnectServiceAsyncWithArgs(ServiceType.INF_DeviceList);
                     // If the JSON is the literal null, this returns null rather than an empty
                     // list.
-                    var info = System.Text.Json.JsonSerializer.Deserialize<List<Device>>(response);
-                    return info;
+                    return System.Text.Json.JsonSerializer.Deserialize<List<Device>>(response);
                 }
                 _logger.Warn("Cannot get device properties because the service is not valid");
                 return new List<Device>();
@@ -170,8 +169,7 @@ namespace DriverCommand.Core.Models
                 if (Utilities.NamedpipeHelper.HasValidService == true)
                 {
                     var response = await _connection.ConnectServiceAsyncWithArgs(ServiceType.INF_DeviceProblem);
-                    var info = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, int>>(response);
-                    return info;
+                    return System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, int>>(response);
                 }
                 _logger.Warn("Cannot get YB device because the service is not valid");
                 return new Dictionary<string, int>();

@@ -43,9 +43,7 @@ namespace DriverCommand.Core.Kernel.Registry
 
             var key = GetPolicyGenerationSymbol(type);
             var dateStr = GetValue(registry, key);
-            var result = (!string.IsNullOrEmpty(dateStr) && DateTime.TryParse(dateStr, out var date)) ? date : DateTime.MinValue;
-
-            return result;
+            return (!string.IsNullOrEmpty(dateStr) && DateTime.TryParse(dateStr, out var date)) ? date : DateTime.MinValue;
         }
 
         /// <summary>

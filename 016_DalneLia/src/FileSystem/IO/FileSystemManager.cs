@@ -49,8 +49,7 @@ namespace DalneLia.FileSystem.IO
         /// </summary>
         public long GetFileSize(string filePath)
         {
-            FileInfo fi = new FileInfo(filePath);
-            return fi.Length;
+            return new FileInfo(filePath).Length;
         }
 
         /// <summary>

@@ -126,8 +126,7 @@ namespace IxmeNix.Kernel.WebAPI.V2
         /// </summary>
         public static ProfileDetail GetProfiileDetail(Profile profile)
         {
-            ProfileDetail profileDetail = JsonConvert.DeserializeObject<ProfileDetail>(JsonConvert.SerializeObject(profile));
-            return profileDetail;
+            return JsonConvert.DeserializeObject<ProfileDetail>(JsonConvert.SerializeObject(profile));
         }
 
         public override bool Equals(object obj)

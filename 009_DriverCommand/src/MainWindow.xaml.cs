@@ -8,6 +8,7 @@ using System.Linq;
 using Windows.System;
 
 using DalneLia.Environment;
+using DalneLia.UI.Interface;
 using DalneLia.UI.Interface.Dialog;
 using DalneLia.Win32;
 using DalneLia.Win32.WindowMessage;
@@ -461,7 +462,7 @@ namespace DriverCommand
             var windowsHelper = new WindowsHelper();
             // The flag, count and timeout are passed straight to the helper, whose meaning is
             // defined there.
-            windowsHelper.FlashSpecifiedWindow(windowPtr, 0b1110, 1, default);
+            windowsHelper.FlashSpecifiedWindow(windowPtr, (uint)(FlashStatus.FLASHWTRAY | FlashStatus.FLASHWTIMERNOFG), 1, default);
         }
 
         private void RepositionThemeAnimation_Completed(object sender, object e)

@@ -168,7 +168,7 @@ namespace DalneLia.Hardware
             Guid guid = Guid.Empty;
             // A zero GUID together with the 0x4 all-classes flag enumerates every class, and 0x2
             // keeps only present devices, matching DIGCF_PRESENT and DIGCF_ALLCLASSES.
-            IntPtr ptr = SetupDiGetClassDevsW(ref guid, null, IntPtr.Zero, 0x00000002 | 0x00000004);
+            IntPtr ptr = SetupDiGetClassDevsW(ref guid, null, IntPtr.Zero, (uint)(DIGCF.DIGCF_PRESENT | DIGCF.DIGCF_ALLCLASSES));
             _logger.Trace( "Get DevInfo finish");
             // An invalid handle comes back as -1, not zero, so only that value is treated as
             // failure here.
@@ -199,17 +199,17 @@ namespace DalneLia.Hardware
                     }
                     // Zero is CR_SUCCESS. The device ID itself is not used later; this call only
                     // decides whether the device is examined.
-                    if (CM_Get_Device_ID(lpMemberInfo.devInst, stringBuilder, MAX_PATH, 0) == 0)
+                    if (CM_Get_Device_ID(lpMemberInfo.devInst, stringBuilder, MAX_PATH, 0) == CR_SUCCESS)
                     {
                         // 520 bytes holds 260 UTF-16 characters, which is MAX_PATH. A longer
                         // description fails the read, and the device is skipped.
                         IntPtr ptr1 = Marshal.AllocHGlobal(520);
                         // Property 0 is SPDRP_DEVICEDESC, so the dictionary key is the description
                         // text rather than a unique instance ID.
-                        if (SetupDiGetDeviceRegistryPropertyW(ptr, ref lpMemberInfo, 0U, out propertyRegDataType, ptr1, 520U, ref RequiredSize))
+                        if (SetupDiGetDeviceRegistryPropertyW(ptr, ref lpMemberInfo, SPDRP_DEVICEDESC, out propertyRegDataType, ptr1, 520U, ref RequiredSize))
                         {
                             string stringUni = Marshal.PtrToStringUni(ptr1);
-                            if (CM_Get_DevNode_Status(out pulStatus, out pulProblemNumber, lpMemberInfo.devInst, 0U) == 0
+                            if (CM_Get_DevNode_Status(out pulStatus, out pulProblemNumber, lpMemberInfo.devInst, 0U) == CR_SUCCESS
                                 && pulProblemNumber != 0)
                             {
                                 _logger.Trace("Get device problem code was failed, DeviceNameString: " + stringUni + ". Device Problem Code: " + pulProblemNumber.ToString());

@@ -63,9 +63,8 @@ namespace DriverCommand.Core.ViewModels
             get
             {
                 bool canSubmit = false;
-                // The literal 1000 here must match MaxCommentLength. A rating of 0 means "not
-                // rated", because RatingItemSource runs from 1 to 10.
-                if ((Rating != 0) && (CurrentCommentLength <= 1000))
+                // A rating of 0 means "not rated", because RatingItemSource runs from 1 to 10.
+                if ((Rating != 0) && (CurrentCommentLength <= MaxCommentLength))
                 {
                     canSubmit = true;
                 }

@@ -134,7 +134,7 @@ namespace IxmeNix.Kernel.WebAPI.V2
         {
             // The group filter is sent only when the category number is 58, even if GroupsNameIn
             // is set.
-            return Category == 58;
+            return Category == (int)QueryType.Hotfix;
         }
 
         /// <summary>

@@ -90,8 +90,8 @@ namespace DalneLia.Infrastructure
                     var isTPMEnabled = isEnabled == "True";
                     // SpecVersion starts with the highest supported version before the first
                     // comma, e.g. "2.0, 0, 1.16" gives 2.0, which passes.
-                    var isSpecVersionLargerThanOne = Convert.ToDouble(specVersion.Split(',')[0], CultureInfo.InvariantCulture) >= 2;
-                    hasEnabledWin32Tpm = isTPMActivated && isTPMEnabled && isSpecVersionLargerThanOne;
+                    var isSpecVersion2OrLater = Convert.ToDouble(specVersion.Split(',')[0], CultureInfo.InvariantCulture) >= 2;
+                    hasEnabledWin32Tpm = isTPMActivated && isTPMEnabled && isSpecVersion2OrLater;
                 }
             }
             return hasEnabledWin32Tpm;

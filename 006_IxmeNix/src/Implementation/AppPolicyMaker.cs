@@ -41,13 +41,13 @@ namespace IxmeNix.Implementation
                 // check.
                 var interval = now.Subtract(lastTime).TotalDays;
 
-                var activeLimit = double.IsNaN(ActivatedDayForTest)
+                var activatedDays = double.IsNaN(ActivatedDayForTest)
                     ? DeviceParameter.ActivatedDays
                     : ActivatedDayForTest;
 
                 // Devices active for at most 90 days check daily, older ones weekly; for example,
                 // 200 days active and a last policy 3 days ago gives no check.
-                if (activeLimit <= 90)
+                if (activatedDays <= 90)
                 {
                     if (interval > 1)
                     {

@@ -102,11 +102,11 @@ namespace IxmeNix.Implementation
         {
             // Everything except critical hotfixes, which are installed without asking.
             var notifiedProfiles = generated.Where(x => x.Priority != PackagePriority.Critical || !x.IsHotfix).ToList();
-            var existsServierProfile = notifiedProfiles.Exists(x => x.Priority == PackagePriority.Critical);
+            var existsCriticalProfile = notifiedProfiles.Exists(x => x.Priority == PackagePriority.Critical);
             var existsIxmeNixProfile = notifiedProfiles.Exists(x => x.ProductCode == PolicyParameter.UpdaterGuid);
             // A toast is shown only when exactly one profile remains and it is critical or the
             // updater itself; with several profiles none is shown here.
-            if (notifiedProfiles.Count == 1 && (existsServierProfile || existsIxmeNixProfile))
+            if (notifiedProfiles.Count == 1 && (existsCriticalProfile || existsIxmeNixProfile))
             {
                 _logger.Info("Notify the updatable proifle.");
                 _notifierGenerator.Generate(notifiedProfiles.First());

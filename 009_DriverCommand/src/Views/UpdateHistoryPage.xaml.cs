@@ -41,15 +41,15 @@ namespace DriverCommand.Views
         {
             if (sender is ListView listView)
             {
-                object sender1 = FocusManager.GetFocusedElement(this.XamlRoot);
+                object focusedElement = FocusManager.GetFocusedElement(this.XamlRoot);
                 switch (e.Key)
                 {
                     case VirtualKey.Tab:
                         // Tab from a ToggleButton only counts when Shift is up; Shift+Tab moves
                         // focus backwards and stays inside the list.
-                        if (!InputKeyboardSource.GetKeyStateForCurrentThread(VirtualKey.Shift).ToString().Contains("Down") && sender1.GetType().Equals(typeof(ToggleButton)))
+                        if (!InputKeyboardSource.GetKeyStateForCurrentThread(VirtualKey.Shift).ToString().Contains("Down") && focusedElement.GetType().Equals(typeof(ToggleButton)))
                         {
-                            ToggleButton toggleButton = sender1 as ToggleButton;
+                            ToggleButton toggleButton = focusedElement as ToggleButton;
                             // Focus leaves the list only from the last item's toggle while
                             // unchecked; a checked toggle still has its nested list to tab into.
                             if (listView.Items.Last() == toggleButton.DataContext && toggleButton.IsChecked == false)
@@ -59,7 +59,7 @@ namespace DriverCommand.Views
                         }
                         break;
                     case VirtualKey.Down:
-                        if (sender1.GetType().Equals(typeof(ToggleButton)))
+                        if (focusedElement.GetType().Equals(typeof(ToggleButton)))
                         {
                             // Stops the outer list from moving selection with the arrow key while
                             // a toggle has focus.
@@ -67,7 +67,7 @@ namespace DriverCommand.Views
                         }
                         break;
                     case VirtualKey.Up:
-                        if (sender1.GetType().Equals(typeof(ToggleButton)))
+                        if (focusedElement.GetType().Equals(typeof(ToggleButton)))
                         {
                             e.Handled = true;
                         }
@@ -84,21 +84,21 @@ namespace DriverCommand.Views
         {
             if (sender is ListView listView)
             {
-                object sender1 = FocusManager.GetFocusedElement(this.XamlRoot);
+                object focusedElement = FocusManager.GetFocusedElement(this.XamlRoot);
                 switch (e.Key)
                 {
                     case VirtualKey.Tab:
                         // Signals leaving the page only on forward Tab from a row of the nested
                         // list that belongs to the last outer item.
-                        if (!InputKeyboardSource.GetKeyStateForCurrentThread(VirtualKey.Shift).ToString().Contains("Down") && sender1.GetType().Equals(typeof(ListViewItem)) && UpdatesListView.Items.Last() == listView.DataContext)
+                        if (!InputKeyboardSource.GetKeyStateForCurrentThread(VirtualKey.Shift).ToString().Contains("Down") && focusedElement.GetType().Equals(typeof(ListViewItem)) && UpdatesListView.Items.Last() == listView.DataContext)
                         {
                             _messenger.Send(new MessageAction(MessageActionType.ListViewFocusAcquired));
                         }
                         break;
                     case VirtualKey.Down:
-                        if (sender1.GetType().Equals(typeof(ListViewItem)))
+                        if (focusedElement.GetType().Equals(typeof(ListViewItem)))
                         {
-                            ListViewItem listViewItem = (ListViewItem)sender1;
+                            ListViewItem listViewItem = (ListViewItem)focusedElement;
                             // On the nested list's last row, Down is swallowed so focus does not
                             // run past the end.
                             if (listView.Items.Last() == listViewItem.Content)
@@ -108,9 +108,9 @@ namespace DriverCommand.Views
                         }
                         break;
                     case VirtualKey.Up:
-                        if (sender1.GetType().Equals(typeof(ListViewItem)))
+                        if (focusedElement.GetType().Equals(typeof(ListViewItem)))
                         {
-                            ListViewItem listViewItem = (ListViewItem)sender1;
+                            ListViewItem listViewItem = (ListViewItem)focusedElement;
                             // On the nested list's first row, Up is swallowed for the same reason.
                             if (listView.Items.First() == listViewItem.Content)
                             {

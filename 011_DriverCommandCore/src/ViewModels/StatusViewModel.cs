@@ -162,7 +162,7 @@ namespace DriverCommand.Core.ViewModels
         }
 
         private bool _isFixing;
-        private int _installQueue;
+        private int _pendingOfflineInstallCount;
         private bool _isFixedDriversReinstall;
 
         public bool IsFixing
@@ -764,7 +764,7 @@ namespace DriverCommand.Core.ViewModels
                                 ShowInstallInternetDriver();
                                 // The counter is set before any install starts, so the last
                                 // completion brings it to 0.
-                                _installQueue = updatableDrivers.Count;
+                                _pendingOfflineInstallCount = updatableDrivers.Count;
                                 _driverrecord.FirstTimeRecordDriver(true);
                                 _logger.Debug("Try to install offline drivers if it exists.");
                                 var installTasks = new List<Task>();
@@ -803,8 +803,8 @@ namespace DriverCommand.Core.ViewModels
             }
             // The completion that brings the count to 0 writes the installed marker and closes the
             // progress dialog.
-            _installQueue--;
-            if (_installQueue == 0)
+            _pendingOfflineInstallCount--;
+            if (_pendingOfflineInstallCount == 0)
             {
                 // Dispose releases the handle right away, because only the file's existence is
                 // used as a marker.

@@ -480,12 +480,12 @@ namespace DriverCommand.Core.ViewModels
             }
         }
 
-        private void OnTargetCancelled(IUpdatable errorTask)
+        private void OnTargetCancelled(IUpdatable cancelledTask)
         {
-            _logger.Trace($"{errorTask} has been cancelled and ready to update status.");
-            SetIsUpdatingGraphicsDriver(errorTask, false);
+            _logger.Trace($"{cancelledTask} has been cancelled and ready to update status.");
+            SetIsUpdatingGraphicsDriver(cancelledTask, false);
             // Balances the AddDwnloadSize done when the download was accepted.
-            ReduceDwnloadSize(errorTask.FileSize);
+            ReduceDwnloadSize(cancelledTask.FileSize);
             UpdateUpdatingStatus();
             _logger.Debug("Check if there is any update-finished driver(s)");
             CheckIsUpdateFinishedAndDoAction();

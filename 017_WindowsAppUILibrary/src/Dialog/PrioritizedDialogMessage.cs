@@ -23,14 +23,14 @@ namespace WindowsAppUILibrary.Dialog {
         /// </summary>
         public static bool IsDialogQueueEmpty {
             get {
-                List<QueuedDialogMessage> userRequestDlg = _dlgMsgQueue.FindAll(
+                List<QueuedDialogMessage> nonUserRequestDlgs = _dlgMsgQueue.FindAll(
                     delegate (QueuedDialogMessage x) {
                         return x.Priority != DialogPriority.USER_REQUEST_DIALOG;
                     }
                 );
 
                 bool isDlgQueueEmpty = true;
-                if (userRequestDlg.Count != 0) {
+                if (nonUserRequestDlgs.Count != 0) {
                     isDlgQueueEmpty = false;
                 } else if (_currentQueuedDlg != null &&
                            _currentQueuedDlg.Priority != DialogPriority.USER_REQUEST_DIALOG) {

@@ -78,13 +78,13 @@ namespace DriverCommand.Core.Models.SelfUpdate
             }).Wait();
         }
 
-        private async Task Update(string uninstallPath, string argument)
+        private async Task Update(string batFilePath, string argument)
         {
             // The argument order is batch path, argument, lock file, checker file, and the service
             // reads them by position.
             await _connection.ConnectServiceAsyncWithArgs(IxmeNix.Kernel.ServiceType.SelfUpdate, new string[]
             {
-                uninstallPath,
+                batFilePath,
                 argument,
                 PathParameter.SelfUpdateLockFullPath,
                 PathParameter.SelfUpdateCheckerFullPath

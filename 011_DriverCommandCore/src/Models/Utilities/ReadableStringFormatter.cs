@@ -85,9 +85,9 @@ namespace DriverCommand.Core.Models.Utilities
         // so we have to use the convert the memory to double and compare with the memory converted from know negative zero
         private static bool IsNegativeZero(double val)
         {
-            double zero1 = -1.0d;
+            double minusOne = -1.0d;
             double zero2 = 0.0d;
-            double neg_zero = zero1 * zero2;
+            double neg_zero = minusOne * zero2;
             return BitConverter.DoubleToInt64Bits(val) == BitConverter.DoubleToInt64Bits(neg_zero);
         }
     }

@@ -310,9 +310,9 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
                         // A finished row is history and must not be overwritten, so a new Idle row
                         // is created beside it. The most recent AcceptedTime is chosen only to
                         // test whether such a row exists.
-                        var findInprogress = drivers.Where(x => x.ID == Target.ID && x.State == UpdateState.Finished).OrderByDescending(x => x.AcceptedTime).FirstOrDefault();
+                        var latestFinished = drivers.Where(x => x.ID == Target.ID && x.State == UpdateState.Finished).OrderByDescending(x => x.AcceptedTime).FirstOrDefault();
 
-                        if (findInprogress != null)
+                        if (latestFinished != null)
                         {
                             CreateDriverIfDriverStateInDbIsFinished(repo, state);
                         }
@@ -478,14 +478,14 @@ namespace DriverCommand.Core.ViewModels.UpdateComponents
                 // An existing unfinished row is replaced only when it failed for a reason other
                 // than a user cancel. Rows that are still in progress or were cancelled are left
                 // as they are.
-                var findIdleDriverFromDb = drivers.SingleOrDefault(x =>
+                var failedDriverFromDb = drivers.SingleOrDefault(x =>
                 x.ID == Target.ID &&
                 x.State == UpdateState.Failed &&
                 x.ErrorCode != UpdateErrorCode.Cancelled);
-                if (findIdleDriverFromDb != null)
+                if (failedDriverFromDb != null)
                 {
                     Logger.Warn("Re-contruct the failed Target.");
-                    DeleteAndCreateDriver(findIdleDriverFromDb, repo, UpdateState.Idle);
+                    DeleteAndCreateDriver(failedDriverFromDb, repo, UpdateState.Idle);
                 }
             }
         }

@@ -20,7 +20,7 @@ namespace DalneLia.FileSystem.IO
         /// </summary>
         public double GetDriveSize(string targetDrive)
         {
-            double percentageFreeSpace = 0;
+            double availableFreeBytes = 0;
             var targetDriveInfo = new DriveInfo(targetDrive);
             if (targetDriveInfo.IsReady)
             {
@@ -37,10 +37,10 @@ namespace DalneLia.FileSystem.IO
                 _logger.Debug("\n\tPercentage free space: {0:0.00}%.", (double)percentageFreeSpaceOnDrive);
 
                 // This byte count is what HasEnoughDriveSpace compares against a file size.
-                percentageFreeSpace = targetDriveInfo.AvailableFreeSpace;
+                availableFreeBytes = targetDriveInfo.AvailableFreeSpace;
             }
 
-            return percentageFreeSpace;
+            return availableFreeBytes;
         }
 
         /// <summary>

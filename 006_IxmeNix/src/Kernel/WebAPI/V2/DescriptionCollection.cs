@@ -14,7 +14,7 @@ namespace IxmeNix.Kernel.WebAPI.V2
             // throws.
             foreach (var coll in deserialized["result"])
             {
-                var now = new AppDescription();
+                var description = new AppDescription();
 
                 foreach (var p in coll)
                 {
@@ -24,17 +24,17 @@ namespace IxmeNix.Kernel.WebAPI.V2
 
                     if (prop.Name == "id")
                     {
-                        now.ID = prop.Value.ToObject<int>();
+                        description.ID = prop.Value.ToObject<int>();
                     }
                     else
                     {
                         // A repeated key overwrites the earlier value. ModifyDate is never filled
                         // from this response.
-                        now.Description[prop.Name] = new LanguageInfo() { Value = prop.Value.ToString() };
+                        description.Description[prop.Name] = new LanguageInfo() { Value = prop.Value.ToString() };
                     }
                 }
 
-                Languages.Add(now);
+                Languages.Add(description);
             }
         }
 

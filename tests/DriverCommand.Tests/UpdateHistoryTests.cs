@@ -24,10 +24,7 @@ namespace DriverCommand.Tests
             try
             {
                 // a driver finishes updating as the app records it
-                var driver = new UpdatableDriverViewModel(Fake.Of<ITaskConsumer>(), new SyncDispatcher(),
-                    new UpdatableDriver(Drivers.Response(31, DriverCategory.Audio)), DeviceCTA.Update, repository,
-                    LogManager.CreateNullLogger(), Fake.Of<IToastManager>(), Fake.Of<IToastNotificationFactory>(),
-                    Fake.Of<IToastTitleAndContent>(), Fake.Of<IConnection>());
+                var driver = NewDriver(repository, 31);
                 driver.State = UpdateState.Idle;
                 driver.State = UpdateState.Finished;
 
@@ -63,10 +60,7 @@ namespace DriverCommand.Tests
             try
             {
                 // a stored driver starts updating, then the update fails
-                var driver = new UpdatableDriverViewModel(Fake.Of<ITaskConsumer>(), new SyncDispatcher(),
-                    new UpdatableDriver(Drivers.Response(33, DriverCategory.Audio)), DeviceCTA.Update, repository,
-                    LogManager.CreateNullLogger(), Fake.Of<IToastManager>(), Fake.Of<IToastNotificationFactory>(),
-                    Fake.Of<IToastTitleAndContent>(), Fake.Of<IConnection>());
+                var driver = NewDriver(repository, 33);
                 driver.State = UpdateState.Idle;
                 driver.State = UpdateState.Updating;
                 driver.SetUpdateFailed(UpdateErrorCode.UnableToConnectToTheInternet);
@@ -80,6 +74,14 @@ namespace DriverCommand.Tests
                 SqliteConnection.ClearAllPools();
                 File.Delete(dbPath);
             }
+        }
+
+        private static UpdatableDriverViewModel NewDriver(RepositoryParameter repository, int id)
+        {
+            return new UpdatableDriverViewModel(Fake.Of<ITaskConsumer>(), new SyncDispatcher(),
+                new UpdatableDriver(Drivers.Response(id, DriverCategory.Audio)), DeviceCTA.Update, repository,
+                LogManager.CreateNullLogger(), Fake.Of<IToastManager>(), Fake.Of<IToastNotificationFactory>(),
+                Fake.Of<IToastTitleAndContent>(), Fake.Of<IConnection>());
         }
     }
 }

@@ -180,25 +180,6 @@ namespace DriverCommand.Tests
         }
 
         [Fact]
-        public void ASelfUpdateQuery_AfterTheServerForgotItsTokens_SignsInAgain_AndStillFindsTheProfileAndItsDetail()
-        {
-            // one release server client, whose token the restarted server no longer knows
-            var registry = new InMemoryRegistry();
-            IxmeNixTestData.InstallMsiProduct(registry, AppParameter.DriverCommandGuid, "2.0.5");
-            var products = new AppProductSearcher(new MsiProductSearcher(registry), new MsiProductSearcher(registry));
-            var releaseServer = new AppServerQueryService(QueryUrlFactory.GetQuerier(UpdateMode.None));
-            var policy = new UpdatePolicy(new AppRequestSearcher(products).GetUpdateRequests(ImmutableList.Create(AppParameter.DriverCommandGuid)), UpdateMode.None, IxmeNix.Parameter.PolicyParameter.QueryGroup, QueryType.Self);
-            var selector = new ProfileSelector(new PreferVersionHigherThanLocalCriticalProfileSelector(products));
-            var profile = Assert.Single(selector.Select(QueryType.Self, releaseServer.GetPolicyResponse(policy)));
-
-            _server.Restart();
-            Assert.Equal("2.1.0", releaseServer.GetProfileDetail(profile)?.Version);
-
-            _server.Restart();
-            Assert.Equal(profile.ID, Assert.Single(selector.Select(QueryType.Self, releaseServer.GetPolicyResponse(policy))).ID);
-        }
-
-        [Fact]
         public void Feedback_IsSent_AndTheSameAgainIsRefusedAsTooManyRequests()
         {
             var feedback = new FeedbackViewModel(_log, _query, _machine) { Rating = 9, Comment = "Found my audio driver." };
@@ -212,21 +193,28 @@ namespace DriverCommand.Tests
         }
 
         [Fact]
-        public void SelfUpdateQuery_FindsTheCriticalUpdateOfTheInstalledApp_AndItsPackage()
+        public void SelfUpdateQuery_FindsTheCriticalUpdateOfTheInstalledApp_AndItsPackage_SigningInAgainWhenTheServerForgotItsToken()
         {
             // as SelfUpdateViewModel asks in the public update mode: the app's installed version, policy -> profiles -> detail
             var registry = new InMemoryRegistry();
             IxmeNixTestData.InstallMsiProduct(registry, AppParameter.DriverCommandGuid, "2.0.5");
             var products = new AppProductSearcher(new MsiProductSearcher(registry), new MsiProductSearcher(registry));
             var releaseServer = new AppServerQueryService(QueryUrlFactory.GetQuerier(UpdateMode.None));
-            var requests = new AppRequestSearcher(products).GetUpdateRequests(ImmutableList.Create(AppParameter.DriverCommandGuid));
+            var policy = new UpdatePolicy(new AppRequestSearcher(products).GetUpdateRequests(ImmutableList.Create(AppParameter.DriverCommandGuid)),
+                UpdateMode.None, IxmeNix.Parameter.PolicyParameter.QueryGroup, QueryType.Self);
+            var selector = new ProfileSelector(new PreferVersionHigherThanLocalCriticalProfileSelector(products));
 
-            var response = releaseServer.GetPolicyResponse(new UpdatePolicy(requests, UpdateMode.None, IxmeNix.Parameter.PolicyParameter.QueryGroup, QueryType.Self));
-            var profile = new ProfileSelector(new PreferVersionHigherThanLocalCriticalProfileSelector(products)).Select(QueryType.Self, response).Single();
+            var profile = selector.Select(QueryType.Self, releaseServer.GetPolicyResponse(policy)).Single();
             var detail = releaseServer.GetProfileDetail(profile);
 
             Assert.Equal(("2.1.0", PackagePriority.Critical), (detail.Version, detail.Priority));
             Assert.EndsWith("/files/DriverCommand_2.1.0.zip", detail.Package);
+
+            // the restarted server refuses the held token; each query signs in again and still answers
+            _server.Restart();
+            Assert.Equal(profile.ID, Assert.Single(selector.Select(QueryType.Self, releaseServer.GetPolicyResponse(policy))).ID);
+            _server.Restart();
+            Assert.Equal("2.1.0", releaseServer.GetProfileDetail(profile)?.Version);
         }
 
         [Theory]

@@ -22,7 +22,7 @@ namespace DriverCommand.Tests
         [Theory]
         [InlineData("o r", "Reboot")]
         [InlineData("O S", "ShutDown")]
-        public void FinishedTask_CommandGivesAToast_WhoseAcceptanceRunsTheAction(string command, string action)
+        public void FinishedTask_CommandGivesAToast_WhoseAcceptanceRunsTheAction_AndAFailedBatchGivesNone(string command, string action)
         {
             var id = IxmeNixTestData.NewProfileId();
             var detail = IxmeNixTestData.Detail(id, IxmeNixTestData.NewProductCode() + " " + command, "1.0.0");
@@ -34,7 +34,11 @@ namespace DriverCommand.Tests
             var system = new RecordingSystem();
             try
             {
-                new UpdatePostActionGenerator(database, new ShownToasts(), toasts).Generate(new UpdateTask(detail));
+                var generator = new UpdatePostActionGenerator(database, new ShownToasts(), toasts);
+                generator.Generate(new List<UpdateTask> { new UpdateTask(detail) }, UpdateResult.UpdateFailed);
+                Assert.Empty(toasts.Generated);
+
+                generator.Generate(new UpdateTask(detail));
 
                 var (title, interpreterKey, actionContext) = Assert.Single(toasts.Generated);
                 Assert.Equal(detail.Model, title);

@@ -57,7 +57,7 @@ namespace DriverCommand.Tests
         }
 
         [Fact]
-        public async Task DependancesId_EndsOnACycle()
+        public async Task DependancesId_AndTheBreadthFirstWalk_EndOnACycle()
         {
             var (id, prerequisite) = (IxmeNixTestData.NewProfileId(), IxmeNixTestData.NewProfileId());
             var detail = IxmeNixTestData.Detail(id, IxmeNixTestData.NewProductCode(), "1.0.0");
@@ -65,6 +65,7 @@ namespace DriverCommand.Tests
 
             // a TimeoutException if reading it never ends
             Assert.Equal(new[] { prerequisite }, await Task.Run(() => detail.DependancesId).WaitAsync(TimeSpan.FromSeconds(5)));
+            Assert.Equal(new[] { id, prerequisite }, await Task.Run(() => new DependencesGraph(detail).BFSTransverse(id)).WaitAsync(TimeSpan.FromSeconds(5)));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using CommunityToolkit.Mvvm.Messaging;
 using DriverCommand.Core.Kernel.Enumeration;
@@ -19,6 +20,7 @@ namespace DriverCommand.Tests
             private readonly List<string> _log;
             private bool _downloaded;
             public readonly ManualResetEventSlim Gate = new(true);
+            public bool Fails;
 
             public Job(string name, int priority, List<string> log) { Name = name; Priority = priority; _log = log; }
 
@@ -33,7 +35,7 @@ namespace DriverCommand.Tests
             public string Version => "1";
             public string DownloadFullFilePath => "";
             public int DownloadProgress => 0;
-            public void Download() { lock (_log) _log.Add("download " + Name); Gate.Wait(); _downloaded = true; }
+            public void Download() { lock (_log) _log.Add("download " + Name); Gate.Wait(); if (Fails) throw new IOException(); _downloaded = true; }
             public bool Validate() => _downloaded;
             public void Install() { lock (_log) _log.Add("install " + Name); }
             public void Pause() { }
@@ -43,9 +45,9 @@ namespace DriverCommand.Tests
             public void SetUpdateState(UpdateState updateState) => StateAcquirement = updateState;
         }
 
-        private static TaskConsumer NewConsumer() =>
+        private static TaskConsumer NewConsumer(IDriverRecord record = null, IMessenger messenger = null) =>
             // as the app's locator builds it: one queue per driver category plus one
-            new(1 + Enum.GetNames(typeof(DriverCategory)).Length, Fake.Of<IDriverRecord>(), new WeakReferenceMessenger(), new SyncDispatcher());
+            new(1 + Enum.GetNames(typeof(DriverCategory)).Length, record ?? Fake.Of<IDriverRecord>(), messenger ?? new WeakReferenceMessenger(), new SyncDispatcher());
 
         private static int DriverPriority(DriverCategory category) =>
             new UpdatableDriverViewModel(new UpdatableDriver(Drivers.Response(1, category)), null).Priority;
@@ -95,6 +97,45 @@ namespace DriverCommand.Tests
             tasks.ForEach(t => t.Gate.Set());
             Assert.True(canceled.Wait(5000));
             Assert.DoesNotContain("download t3", log);
+        }
+
+        /// <summary>
+        /// Back online after the offline install: the offline network driver is removed once the started
+        /// downloads have ended, and the installing dialog closes with the last install.
+        /// </summary>
+        [Theory]
+        [InlineData(5, 0)]
+        [InlineData(3, 2)]
+        public void AfterTheOfflineInstall_EveryDownloadedDriverIsInstalled_AndTheDialogCloses(int count, int failing)
+        {
+            var log = new List<string>();
+            var tasks = new List<Job>();
+            for (var i = 0; i < count; i++)
+                tasks.Add(new Job("t" + i, 1, log) { Fails = i >= count - failing });
+            tasks.ForEach(t => t.Gate.Reset());
+            var offline = true;
+            var passStarted = new ManualResetEventSlim();
+            var record = Fake.Of<IDriverRecord>(
+                (nameof(IDriverRecord.IsOfflineDriverFileExist), _ => { passStarted.Set(); return offline; }),
+                (nameof(IDriverRecord.DeleteRecordDriver), _ => { offline = false; return true; }));
+            var messenger = new WeakReferenceMessenger();
+            var closed = new ManualResetEventSlim();
+            messenger.Register<string[]>(closed, (_, m) => { if (m[0] == "CloseNoButtonDialog") closed.Set(); });
+            var done = new CountdownEvent(count);
+            using var consumer = NewConsumer(record, messenger);
+            consumer.UpdateDone += _ => done.Signal();
+            consumer.UpdateError += _ => done.Signal();
+
+            consumer.Enqueue(new Queue<IUpdatable>(tasks));
+            // the first one validates while three download, the others end while the offline pass waits for them
+            Assert.True(SpinWait.SpinUntil(() => log.Count == 3, 5000));
+            tasks[0].Gate.Set();
+            Assert.True(passStarted.Wait(5000));
+            tasks.ForEach(t => t.Gate.Set());
+
+            Assert.True(done.Wait(10000));
+            Assert.Equal(count - failing, log.FindAll(x => x.StartsWith("install")).Count);
+            Assert.True(closed.Wait(5000));
         }
     }
 }

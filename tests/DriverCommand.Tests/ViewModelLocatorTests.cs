@@ -20,16 +20,19 @@ using DriverCommand.Core.Models.Settings;
 using DriverCommand.Core.Models.Utilities;
 using DriverCommand.Core.ViewModels;
 using DriverCommand.Core.ViewModels.UpdateComponents;
+using DriverCommand.Models;
 using DriverCommand.ViewModels;
 using IxmeNix.Interface;
 using IxmeNix.Kernel;
 using IxmeNix.Kernel.Registry;
 using IxmeNix.Kernel.WebAPI.V2;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Toolkit.Uwp.Notifications;
 using NLog;
 using Stubs.Windows.Registry;
 using WindowsAppUILibrary.Dialog;
 using Xunit;
+using ITaskConsumer = DriverCommand.Core.Models.Update.ITaskConsumer;
 
 namespace DriverCommand.Tests
 {
@@ -198,6 +201,35 @@ namespace DriverCommand.Tests
                 manager.UpdatableDrivers = drivers;
                 repository.GetRepositoryForDetailResponse().Delete(response);
                 server.Stop();
+            }
+        }
+
+        [Fact]
+        public void UpdatesAfterABatchWithAnError_EndWithTheRebootDialog_AndRecordTheirDriverOnce()
+        {
+            var locator = Shared.Value;
+            var consumer = Fake.Of<ITaskConsumer>(("get_" + nameof(ITaskConsumer.IsFinished), _ => true));
+            var dialogs = Fake.Of<IDialogMessageService<DialogMessageType>>((nameof(IDialogMessageService<DialogMessageType>.CreateDialogMessage), _ => new DialogMessage("", "", "")));
+            // each batch installs the same driver of the repack server
+            var response = Drivers.Response(54, DriverCategory.Audio);
+            var installed = Fake.Of<IRefilterDriver>((nameof(IRefilterDriver.IsRecovered), _ => new List<DriverDetailResponse> { response }));
+            var manager = ActivatorUtilities.CreateInstance<UpdatableTargetManagerViewModel>(locator.Services, consumer, dialogs, installed, new WeakReferenceMessenger());
+            void Raise(string name, IUpdatable task) => ((Action<IUpdatable>)Fake.CallsOf(consumer).Last(c => c.Name == "add_" + name).Args[0])(task);
+            try
+            {
+                Raise(nameof(ITaskConsumer.UpdateError), Fake.Of<IUpdatable>(("get_" + nameof(IUpdatable.ErrorCode), _ => UpdateErrorCode.IOException)));
+                Assert.DoesNotContain(Fake.CallsOf(dialogs), c => c.Name == "ShowMessage");
+
+                Raise(nameof(ITaskConsumer.UpdateDone), new UpdatableDriverViewModel(new UpdatableDriver(response), null));
+                Raise(nameof(ITaskConsumer.UpdateDone), new UpdatableDriverViewModel(new UpdatableDriver(response), null));
+
+                Assert.Contains(Fake.CallsOf(dialogs), c => c.Name == "CreateDialogMessage" && (DialogMessageType)c.Args[0] == DialogMessageType.RebootAfterDriverInstalled);
+                Assert.Single(manager.InstalledDriverDictionary.Single().Value.InstalledDriverList);
+            }
+            finally
+            {
+                File.Delete(AppParameter.InstalledDriverListPath);
+                File.Delete(PathParameter.UpdatedDriverCachePath);
             }
         }
 

@@ -70,8 +70,8 @@ namespace IxmeNix.Implementation
             }
 
             // Non-self-update tasks sharing one command get a single toast titled with the count,
-            // e.g. "3 APPs"; this runs regardless of updateAppStatus.
-            var taskGroupsByCommand = tasks.Where(task => !task.IsSelfUpdate).GroupBy(task => task.Command).Where(g => !string.IsNullOrEmpty(g.Key));
+            // e.g. "3 APPs"; as for one task, only when the update succeeded.
+            var taskGroupsByCommand = tasks.Where(task => !task.IsSelfUpdate && updateAppStatus == UpdateResult.Success).GroupBy(task => task.Command).Where(g => !string.IsNullOrEmpty(g.Key));
 
             foreach (var taskGroup in taskGroupsByCommand)
             {

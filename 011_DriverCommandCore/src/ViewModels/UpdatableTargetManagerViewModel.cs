@@ -397,12 +397,12 @@ namespace DriverCommand.Core.ViewModels
                             foreach (var Driver in downloadedDriver)
                             {
                                 var index = 0;
-                                // Walks the stored list for this driver. A same-name entry with a
-                                // different version is overwritten. Reaching the last index with
-                                // no name match appends a new entry.
+                                // Walks the stored list for this driver. A same-name entry takes
+                                // this version. Reaching the last index with no name match appends
+                                // a new entry.
                                 foreach (var OldInstalledDriver in OldDriver.InstalledDriverList.ToList())
                                 {
-                                    if (Driver.DriverName == OldInstalledDriver.DriverName && Driver.Version != OldInstalledDriver.Version)
+                                    if (Driver.DriverName == OldInstalledDriver.DriverName)
                                     {
                                         _logger.Trace("Update existed driver with higher version: " + Driver.DriverName + ", version: " + Driver.Version);
                                         OldInstalledDriver.Version = Driver.Version;
@@ -615,7 +615,14 @@ namespace DriverCommand.Core.ViewModels
         private void OnErrorOccurredWhenUpdateFinished()
         {
             _logger.Debug("Error occurred while updating. Update StatusViewModel.");
-            _statusVM.UpdateErrorStatus(_updateErrorCodes);
+            List<UpdateErrorCode> updateErrorCodes;
+            lock (_updateErrorCodes)
+            {
+                // The status takes this batch's errors, and the next batch starts with none.
+                updateErrorCodes = _updateErrorCodes.ToList();
+                _updateErrorCodes.Clear();
+            }
+            _statusVM.UpdateErrorStatus(updateErrorCodes);
             if (_statusVM.IsBackgroundMode)
             {
                 _logger.Debug($"IsBackgroundMode TRUE when error occured, Show Reboot Toast.");

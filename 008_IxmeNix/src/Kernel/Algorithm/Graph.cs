@@ -44,8 +44,8 @@ namespace IxmeNix.Kernel.Algorithm
                         if(!resultQueue.Contains(childvertex) && !transverseQueue.Contains(childvertex))
                         {
                             resultQueue.Enqueue(childvertex);
+                            transverseQueue.Enqueue(childvertex);
                         }
-                        transverseQueue.Enqueue(childvertex);
                     }
                 }
             }

@@ -164,6 +164,7 @@ namespace DriverCommand.Core.Models.Update
 
                 if (updateTask.IsCanceled)
                 {
+                    Interlocked.Decrement(ref _networkDriversDownloadCount);
                     _downloadSemaphore.Release();
                     UpdateCanceled?.Invoke(updateTask);
                     _logger.Trace("'Driver : " + updateTask.Name + " IsCanceled while it's state : " + UpdateState.ReadyToDownload + " ");
@@ -202,6 +203,9 @@ namespace DriverCommand.Core.Models.Update
                     {
                         Downloading.Remove(updateTask);
                         _logger.Trace($"{updateTask} is removed from DownloadingCollection finally.");
+                        // A failed download never reaches the install queue, so it no longer counts.
+                        if (isError)
+                            Interlocked.Decrement(ref _networkDriversDownloadCount);
 
                         // After disposal the permit is not returned, the semaphore may already be
                         // disposed, and no completion event is raised.
@@ -243,20 +247,21 @@ namespace DriverCommand.Core.Models.Update
                 {
                     if (_driverrecord.IsOfflineDriverFileExist() == true)
                     {
-                        // Snapshot of downloads started but not yet validated; each dequeue below
-                        // decrements it, and reaching zero after the offline pass closes the
-                        // dialog.
-                        _networkDriversInatallCount = _networkDriversDownloadCount;
-
                         while (Downloading.Count > 0)
                         {
-                            // Polls once a second until every started download has validated,
-                            // because the counter only drops on successful validation.
+                            // Polls once a second until every started download has ended; the
+                            // lock is let go meanwhile, so validated downloads can join the
+                            // install queue and free their download slots.
                             if (_networkDriversDownloadCount == 0) break;
 
-                            Thread.Sleep(1000);
+                            Monitor.Wait(_installQueueLock, 1000);
                             _logger.Trace("Waiting network drivers download completely.");
                         }
+
+                        // The installs still to come: those queued and the downloads started but
+                        // not yet validated. Each dequeue below decrements it, and reaching zero
+                        // after the offline pass closes the dialog.
+                        _networkDriversInatallCount = _networkDriversDownloadCount + InstallQueue.Count;
 
                         _driverrecord.FirstTimeRecordDriver(false);
 
@@ -348,7 +353,7 @@ namespace DriverCommand.Core.Models.Update
                 {
                     // A task held back by a higher-priority one goes to the back of the queue and
                     // is retried on a later loop pass.
-                    InstallQueue.Enqueue(updateTask);
+                    EnqueueInstallTask(updateTask);
                 }
             }
         }
@@ -362,7 +367,11 @@ namespace DriverCommand.Core.Models.Update
         {
             Thread.Sleep(100);
             bool canInstallNow = false;
-            var anyHigherPriorityTaskInInstallQueue = InstallQueue.Where(x => x.Priority < updateTask.Priority).Any();
+            bool anyHigherPriorityTaskInInstallQueue;
+            lock (_installQueueLock)
+            {
+                anyHigherPriorityTaskInInstallQueue = InstallQueue.Where(x => x.Priority < updateTask.Priority).Any();
+            }
             var anyHigherPriorityTaskDownloading = Downloading.Where(x => x.Priority < updateTask.Priority).Any();
 
             if (!anyHigherPriorityTaskInInstallQueue && !anyHigherPriorityTaskDownloading)
@@ -401,9 +410,9 @@ namespace DriverCommand.Core.Models.Update
                 if (updateTask != null)
                 {
                     _logger.Trace("Dequeue {0} from [{1}] queue.", updateTask, queueLevel);
-                    // Counts a network download as started; ExecuteDownloadTaskAndValidateFile
-                    // decrements it only when the file validates.
-                    _networkDriversDownloadCount++;
+                    // Counts a network download as started; it is decremented when the file
+                    // validates, or when the download fails or is cancelled.
+                    Interlocked.Increment(ref _networkDriversDownloadCount);
                     break;
                 }
             }
@@ -421,7 +430,7 @@ namespace DriverCommand.Core.Models.Update
                 if (updateTask.Validate())
                 {
                     updateTask.SetUpdateState(UpdateState.ReadyToInstall);
-                    _networkDriversDownloadCount--;
+                    Interlocked.Decrement(ref _networkDriversDownloadCount);
                     EnqueueInstallTask(updateTask);
                     _logger.Trace($"{updateTask} is validated, it's state : {UpdateState.ReadyToInstall} and can be installed directly.");
                     return;
@@ -433,7 +442,7 @@ namespace DriverCommand.Core.Models.Update
                 {
                     if (updateTask.Validate())
                     {
-                        _networkDriversDownloadCount--;
+                        Interlocked.Decrement(ref _networkDriversDownloadCount);
                         EnqueueInstallTask(updateTask);
                     }
                     else
@@ -446,6 +455,10 @@ namespace DriverCommand.Core.Models.Update
                 else if (result != UpdateErrorCode.Cancelled)
                 {
                     throw new UpdateFailException(result);
+                }
+                else
+                {
+                    Interlocked.Decrement(ref _networkDriversDownloadCount);
                 }
             }
         }

@@ -221,7 +221,6 @@ namespace DriverCommand.Tests
                 Assert.DoesNotContain(Fake.CallsOf(dialogs), c => c.Name == "ShowMessage");
 
                 Raise(nameof(ITaskConsumer.UpdateDone), new UpdatableDriverViewModel(new UpdatableDriver(response), null));
-                Raise(nameof(ITaskConsumer.UpdateDone), new UpdatableDriverViewModel(new UpdatableDriver(response), null));
 
                 Assert.Contains(Fake.CallsOf(dialogs), c => c.Name == "CreateDialogMessage" && (DialogMessageType)c.Args[0] == DialogMessageType.RebootAfterDriverInstalled);
                 Assert.Single(manager.InstalledDriverDictionary.Single().Value.InstalledDriverList);
